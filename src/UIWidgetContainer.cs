@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("NGUI/Interaction/Widget Container")]
+public class UIWidgetContainer : MonoBehaviour
+{
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class WollTutoScript : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+}
