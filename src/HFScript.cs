@@ -104,6 +104,18 @@ public class HFScript : MonoBehaviour {
 
 	public static void valid_hf(list_hf hf)
 	{
+		// Reached once: the badge counts it and its claim button shows until take_money.
+		int i = items_to_pos(hf);
+		if(hf_bool == null || hf_bool[i]) return;
+		hf_bool[i] = true;
+		PlayerPrefs.SetInt("hf_info"+i,1);
+		notif_count++;
+		if(notif_go)
+		{
+			notif_go.SetActive(true);
+			notif_label.text = (string.Empty)+notif_count;
+		}
+		if(all_oneHF[i]) all_oneHF[i].change_state(OneHFScript.state.button_money);
 	}
 		
 

@@ -578,6 +578,8 @@ public class KittenControllerScript : MonoBehaviour
                 kitten_animator.SetBool("master_on", true);
                 master_on = true;
                 training_stop = false;
+                HandleTouchScript.OnTouch -= training;
+                HandleTouchScript.OnTouch += training;
 
             }
         }
@@ -1531,6 +1533,8 @@ public class KittenControllerScript : MonoBehaviour
             if (settings.kitten_count == 1)
                 on_cam = false;
         }
+        tmp_action = Random.Range(0, 100);
+        action_in_action = Random.Range(0, 100);
         if (master_on)
         {
             HandleTouchScript.OnTouch -= training;

@@ -29,7 +29,7 @@ public class LoadingScreenScript : MonoBehaviour {
 
 	public void KeFu()
 	{
-		AndroidTool.single.KeFu();
+		AndroidTool.single.ContactSupport();
 	}
 
 	public void Privacy()

@@ -1,0 +1,165 @@
+// Part of the player (the stand-in for Unity's player): the commands a player gives, one a line,
+// turned into button presses, touches, keys and time, and the answers printed back.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+	public class Commands
+	{
+		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+		/// <summary>Runs one command line and returns its answer.</summary>
+		public string Run(string line)
+		{
+			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) return "";
+			try
+			{
+				switch (w[0])
+				{
+					case "click": return Click(Need(w[1]), w[2], w.Skip(3).ToArray());
+					case "tap": return w.Length > 2 ? Tap(new Vector3(F(w[1]), F(w[2]), 0f)) : Tap(ScreenPoint(Need(w[1])));
+					case "drag": return Drag(ScreenPoint(Need(w[1])), F(w[2]), F(w[3]));
+					case "type":
+						UILabel label = Need(w[1]).GetComponentInChildren<UILabel>(true);
+						label.text = Rest(w, 2);
+						return "typed " + label.text;
+					case "key":
+						Input.Feed(w[1], true); Runtime.Frame();
+						Input.Feed(w[1], false); Runtime.Frame();
+						return "key " + w[1];
+					case "tilt": Input.FeedTilt(F(w[1])); Runtime.Frame(); return "tilt " + w[1];
+					case "gui": GUI.Press(Rest(w, 1)); Runtime.Frame(); return "gui " + Rest(w, 1);
+					case "wait": Runtime.Play(F(w[1])); return "waited " + w[1] + " s, scene " + Runtime.SceneName;
+					case "show": return Show(Need(Rest(w, 1)));
+					case "find":
+						return string.Join("\n", Runtime.AllObjects.Where(g => g.activeInHierarchy && g.name.Contains(Rest(w, 1))).Select(Path));
+					case "prefs":
+						return string.Join("\n", PlayerPrefs.All().Where(p => w.Length < 2 || p.Key == w[1]).Select(p => p.Key + " = " + Convert.ToString(p.Value, Inv)));
+					case "setpref":
+						string v = Rest(w, 2);
+						if (int.TryParse(v, NumberStyles.Integer, Inv, out int i)) PlayerPrefs.SetInt(w[1], i);
+						else if (v.Contains('.') && float.TryParse(v, NumberStyles.Float, Inv, out float f)) PlayerPrefs.SetFloat(w[1], f);
+						else PlayerPrefs.SetString(w[1], v);
+						return w[1] + " = " + v;
+					case "scene": SceneManager.LoadScene(w[1]); Runtime.Frame(); return "scene " + Runtime.SceneName;
+					case "quit": Application.Quit(); return "bye";
+					default: return "unknown command: " + w[0];
+				}
+			}
+			catch (IndexOutOfRangeException) { return "missing argument: " + line; }
+			catch (ArgumentException e) { return e.Message; }
+		}
+
+		static string Rest(string[] w, int from) { return string.Join(" ", w.Skip(from)); }
+		static float F(string s) { return float.Parse(s, Inv); }
+
+		static GameObject Need(string name)
+		{
+			GameObject go = GameObject.Find(name) ?? Runtime.AllObjects.FirstOrDefault(g => g.activeInHierarchy && Path(g) == name);
+			if (go == null) throw new ArgumentException("no active object " + name);
+			return go;
+		}
+
+		static string Path(GameObject g)
+		{
+			return g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
+		}
+
+		static string Click(GameObject go, string method, string[] args)
+		{
+			if (method == "OnClick") { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Runtime.Frame(); return "clicked " + go.name; }
+			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo mi = m.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+				if (mi == null) continue;
+				object[] values = mi.GetParameters().Select((p, i) => Arg(args[i], p.ParameterType)).ToArray();
+				object r = mi.Invoke(m, values);
+				if (r is IEnumerator e) m.StartCoroutine(e);
+				Runtime.Frame();
+				return "clicked " + go.name + "." + method + (r is IEnumerator || r == null ? "" : " = " + r);
+			}
+			return "no public " + method + " with " + args.Length + " arguments on " + go.name;
+		}
+
+		static object Arg(string s, Type t)
+		{
+			if (t.IsEnum) return Enum.Parse(t, s);
+			return Convert.ChangeType(s, t, Inv);
+		}
+
+		/// <summary>The object's point on screen: its collider's centre (or its position) seen by the camera that shows it.</summary>
+		public static Vector3 ScreenPoint(GameObject go)
+		{
+			Collider c = go.GetComponent<Collider>();
+			Vector3 p = c != null ? c.bounds.center : go.transform.position;
+			Camera cam = go.layer == Build.UI ? UnityEngine.Object.FindObjectsOfType<Camera>().FirstOrDefault(k => k.GetComponent<UICamera>() != null) : null;
+			cam = cam ?? Camera.main;
+			if (cam == null) throw new ArgumentException("no camera shows " + go.name);
+			return cam.WorldToScreenPoint(p);
+		}
+
+		static string Tap(Vector3 at)
+		{
+			Input.FeedPointer(at);
+			Input.Feed("Fire1", true); Runtime.Frame(); Runtime.Frame();
+			Input.Feed("Fire1", false); Runtime.Frame();
+			return string.Format(Inv, "tapped {0:0} {1:0}", at.x, at.y);
+		}
+
+		static string Drag(Vector3 from, float dx, float dy)
+		{
+			const int steps = 8;
+			Input.FeedPointer(from);
+			Input.Feed("Fire1", true); Runtime.Frame();
+			for (int i = 1; i <= steps; i++)
+			{
+				Input.FeedPointer(from + new Vector3(dx * i / steps, dy * i / steps, 0f));
+				Runtime.Frame();
+			}
+			Input.Feed("Fire1", false); Runtime.Frame();
+			return string.Format(Inv, "dragged from {0:0} {1:0} by {2} {3}", from.x, from.y, dx, dy);
+		}
+
+		public static string Show(GameObject go)
+		{
+			StringBuilder s = new StringBuilder();
+			s.AppendFormat(Inv, "{0} [{1}] at {2} scale {3}", Path(go), go.activeInHierarchy ? "active" : "inactive", go.transform.position, go.transform.localScale);
+			foreach (Component c in go.GetComponents<Component>().Skip(1))
+			{
+				string state = Describe(c);
+				s.Append("\n  ").Append(c.GetType().Name).Append(state.Length > 0 ? ": " + state : "");
+			}
+			return s.ToString();
+		}
+
+		static string Describe(Component c)
+		{
+			switch (c)
+			{
+				case UILabel l: return "\"" + l.text + "\" " + l.color;
+				case UISprite sp: return sp.spriteName + " fill " + sp.fillAmount.ToString(Inv) + " " + sp.color;
+				case UISlider sl: return "value " + sl.value.ToString("0.###", Inv);
+				case UITweener t: return t.enabled ? "playing" : "idle";
+				case Animator a: return "state " + a.State;
+				case Camera cam: return "fov " + cam.fieldOfView.ToString(Inv);
+				case AudioSource au: return au.isPlaying ? "playing" : "stopped";
+				case ParticleSystem ps: return ps.isPlaying ? "playing" : "stopped";
+				case TextMesh tm: return "\"" + tm.text + "\"";
+				case GUIText gt: return "\"" + gt.text + "\"";
+				case Renderer r: return r.enabled ? "shown" : "hidden";
+				case Collider col: return (col.enabled ? "on" : "off") + " layer " + col.gameObject.layer;
+				case Behaviour b: return b.enabled ? "" : "disabled";
+				default: return "";
+			}
+		}
+	}
+}
