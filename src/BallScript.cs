@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BallScript : MonoBehaviour {
 
-	public float strength = 300;	// throw force
+	public float strength = 500;	// throw force
 	public float push = 150;		// force of the kitten's paw
 	public bool can_disable;		// set by the wool game when the round ends
 

@@ -430,14 +430,19 @@ namespace UnityEngine
 			Input.Reset();
 			Time.Reset();
 			GUI.Reset();
-			Physics.gravity = new Vector3(0f, -9.81f, 0f);
+			Physics.Reset();
 			Random.Reseed(0);
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name == "Game"))
 				foreach (Type t in a.GetTypes().Where(t => !t.ContainsGenericParameters))
 				{
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					try { t.TypeInitializer?.Invoke(null, null); } catch (Exception) { }
+					if (t.TypeInitializer == null) continue;
+					System.Reflection.Emit.DynamicMethod rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+					System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+					il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+					il.Emit(System.Reflection.Emit.OpCodes.Ret);
+					((Action)rerun.CreateDelegate(typeof(Action)))();
 				}
 		}
 	}
