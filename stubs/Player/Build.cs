@@ -54,7 +54,7 @@ namespace Player
 		public static void FillAll()
 		{
 			List<Component> all = Runtime.AllObjects.SelectMany(g => g.GetComponents<Component>()).ToList();
-			foreach (Component c in all.Where(c => c.GetType().Assembly.GetName().Name == "Game"))
+			foreach (Component c in Runtime.SceneObjects.SelectMany(g => g.GetComponents<Component>()).Where(c => c.GetType().Assembly.GetName().Name == "Game"))
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				{
 					if (f.GetValue(c) != null || f.IsDefined(typeof(HideInInspector), false)) continue;

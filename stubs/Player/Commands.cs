@@ -138,6 +138,8 @@ namespace Player
 				string state = Describe(c);
 				s.Append("\n  ").Append(c.GetType().Name).Append(state.Length > 0 ? ": " + state : "");
 			}
+			if (go.GetComponents<MonoBehaviour>().Any(m => m.GetType().GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+				s.Append("\n  GUI: ").Append(string.Join(" ", GUI.Drawn));
 			return s.ToString();
 		}
 

@@ -98,7 +98,23 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 		public void Clear() { }
 		public void Emit(int count) { }
-		void IEngineUpdate.EngineUpdate(float dt) { if (isPlaying && !loop && (left -= dt) <= 0f) isPlaying = false; }
+		/// <summary>The collision module, plain: while playing, each frame, every collider within this distance
+		/// of the system gets OnParticleCollision(the system's object) and the system's object gets
+		/// OnParticleCollision(the collider's object), as Unity sends both. 0 (the default): no collision.</summary>
+		public float reach;
+		void IEngineUpdate.EngineUpdate(float dt)
+		{
+			if (isPlaying && reach > 0f)
+				foreach (Collider c in Physics.All().ToList())
+				{
+					Bounds b = c.bounds;
+					Vector3 p = transform.position;
+					if (c.gameObject == gameObject || !c.Live || Vector3.Distance(Vector3.Max(b.min, Vector3.Min(b.max, p)), p) > reach) continue;
+					gameObject.SendMessage("OnParticleCollision", c.gameObject, SendMessageOptions.DontRequireReceiver);
+					if (c.Live) c.gameObject.SendMessage("OnParticleCollision", gameObject, SendMessageOptions.DontRequireReceiver);
+				}
+			if (isPlaying && !loop && (left -= dt) <= 0f) isPlaying = false;
+		}
 	}
 
 	public class Texture : Object { public int width, height; }

@@ -60,6 +60,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (this is SphereCollider s) { Vector3 ls = transform.lossyScale; Vector3 r = Vector3.one * s.radius * Mathf.Max(Mathf.Abs(ls.x), Mathf.Max(Mathf.Abs(ls.y), Mathf.Abs(ls.z))); return new Bounds { min = transform.TransformPoint(s.center) - r, max = transform.TransformPoint(s.center) + r }; }
 				LocalBox(out Vector3 c, out Vector3 h);
 				Vector3 min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
 				for (int i = 0; i < 8; i++)
@@ -285,10 +286,12 @@ namespace UnityEngine
 			List<Collider> movers = all.Where(c => c is CharacterController || c.attachedRigidbody != null).ToList();
 			Dictionary<Collider, Bounds> boxes = all.ToDictionary(c => c, c => c.bounds);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			HashSet<Collider> moving = new HashSet<Collider>(movers);
+			Dictionary<Collider, (Transform, Rigidbody)> of = all.ToDictionary(c => c, c => (c.transform.root, c.attachedRigidbody));
 			foreach (Collider m in movers)
 				foreach (Collider o in all)
 				{
-					if (o == m || Own(m, o) || (movers.Contains(o) && o.GetHashCode() < m.GetHashCode())) continue;
+					if ((object)o == m || ((object)of[m].Item1 == of[o].Item1 && ((object)of[m].Item2 == of[o].Item2 || m is CharacterController || o is CharacterController)) || (moving.Contains(o) && o.GetHashCode() < m.GetHashCode())) continue;
 					if (!boxes[m].Intersects(boxes[o], Skin)) continue;
 					bool trigger = m.isTrigger || o.isTrigger;
 					if (!trigger && (m is CharacterController || o is CharacterController)) continue;

@@ -50,6 +50,9 @@ namespace UnityEngine
 		/// <summary>All the objects of the scene, active or not (prefabs included).</summary>
 		public static IEnumerable<GameObject> AllObjects { get { return objects.Where(g => !g.destroyed).ToList(); } }
 
+		/// <summary>The objects of the loaded scene, without those kept across loads.</summary>
+		public static IEnumerable<GameObject> SceneObjects { get { return AllObjects.Where(g => !g.transform.root.gameObject.keep).ToList(); } }
+
 		/// <summary>Marks an object as a prefab: kept aside, inactive in the scene, active when instantiated.</summary>
 		public static GameObject Prefab(GameObject go) { go.isAsset = true; return go; }
 

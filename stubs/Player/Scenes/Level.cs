@@ -1,12 +1,649 @@
-// Part of the player: the "level" scene, the garden. (Placeholder until its builder is written.)
+// Part of the player: the "level" scene, the garden: the kittens GenerateKittenScript places (its
+// prefab), the places they walk to, the mini games, the interface panels and the first-launch pick.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using B = Player.Build;
 
 namespace Player
 {
 	public static class Level
 	{
+		const int UI = B.UI, Ground = 8, Body = 9, Kibble = 12, Throw = 13, Tuto = 18, LaserFloor = 19, Paw = 21, Coin = 22, Call = 30;
+		const float Floor = -0.94f;
+		static readonly List<TweenScale> panels = new List<TweenScale>();
+		static Transform ui, top, inside, tutorialUi, starTarget;
+		static GameObject progress, arrow;
+		static PanelBotScript bot;
+		static PanelNoMoneyScript noMoney;
+		static CameraFollowScript follow;
+		static GenerateKittenScript generate;
+		static TweenScale starPulse;
+		static KittenControllerScript kitten;
+
 		public static void Build()
 		{
+			panels.Clear();
+			GameSettingsScript settings = B.Obj("_GameSettings").Add<GameSettingsScript>(g =>
+			{
+				g.cat_body_material = Art<Material>("body", 7);
+				g.cat_eyes_material = Art<Material>("eyes", 7);
+				g.powerItems = new[] { 1, 2, 3, 1, 2, 3, 1, 2, 3, 1, 1, 1, 2, 3, 2, 3, 3, 1, 2, 3, 1, 2, 3, 3 };
+			});
+			B.Obj("_ValidInApp").Add<ValidInAppScript>();
+			Cameras();
+			TopBar();
+			BottomBar();
+			Panels();
+			GameObject garden = World();
+			MiniGames(garden.transform);
+			Kitten();
+			Tasks();
+			Tutorial();
+			ui.GetComponent<PanelManagerScript>().allTween = panels.ToArray();
+			OwnWidgets();
+			B.FillAll();
+			settings.kitten_selected = null;
+			UnityEngine.Object.FindObjectOfType<PanelPotionScript>().kitten_selected = null;
+			progress.GetComponent<PanelInfoScript>().stats = null;
+			kitten.other_kitten = null;
+			follow.target = null;
+		}
+
+		// ---- helpers ----
+
+		static GameObject U(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) { return B.Obj(name, parent, x, y, 0f, UI, null, active); }
+		static T U<T>(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) where T : Component { return U(name, parent, x, y, active).Add<T>(); }
+		static UILabel L(string name, Transform parent, string text = "", float x = 0f, float y = 0f)
+		{
+			UILabel l = B.Label(name, parent, text);
+			l.transform.localPosition = new Vector3(x, y, 0f);
+			return l;
+		}
+		/// <summary>A button the player can touch: a collider on the interface layer.</summary>
+		static GameObject Btn(string name, Transform parent, float x, float y, bool active = true)
+		{
+			GameObject g = U(name, parent, x, y, active);
+			g.Box(80f, 80f, 1f);
+			g.Add<UIButton>();
+			return g;
+		}
+		/// <summary>A closed panel that PanelManagerScript.CloseAll closes.</summary>
+		static GameObject Pan(string name, Transform parent = null, bool active = true)
+		{
+			GameObject g = U(name, parent ?? ui, 0f, 0f, active);
+			panels.Add(g.Panel());
+			return g;
+		}
+		/// <summary>A tween at rest (disabled) on the object.</summary>
+		static T Tw<T>(GameObject go, Action<T> set = null) where T : UITweener
+		{
+			T t = go.AddComponent<T>();
+			set?.Invoke(t);
+			t.enabled = false;
+			return t;
+		}
+		static TweenPosition Slide(GameObject go, float dx, float dy)
+		{
+			Vector3 p = go.transform.localPosition;
+			return Tw<TweenPosition>(go, t => { t.from = p; t.to = p + new Vector3(dx, dy, 0f); });
+		}
+		static T[] Many<T>(string name, Transform parent, int n, float dx = 60f, bool active = true) where T : Component
+		{
+			return Enumerable.Range(0, n).Select(i => U<T>(name + i, parent, i * dx, 0f, active)).ToArray();
+		}
+		static GameObject[] Objs(string name, Transform parent, int n, float dx = 60f, bool active = true)
+		{
+			return Many<Transform>(name, parent, n, dx, active).Select(t => t.gameObject).ToArray();
+		}
+		static T[] Art<T>(string name, int n) where T : UnityEngine.Object, new()
+		{
+			return Enumerable.Range(0, n).Select(i => new T { name = name + i }).ToArray();
+		}
+		static ParticleSystem Fx(string name, Transform parent, float x = 0f, float y = 0f, float z = 0f)
+		{
+			return B.Obj(name, parent, x, y, z, parent ? parent.gameObject.layer : 0).Add<ParticleSystem>();
+		}
+		static Color[] Colors(int n) { return new[] { new Color(0f, 1f, 0f), Color.yellow, new Color(1f, 0.5f, 0f), Color.red }.Take(n).ToArray(); }
+
+		/// <summary>Gives each still empty widget or tween field of the scene's scripts a child of its
+		/// own, so FillAll does not wire them all to the same label or tween.</summary>
+		static void OwnWidgets()
+		{
+			foreach (MonoBehaviour c in Runtime.AllObjects.SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(c => c.GetType().Assembly.GetName().Name == "Game").ToList())
+				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				{
+					Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+					if (f.GetValue(c) != null || t.IsAbstract || !(typeof(UIWidget).IsAssignableFrom(t) || typeof(UITweener).IsAssignableFrom(t) || typeof(UIWidgetContainer).IsAssignableFrom(t))) continue;
+					Component w = B.Obj(f.Name, c.transform, layer: c.gameObject.layer).AddComponent(t);
+					if (w is UITweener tw) tw.enabled = false;
+					if (!f.FieldType.IsArray) { f.SetValue(c, w); continue; }
+					Array a = Array.CreateInstance(t, 1);
+					a.SetValue(w, 0);
+					f.SetValue(c, a);
+				}
+		}
+
+		// ---- cameras ----
+
+		static void Cameras()
+		{
+			GameObject cam = B.Obj("Main Camera", null, 4f, 2.5f, -7f, tag: "MainCamera");
+			cam.transform.LookAt(new Vector3(4f, Floor, 3f));
+			cam.Add<Camera>();
+			follow = cam.Add<CameraFollowScript>();
+			GameObject text = B.Obj("gold_text", null, 4f, 0f, -4f, active: false);
+			text.Add<TextMesh>();
+			GoldTextScript gold = text.Add<GoldTextScript>(g =>
+			{
+				g.tweenPosition = Slide(text, 0f, 0.5f);
+				g.tweenColor = Tw<TweenColor>(text, t => t.to = new Color(1f, 1f, 1f, 0f));
+			});
+			cam.Add<HandleTouchScript>(h => { h.goldText = gold; h.gold_particles = Fx("gold_particles", text.transform); });
+			GameObject root = B.Obj("UI Root", null, 0f, 500f, 0f, UI);
+			root.transform.localScale = Vector3.one * (2f / 720f);
+			root.Add<UIRoot>();
+			root.Add<PanelManagerScript>();
+			ui = root.transform;
+			U("Camera", ui, 0f, 0f).transform.localPosition = new Vector3(0f, 0f, -100f);
+			ui.Find("Camera").gameObject.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1f; c.depth = 1f; }).gameObject.Add<UICamera>();
+		}
+
+		// ---- interface ----
+
+		static void TopBar()
+		{
+			top = U("Panel_top", ui, 0f, 320f).transform;
+			L("label_gold", top, "0", -450f);
+			L("label_emerald", top, "0", -300f);
+			L("label_star", top, "0", -150f);
+			L("kitten_name", top, "", -540f, -50f).gameObject.Add<TakeNameScript>();
+			GameObject stars = U("stars_count", top, -150f, -50f);
+			starTarget = stars.transform;
+			starPulse = Tw<TweenScale>(stars, t => { t.from = Vector3.one * 1.3f; t.to = Vector3.one; });
+			stars.Add<CountStarsScript>(c => c.label_nbr = L("stars_nbr", stars.transform, "0"));
+			Btn("button_settings", top, 580f, 0f);
+			Btn("button_task", top, 480f, 0f);
+			U("arrow_show_task", top, 480f, -70f);
+			L("notif_label", U("notif_red", top, 510f, 30f).transform, "0");
+			Btn("button_hf", top, 380f, 0f);
+			Btn("button_potion", top, 280f, 0f);
+			Btn("button_gift", top, 180f, 0f).Add<Gift>(g => g.panel = U("Panel_gift", ui, 0f, 0f, false).Add<GiftPanel>().gameObject);
+			Btn("button_learn", top, 80f, 0f);
+			L("label_promo_time", top, "", 0f, -60f);
+		}
+
+		static void BottomBar()
+		{
+			GameObject panel = U("Panel_bot", ui);
+			Transform p = panel.transform;
+			GameObject actions = U("actions", p, 0f, -300f);
+			foreach (string b in new[] { "button_eat", "button_poop", "button_games", "button_sleep" })
+				Btn(b, actions.transform, -560f + 100f * actions.transform.childCount, 0f);
+			UILabel eat = L("nbr_food", actions.transform, "", -560f, -40f), poop = L("nbr_poop", actions.transform, "", -460f, -40f);
+			GameObject games = U("all_games", p, -300f, -200f, false);
+			foreach (string b in new[] { "button_wool", "button_laser", "button_griffoir", "button_mirror", "button_hide_games" })
+				Btn(b, games.transform, 100f * games.transform.childCount, 0f);
+			ButtonActivateScript Lock(string button, int day) { return games.transform.Find(button).gameObject.Add<ButtonActivateScript>(a => { a.day = day; a.locked = U("lock", a.transform, 0f, 0f, false); }); }
+			UILabel wool = L("nbr_wool", games.transform, "", 0f, -40f), laser = L("nbr_laser", games.transform, "", 100f, -40f);
+			progress = U("all_button_progress", p, 250f, -300f);
+			UISlider[] sliders = Many<UISlider>("slider_", progress.transform, 5);
+			foreach (UISlider s in sliders)
+			{
+				StatColorScript c = s.gameObject.Add<StatColorScript>(k => { k.green = new Color(0f, 1f, 0f); k.yellow = Color.yellow; k.orange = new Color(1f, 0.5f, 0f); k.red = Color.red; });
+				s.onChange.Add(new EventDelegate(c, "update_color"));
+			}
+			GameObject info = Btn("button_info", progress.transform, -80f, 0f);
+			GameObject tabs = U("multiple_kitten", progress.transform, 0f, 60f, false);
+			GameObject field = U("field_second_name", progress.transform, 0f, 100f, false);
+			progress.Add<PanelInfoScript>(i =>
+			{
+				i.all_slider = sliders;
+				i.multiple_kitten = tabs;
+				i.kittens_icon = Many<UISprite>("tab_kitten", tabs.transform, 2, 100f);
+				i.first_tween = Slide(i.kittens_icon[0].gameObject, 0f, 10f);
+				i.second_tween = Slide(i.kittens_icon[1].gameObject, 0f, 10f);
+				i.color_state = Colors(4);
+				i.spriteCatInfo = info.Add<UISprite>();
+				i.buttonScale = Tw<TweenScale>(info, t => { t.from = Vector3.one; t.to = Vector3.one * 1.2f; });
+				i.labelFieldSecond = L("label_field", field.transform);
+				i.fieldgo = field;
+				i.label_name = L("label_name", progress.transform, "", 0f, 100f);
+			});
+			GameObject empty = Pan("Panel_empty");
+			bot = panel.Add<PanelBotScript>(b =>
+			{
+				b.button_action = new[] { actions, Btn("button_sleeping", p, 0f, -300f, false) };
+				b.nbrEatLabel = eat; b.nbrPoopLabel = poop; b.nbrWoolLabel = wool; b.nbrLaserLabel = laser;
+				b.labelEmpty = L("label_empty", empty.transform);
+				b.tweenScaleEmpty = empty.GetComponent<TweenScale>();
+				b.label_nbr_kitten = L("label_nbr_kitten", p, "", 560f, -220f);
+				b.button_settings = top.Find("button_settings").gameObject;
+				b.count_stars = starTarget.GetComponent<CountStarsScript>();
+				b.all_progress = progress;
+				b.all_games = games;
+				b.panelManager = ui.GetComponent<PanelManagerScript>();
+				b.camera_follow = follow;
+			});
+			Lock("button_griffoir", 3); Lock("button_mirror", 10); Lock("button_laser", 2);
+			Tw<TweenPosition>(panel, t => t.to = new Vector3(0f, -250f, 0f));
+			panel.Add<FadingScript>();
+			Btn("button_toggle_bot", p, 600f, -300f);
+		}
+
+		static void Panels()
+		{
+			PanelManagerScript manager = ui.GetComponent<PanelManagerScript>();
+			GameObject inApp = Pan("Panel_InApp");
+			noMoney = Pan("Panel_no_money").Add<PanelNoMoneyScript>(n => n.tweenScaleInApp = inApp.GetComponent<TweenScale>());
+			GameObject golds = Pan("Panel_golds");
+			golds.Add<PanelGoldsScript>(g => g.VedioPanel = ui.Find("Panel_gift").gameObject);
+			bot.tweenScalePanelInAppGold = golds.GetComponent<TweenScale>();
+			GameObject close = Pan("Panel_close");
+			close.Add<PanelCloseScript>();
+			bot.tweenPanelClose = close.GetComponent<TweenScale>();
+			Pan("Panel_potion").Add<PanelPotionScript>(t => t.panelManager = manager);
+			GameObject lockPanel = Pan("Panel_lock");
+			lockPanel.Add<PanelLockScript>(l => { l.tweenScale = lockPanel.GetComponent<TweenScale>(); l.label_day = L("label_lock_day", lockPanel.transform); });
+			GameObject settings = Pan("Panel_settings");
+			settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = U("sprite_muted", settings.transform, 0f, 0f, false); s.label_promo = L("label_promo", settings.transform); });
+			GameObject promo = Pan("Panel_promo");
+			promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = top.Find("label_promo_time").GetComponent<UILabel>(); s.labelTimePanel = L("label_promo_panel", promo.transform); s.price = L("label_price", promo.transform); });
+			GameObject kub = Pan("Panel_fightkub");
+			kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
+			Pan("Panel_shop").Add<PanelButtonScript>(b => b.panelManager = manager);
+			U("Panel_screen", ui, 0f, 0f, false).Add<PanelScreenScript>(s => s.go_plane = B.Obj("screen_plane", active: false));
+			GameObject tiger = Pan("Panel_tiger");
+			tiger.Add<PanelTigerScript>(t => t.tweenScale = tiger.GetComponent<TweenScale>());
+			GameObject newDay = Pan("Panel_new_day");
+			PanelNewDayScript newDayScript = newDay.Add<PanelNewDayScript>(n =>
+			{
+				n.all_items_sprite = Many<UISprite>("item", newDay.transform, 5, 100f);
+				n.all_items_go = n.all_items_sprite.Select(s => s.gameObject).ToArray();
+				n.all_ears = Objs("ears", newDay.transform, 6, 100f, false);
+				n.tweenScalePanelRate = Pan("Panel_rate").GetComponent<TweenScale>();
+				n.mid_go = Objs("mid", newDay.transform, 2, 100f);
+				n.label_gold = L("new_day_gold", newDay.transform);
+				n.label_day = L("new_day_label", newDay.transform);
+				n.tiger_alpha = tiger.GetComponent<TweenScale>();
+			});
+			GameObject map = U("Panel_map", ui);
+			map.transform.localScale = Vector3.zero;
+			Tw<TweenAlpha>(map, a => { a.from = 0f; a.to = 1f; }).ResetToBeginning();
+			Transform scroll = U("scroll", map.transform).transform;
+			GameObject head = U("map_head", scroll);
+			PanelMapDayScript mapScript = map.Add<PanelMapDayScript>(m =>
+			{
+				m.all_day = Enumerable.Range(0, PanelDayScript.MAX_DAY).Select(i => U("day" + (i + 1), scroll, (i % 10) * 100f - 450f, (i / 10) * -120f).transform).ToArray();
+				m.t_head = head.transform;
+				m.sprite_head = head.Add<UISprite>();
+				m.linear = Tw<TweenPosition>(head);
+				m.tweenJump = Tw<TweenPosition>(head);
+				m.scrollViewTransform = scroll;
+				m.panelNewDay = newDayScript;
+			});
+			GameObject day = U("Panel_day", ui);
+			GameObject banner = U("new_day", day.transform, 0f, 100f, false);
+			banner.Panel();
+			day.Add<PanelDayScript>(d =>
+			{
+				d.label_top = L("label_day", top, "", 150f);
+				d.label_new = L("label_new_day", banner.transform);
+				d.all = banner;
+				d.tweenScale = banner.GetComponent<TweenScale>();
+				d.tweenPosition = Slide(banner, 0f, -100f);
+				d.panelNewDay = newDayScript;
+				d.panelMapDay = mapScript;
+				Transform g = bot.all_games.transform;
+				d.griffoir_activate = g.Find("button_griffoir").GetComponent<ButtonActivateScript>();
+				d.mirror_activate = g.Find("button_mirror").GetComponent<ButtonActivateScript>();
+				d.laser_activate = g.Find("button_laser").GetComponent<ButtonActivateScript>();
+				d.panelManager = manager;
+			});
+			GameObject sleep = Pan("Panel_sleep"), price = Pan("Panel_price"), facebook = Pan("Panel_facebook");
+			PanelSleepScript sleepScript = sleep.Add<PanelSleepScript>(s =>
+			{
+				s.labelTime = L("label_time", sleep.transform);
+				s.TweenScalePanelWakeUpFacebook = facebook.GetComponent<TweenScale>();
+				s.labelFacebook = L("label_facebook", facebook.transform);
+				s.notifDream = new[] { Btn("dream_run", sleep.transform, -100f, -100f), Btn("dream_jump", sleep.transform, 100f, -100f) };
+			});
+			bot.panel_sleep = sleepScript;
+			sleepScript.panelShowPrice = price.Add<PanelShowPriceScript>(s =>
+			{
+				s.panelSleep = sleepScript;
+				s.text = L("label_price_text", price.transform);
+				s.price = L("label_price_value", price.transform);
+				s.buttonBuy = Btn("button_buy", price.transform, -80f, -40f);
+				s.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
+			});
+			GameObject notif = U("notif_dream", top, -20f, 30f);
+			notif.Add<NotifDreamScript>(n => { n.notif = U("notif_dream_badge", notif.transform, 0f, 0f, false); n.label = L("notif_dream_count", n.notif.transform); });
+		}
+
+		// ---- the garden ----
+
+		static GameObject World()
+		{
+			GameObject garden = B.Obj("garden");
+			Transform g = garden.transform;
+			B.Obj("garden_ground", g, 4f, Floor - 500f, 3f, Ground).Box(60f, 1000f, 60f);
+			B.Obj("laser_floor", g, 4f, Floor, 3f, LaserFloor).Box(60f, 0.01f, 60f, true);
+			B.Obj("throw_plane", g, 4f, Floor, 3f, Throw).Box(60f, 0.01f, 60f, true);
+			B.Obj("bed", g, 2.1f, Floor, 8.5f);
+			B.Obj("griffoir", g, 6.38f, Floor, 9.8f);
+			B.Obj("mirror", g, 10.3f, Floor, 1f);
+			GameObject litter = B.Obj("litter", g, 11.3f, Floor, 7.7f);
+			litter.Add<ActivePoopScript>(a => { a.litiere_renderer = litter.Add<MeshRenderer>(); a.all_items = Art<Material>("litter", 4); });
+			Fx("dust_litter", litter.transform);
+			GameObject bowl = B.Obj("bowl_eat", g, 10.5f, Floor + 0.2f, -3.89f);
+			bowl.Box(0.8f, 0.4f, 0.8f, true);
+			bowl.Add<ActiveFoodItemScript>(a => a.all_items = Enumerable.Range(0, 6).Select(i => B.Obj("food" + i, bowl.transform, active: false)).ToArray());
+			Fx("hearth_full_particles", g, 4f, 0f, -3f);
+			return garden;
+		}
+
+		// ---- mini games ----
+
+		class Kit { public GameObject panel; public UISlider[] sliders; public UISprite[] stars; public ParticleSystem[] particles; public StarsScript[] flying; public GameObject[] bars { get { return sliders.Select(s => s.gameObject).ToArray(); } } }
+
+		static Kit Game(string name)
+		{
+			Kit k = new Kit { panel = U(name, inside, 0f, 0f, false) };
+			Transform p = k.panel.transform;
+			Btn("button_back_" + name, p, -580f, 300f);
+			k.sliders = Many<UISlider>(name + "_bar", p, 3, 0f, false);
+			k.stars = Many<UISprite>(name + "_star", p, 3);
+			foreach (UISprite s in k.stars) s.spriteName = "star_empty";
+			k.particles = k.stars.Select(s => Fx("particles", s.transform)).ToArray();
+			k.flying = k.stars.Select(s =>
+			{
+				GameObject f = U("flying_star", s.transform, 0f, 0f, false);
+				Tw<TweenRotation>(f);
+				Tw<TweenTransform>(f);
+				return f.Add<StarsScript>(x => { x.to = starTarget; x.tweenScaleButton = starPulse; x.trail = Fx("trail", f.transform); });
+			}).ToArray();
+			return k;
+		}
+
+		static void MiniGames(Transform garden)
+		{
+			tutorialUi = U("tutorial_ui", ui).transform;
+			inside = U("Panel_games", ui).transform;
+			inside.gameObject.SetActive(false);
+			U("games_background", inside);
+			GameObject root = B.Obj("MiniGames");
+			Transform m = root.transform;
+			GameObject bar = progress;
+
+			Kit food = Game("panel_food");
+			root.Add<FoodGameScript>(f =>
+			{
+				f.panel_bot = bot; f.panel_top = top.gameObject; f.panel_tutorial = tutorialUi.gameObject; f.inside_panel = inside.gameObject;
+				f.panel_foodgame = food.panel; f.progress_bar = food.bars[0]; f.mySlider = food.sliders[0];
+				f.all_sprite_stars = food.stars; f.all_particles = food.particles; f.all_stars = food.flying;
+				f.label_croquette = L("label_croquette", food.panel.transform);
+				f.all_croquette = Enumerable.Range(0, 6).Select(i =>
+				{
+					GameObject c = B.Obj("croquette", m, 7.5f + 0.3f * i, Floor + 0.3f, -3.5f, Kibble, "croquette", false);
+					c.Add<SphereCollider>(s => s.radius = 0.1f);
+					c.Add<Rigidbody>(r => r.isKinematic = true);
+					Tw<TweenPosition>(c, t => t.from = t.to = c.transform.localPosition);
+					c.Add<CroquetteScript>(s => { s.typeOfCroquette = (CroquetteScript.kind)(i % 4); s.all_croquettes = Enumerable.Range(0, 4).Select(j => B.Obj("shape" + j, c.transform, layer: Kibble, active: false)).ToArray(); });
+					return c;
+				}).ToArray();
+			});
+
+			Kit poop = Game("panel_poop");
+			GameObject tap = Btn("button_tap", poop.panel.transform, 0f, -91f, false);
+			B.Obj("Poop_game", m).Add<PoopGameScript>(p =>
+			{
+				p.panel_bot = bot; p.panel_top = top.gameObject; p.panel_tutorial = tutorialUi.gameObject; p.inside_panel = inside.gameObject;
+				p.panel_poopgame = poop.panel; p.all_progress_bar = poop.bars; p.all_slider = poop.sliders;
+				p.all_sprite_stars = poop.stars; p.all_particles = poop.particles; p.all_stars = poop.flying;
+				p.button_tap = tap; p.tap_button = tap.transform;
+				p.all_poop = Enumerable.Range(0, 3).Select(i => B.Obj("poop" + i, garden.Find("litter"), active: false)).ToArray();
+			});
+
+			Kit laser = Game("panel_laser");
+			GameObject laserGo = B.Obj("laser", m, 4f, 0.4f, -6f);
+			laserGo.Add<LineRenderer>();
+			GameObject quille = Runtime.Prefab(B.Obj("quille", m, tag: "quille"));
+			quille.Box(0.25f, 0.8f, 0.25f);
+			quille.Add<Rigidbody>();
+			quille.Add<AudioSource>();
+			quille.Add<QuilleScript>(q => { q.tap = Art<AudioClip>("tap", 3); q.shadow = B.Obj("shadow", quille.transform); q.exclamation = B.Obj("exclamation", quille.transform); });
+			GameObject timer = U("panel_timer", laser.panel.transform, 0f, 0f, false);
+			LaserGameScript laserGame = B.Obj("Laser_game", m).Add<LaserGameScript>(l =>
+			{
+				l.panel_bot = bot; l.panel_top = top.gameObject; l.panel_tutorial = tutorialUi.gameObject; l.inside_panel = inside.gameObject;
+				l.panel_laser = laser.panel; l.all_progress_bar = laser.bars; l.all_slider = laser.sliders;
+				l.all_sprite_stars = laser.stars; l.all_particles = laser.particles; l.all_stars = laser.flying;
+				l.prefab_quille = quille;
+				l.label_gold = L("laser_gold", laser.panel.transform, "0");
+				l.particle_touch = Fx("particle_touch", m);
+				l.clock = L("clock", laser.panel.transform).gameObject.Add<ClockScript>(c => c.label_color = Colors(3));
+				l.panel_timer = timer;
+				l.circle_timer = U<UISprite>("circle_timer", timer.transform);
+				l.panelNoMoney = noMoney;
+				l.level_quille = L("level_quille", laser.panel.transform);
+				l.tweenLevel = Tw<TweenAlpha>(l.level_quille.gameObject, a => a.from = 0f);
+			});
+			bot.laser = laserGo.Add<LaserScript>(l =>
+			{
+				l.cameraFollow = follow;
+				l.laser_point = B.Obj("laser_point", m, 4f, Floor, 2f).transform;
+				l.tweenMenuBot = bar;
+				l.all_materials = Art<Material>("laser", 5);
+				l.myRenderer = laserGo.Add<MeshRenderer>();
+				l.laser_standard = B.Obj("laser_standard", laserGo.transform, active: false);
+				l.laser_ball = B.Obj("laser_ball", laserGo.transform, active: false);
+				l.laserGameScript = laserGame;
+			});
+			laserGame.laserScript = bot.laser;
+
+			Kit griffoir = Game("panel_griffoir");
+			Transform area = U("game_area", griffoir.panel.transform).transform;
+			GameObject dot = Runtime.Prefab(U("dot", area, 0f, 0f, false));
+			dot.Add<DotScript>(d => { d.sprite = dot.Add<UISprite>(); d.all_color = Colors(3); });
+			B.Obj("Griffoir_game", m).Add<GriffoirGameScript>(gr =>
+			{
+				gr.panel_bot = bot; gr.panel_top = top.gameObject; gr.panel_tutorial = tutorialUi.gameObject; gr.inside_panel = inside.gameObject;
+				gr.panel_griffoir = griffoir.panel; gr.progress_bar = griffoir.bars[0]; gr.mySlider = griffoir.sliders[0];
+				gr.all_sprite_stars = griffoir.stars; gr.all_particles = griffoir.particles; gr.all_stars = griffoir.flying;
+				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => Btn(b, griffoir.panel.transform, 100f * i - 100f, -200f)).ToArray();
+				gr.all_button = buttons.Select(b => b.transform).ToArray();
+				gr.all_tween_color = buttons.Select(b => Tw<TweenColor>(b)).ToArray();
+				gr.prefab_dot = dot;
+				gr.game_area = area.gameObject;
+				gr.all_small_explode = buttons.Select(b => Fx("small_explode", b.transform)).ToArray();
+				gr.all_big_explode = buttons.Select(b => Fx("big_explode", b.transform)).ToArray();
+				gr.all_heart = Many<UISprite>("heart", griffoir.panel.transform, 3);
+				gr.gold_label = L("griffoir_gold", griffoir.panel.transform, "0");
+			});
+
+			Kit wool = Game("panel_wool");
+			GameObject ball = Runtime.Prefab(B.Obj("wool_ball", m, 4f, Floor + 0.15f, -3f, tag: "wool"));
+			ball.Add<SphereCollider>(s => s.radius = 0.15f);
+			ball.Add<Rigidbody>(r => r.isKinematic = true);
+			ball.Add<BallScript>();
+			GameObject woolTimer = U("panel_timer", wool.panel.transform, 0f, 0f, false);
+			B.Obj("Wool_game", m).Add<WoolGameScript>(w =>
+			{
+				w.panel_bot = bot; w.panel_top = top.gameObject; w.panel_tutorial = tutorialUi.gameObject; w.inside_panel = inside.gameObject;
+				w.panel_wool = wool.panel; w.all_progress = wool.bars; w.all_slider = wool.sliders;
+				w.all_sprite_stars = wool.stars; w.all_particles = wool.particles; w.all_stars = wool.flying;
+				w.prefab_wool = ball;
+				w.ground = B.Obj("wool_ground", m, 4f, Floor, 3f, active: false);
+				w.all_level = Enumerable.Range(0, 3).Select(i =>
+				{
+					GameObject level = B.Obj("wool_level_" + i, m, 2.5f + 1.5f * i, Floor, 4f, active: false);
+					for (int c = 0; c <= i + 1; c++)
+					{
+						GameObject can = B.Obj("tin_can", level.transform, 0.3f * c - 0.15f * i, 0.15f, 0f);
+						can.Box(0.2f, 0.3f, 0.2f);
+						can.Add<Rigidbody>();
+						can.Add<TinCanScript>();
+					}
+					level.Add<LevelWoolScript>();
+					return level;
+				}).ToArray();
+				w.label_nbr_wool = L("label_nbr_wool", wool.panel.transform);
+				w.label_nbr_gold = L("label_nbr_gold", wool.panel.transform);
+				w.panel_timer = woolTimer;
+				w.circle_timer = U<UISprite>("circle_timer", woolTimer.transform);
+				w.panelNoMoney = noMoney;
+				w.level_wool = L("level_wool", wool.panel.transform);
+				w.tweenAlphaLevel = Tw<TweenAlpha>(w.level_wool.gameObject, a => a.from = 0f);
+			});
+			bot.wool = B.Obj("wool_toys", m).Add<ActiveWoolScript>(a => a.all_items = new GameObject[0]);
+		}
+
+		// ---- the kitten ----
+
+		static void Kitten()
+		{
+			GameObject k = Runtime.Prefab(B.Obj("kitten", null, 0f, Floor, 0f, Body, "kitten"));
+			Transform t = k.transform;
+			k.Add<CharacterController>(c => { c.center = new Vector3(0f, 0.25f, 0f); c.radius = 0.2f; c.height = 0.5f; });
+			Animator animator = k.Add<Animator>();
+			k.Add<AudioSource>();
+			B.Obj("body", t, 0f, 0.25f, 0f, Body).Box(0.35f, 0.35f, 0.7f, true);
+			GameObject head = B.Obj("head", t, 0f, 0.45f, 0.35f, Body);
+			head.Box(0.25f, 0.25f, 0.25f, true);
+			LookAtScript look = head.Add<LookAtScript>(l => l.cam_transform = Camera.main.transform);
+			GameObject call = B.Obj("call", t, 0f, 0.3f, 0f, Call);
+			call.Box(0.7f, 0.7f, 1f, true);
+			GameObject paw = B.Obj("paw", t, 0.1f, 0.3f, 0.4f, Paw);
+			paw.Box(0.2f, 0.2f, 0.2f, true);
+			paw.Add<AudioSource>();
+			KittenControllerScript controller = k.Add<KittenControllerScript>();
+			HighFiveScript five = paw.Add<HighFiveScript>(h => { h.kitten_animator = animator; h.kitten_script = controller; h.prefab_gold = Gold(); });
+			controller.kittenCallTransform = call.transform;
+			controller.master_transform = new Vector3(4f, Floor, -3.5f);
+			controller.highFiveScript = five;
+			controller.finger = B.Obj("finger", paw.transform).transform;
+			controller.head_kitten = head.transform;
+			controller.nameHash = new[] { "idle", "walk", "run" };
+			controller.sleepParticles = Fx("sleep_particles", t);
+			controller.peeParticles = Fx("pee_particles", t);
+			controller.pooParticles = Fx("poo_particles", t);
+			k.Add<MoveHeadKittenScript>(m => m.all_lookat = new[] { look });
+			k.Add<KittenEmoteScript>(e => e.emotes = new[] { "mood", "hunger", "poop", "fur", "sleep" }.Select(n => B.Obj("emote_" + n, t, 0f, 0.9f, 0f, active: false)).ToArray());
+			k.Add<KittenStatsScript>();
+			k.Add<KittenCustomizeScript>(c =>
+			{
+				c.body = B.Obj("body_mesh", t).Add<SkinnedMeshRenderer>();
+				c.eyes = B.Obj("eyes_mesh", head.transform).Add<MeshRenderer>();
+				GameObject[] Items(string name) { return Enumerable.Range(0, 5).Select(i => B.Obj(name + i, head.transform, active: false)).ToArray(); }
+				c.new_stuff = Items("helmet"); c.new_jewel = Items("jewel"); c.new_neck = Items("neck"); c.new_glasses = Items("glasses"); c.new_eyes = Items("new_eyes"); c.stuff = Items("stuff");
+			});
+			generate = B.Obj("_GenerateKitten").Add<GenerateKittenScript>(g => { g.prefab_kitten = k; g.spriteKitten = U<UISprite>("head_kitten", top, -600f); });
+			kitten = controller;
+		}
+
+		/// <summary>The bag of coins a high five releases (HighFiveScript's prefab).</summary>
+		static GameObject Gold()
+		{
+			GameObject bag = Runtime.Prefab(B.Obj("bag_of_gold", null, 4f, Floor + 0.1f, -3.2f, active: false));
+			for (int i = 0; i < 5; i++)
+			{
+				GameObject coin = B.Obj("coin", bag.transform, 0.3f * i - 0.6f, 0f, 0.2f * (i % 2), Coin, "gold");
+				coin.Add<SphereCollider>(s => { s.radius = 0.12f; s.isTrigger = true; });
+				coin.Add<Gold3DScript>();
+			}
+			return bag;
+		}
+
+		// ---- daily tasks and achievements ----
+
+		static void Tasks()
+		{
+			GameObject taskPanel = Pan("Panel_tasks");
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject anim = U("anim_gold_" + (i + 1), taskPanel.transform, 200f, 75f - 75f * i);
+				anim.Add<UILabel>(l => l.text = "+10");
+				Slide(anim, 0f, 40f);
+				Tw<TweenAlpha>(anim, a => { a.from = 1f; a.to = 0f; });
+				anim.Add<GoldJumpTaskScript>();
+			}
+			GameObject task = Runtime.Prefab(U("task", null));
+			task.Add<TaskElementScript>(e =>
+			{
+				e.go = U("content", task.transform);
+				e.description = L("description", e.go.transform);
+				e.gold = L("gold", e.go.transform, "", 150f);
+				e.button = Btn("button_collect", task.transform, 250f, 0f, false);
+			});
+			B.Obj("_Task").Add<TaskScript>(s => { s.tweenScale = taskPanel.GetComponent<TweenScale>(); s.prefab_task = task; s.panel_task = U("tasks", taskPanel.transform); });
+			GameObject hfPanel = Pan("Panel_hf");
+			GameObject hf = Runtime.Prefab(U("hf", null));
+			hf.Add<OneHFScript>(o =>
+			{
+				o.description = L("description", hf.transform);
+				o.emerald = U("emerald", hf.transform, 150f);
+				o.emerald_label = L("emerald_label", o.emerald.transform);
+				o.valid = U("valid", hf.transform, 250f, 0f, false);
+				o.button_take = Btn("button_take", hf.transform, 250f, 0f, false);
+			});
+			B.Obj("_HF").Add<HFScript>(h =>
+			{
+				h.tween_panel = hfPanel.GetComponent<TweenScale>();
+				h.prefab_oneHF = hf;
+				h.parent_oneHF = U("hf_list", hfPanel.transform).transform;
+				h.reference_gift = Enumerable.Range(0, (int)HFScript.list_hf.new_cat + 1).Select(i => 5 + 5 * (i % 3)).ToArray();
+			});
+		}
+
+		// ---- first launch: the kitten pick and the guided steps ----
+
+		static void Tutorial()
+		{
+			GameObject[] kittens = Enumerable.Range(1, 3).Select(i =>
+			{
+				GameObject k = B.Obj("kitten_tuto_00" + i, null, 1.5f * i + 1f, Floor, 0f, Tuto, active: false);
+				k.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+				k.Box(0.6f, 0.6f, 0.9f).center = new Vector3(0f, 0.3f, 0f);
+				B.Obj("head", k.transform, 0f, 0.45f, 0.35f, Tuto);
+				return k;
+			}).ToArray();
+			GameObject select = U("Panel_select", ui, 0f, -250f);
+			GameObject bubble = Pan("bubble", tutorialUi, false);
+			bubble.transform.localPosition = new Vector3(0f, 150f, 0f);
+			GameObject completed = U("completed", tutorialUi, 0f, 500f);
+			arrow = U("arrow_tuto", tutorialUi, 0f, 0f, false);
+			bot.arrow_tuto = arrow;
+			GameObject medal = U("medal_name", ui, 0f, 0f, false);
+			B.Obj("_Tutorial").Add<TutorialScript>(s =>
+			{
+				s.all_kitten = kittens;
+				s.head_kitten = kittens.Select(k => k.transform.Find("head").gameObject).ToArray();
+				s.cameraFollowScript = follow;
+				s.text = L("label_select", select.transform, LanguageScript.get_string(21), 0f, 80f);
+				s.buttonSelect = new[] { Btn("button_valid_kitten", select.transform, -100f, 0f, false), Btn("button_other_kitten", select.transform, 100f, 0f, false) };
+				s.select_kitten_panel = select;
+				s.othersPanel = new[] { bot.gameObject };
+				s.generateKitten = generate;
+				s.myBubble = bubble;
+				s.label_bubble = L("label_bubble", bubble.transform);
+				s.tweenScaleBubble = bubble.GetComponent<TweenScale>();
+				s.tweenPositionBubble = Slide(bubble, 0f, -50f);
+				s.tweenCompleted = Slide(completed, 0f, -200f);
+				s.spriteInfo = U<UISprite>("sprite_info", bubble.transform, -200f);
+				s.tweenPanelBot = bot.transform.Find("button_toggle_bot").GetComponent<UIButton>();
+				s.medal_name = medal;
+				s.nameKitten = L("label_name_kitten", medal.transform);
+				s.unlock_laser = U("unlock_laser", tutorialUi, 0f, 0f, false);
+				s.button_learn = top.Find("button_learn").gameObject;
+				s.hf_button = top.Find("button_hf").gameObject;
+				s.button_yellow = Btn("button_ok", bubble.transform, 200f, -60f);
+				s.arrow_tuto = arrow.transform;
+				s.all_pos_arrow = Enumerable.Range(0, 12).Select(i => U("arrow_pos" + i, tutorialUi, 100f * (i % 6) - 250f, i < 6 ? -200f : 250f)).ToArray();
+				s.color_icon = Color.yellow;
+			});
 		}
 	}
 }

@@ -1,12 +1,68 @@
-// Part of the player: the "shop" scene, the old accessory shop (PanelShopScript).
+// Part of the player: the "shop", the old accessory shop (PanelShopScript): four categories of six items
+// worn one at a time (KittenCustomizeScript.save_stuff), paid in gold or emeralds.
 using UnityEngine;
+using S = Player.ShopNew;
 
 namespace Player
 {
 	public static class Shop
 	{
+		/// <summary>The item buttons' wiring, last_reference_and_price(reference, price, emeralds), by
+		/// category (references 0-5 necklaces, 6-11 hats (the buy_hat task), 12-17 glasses, 18-23 ears);
+		/// the first four of each are locked until a day (check_available), the 4th and 6th cost emeralds.</summary>
+		static readonly int[] Price = { 300, 450, 600, 15, 150, 20 };
+		static readonly string[] Categories = { "necklace", "hat", "glass", "ears" };
+
 		public static void Build()
 		{
+			Transform ui = S.Frame();
+			GameObject kitten = S.Kitten(null, 0f, -0.5f, 0f).gameObject;
+			GameObject shop = S.U("Panel_shop", ui);
+			Transform s = shop.transform;
+			GameObject[] panels = new GameObject[4];
+			for (int c = 0; c < 4; c++)
+			{
+				S.Btn("button_" + Categories[c], s, -580f, 200f - 100f * c);
+				panels[c] = S.U(Categories[c], s, 0f, -320f, c == 1);
+				for (int i = 0; i < 6; i++)
+				{
+					int reference = 6 * c + i;
+					GameObject item = S.Btn(Categories[c] + "_" + reference, panels[c].transform, 120f * i - 300f, 0f);
+					S.L("price", item.transform, Price[i].ToString());
+					item.Add<UISprite>(sp => sp.spriteName = i == 3 || i == 5 ? "gemmes" : "gold_piece");
+				}
+				S.Btn(Categories[c] + "_none", panels[c].transform, 420f, 0f);
+			}
+			S.Btn("button_home", s, -580f, 300f);
+			GameObject parentBuy = S.U("parent_buy", s, 0f, -220f);
+			GameObject priceAndBuy = S.U("price_and_buy", parentBuy.transform);
+			GameObject buy = S.Btn("button_buy", priceAndBuy.transform, 0f, 0f);
+			GameObject day = S.Btn("button_day", parentBuy.transform, 0f, 0f, false);
+			GameObject multiple = S.U("multiple_cat", s, 560f, 150f);
+			UISprite first = S.Btn("button_first_kitten", multiple.transform, 0f, 0f).Add<UISprite>();
+			UISprite second = S.Btn("button_second_kitten", multiple.transform, 0f, -100f).Add<UISprite>();
+			GameObject purchased = S.U("Panel_purchased", ui, 0f, 500f);
+			GameObject noMoney = S.Pan("Panel_no_money", ui);
+			ui.GetComponent<PanelManagerScript>().allTween = new[] { noMoney.GetComponent<TweenScale>() };
+			shop.Add<PanelShopScript>(p =>
+			{
+				p.necklace = panels[0]; p.hat = panels[1]; p.glass = panels[2]; p.ears = panels[3];
+				p.price_label = S.L("price_label", priceAndBuy.transform);
+				p.sprite_money = S.U("sprite_money", priceAndBuy.transform, -60f).Add<UISprite>();
+				p.price_and_buy = priceAndBuy;
+				p.button_buy = buy;
+				p.button_day = day;
+				p.label_day = S.L("label_day", day.transform);
+				p.parent_buy = parentBuy;
+				p.kitten_tween_pos = new[] { S.Slide(first.gameObject, -30f, 0f), S.Slide(second.gameObject, -30f, 0f) };
+				p.sprite_side = new[] { first, second };
+				p.multiple_cat = multiple;
+				p.kitten = kitten;
+				p.tweenPositionItemPurchasedPanel = S.Slide(purchased, 0f, -200f);
+				p.panelNoMoneyScale = noMoney.GetComponent<TweenScale>();
+				p.caisse_sound = new AudioClip { name = "caisse" };
+				p.fadingScript = S.Fading;
+			});
 		}
 	}
 }
