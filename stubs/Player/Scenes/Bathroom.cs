@@ -71,8 +71,7 @@ namespace Player
 				b.clip_shower = shower_sound;
 				b.fadingScript = fading;
 			});
-			// every field the bath uses is set above: Build.FillAll would also fill the null fields of the garden's
-			// survivors (e.g. a made-up _GameSettings.kitten_selected)
+			// every field the bath's scripts use is set above; the kitten's accessory slots stay empty (no item art)
 		}
 	}
 }

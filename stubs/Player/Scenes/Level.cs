@@ -15,7 +15,7 @@ namespace Player
 		const float Floor = -0.94f;
 		static readonly List<TweenScale> panels = new List<TweenScale>();
 		static Transform ui, top, inside, tutorialUi, starTarget;
-		static GameObject progress, arrow;
+		static GameObject progress;
 		static PanelBotScript bot;
 		static PanelNoMoneyScript noMoney;
 		static CameraFollowScript follow;
@@ -54,14 +54,9 @@ namespace Player
 
 		// ---- helpers ----
 
-		static GameObject U(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) { return B.Obj(name, parent, x, y, 0f, UI, null, active); }
-		static T U<T>(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) where T : Component { return U(name, parent, x, y, active).Add<T>(); }
-		static UILabel L(string name, Transform parent, string text = "", float x = 0f, float y = 0f)
-		{
-			UILabel l = B.Label(name, parent, text);
-			l.transform.localPosition = new Vector3(x, y, 0f);
-			return l;
-		}
+		static GameObject U(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) => B.Obj(name, parent, x, y, 0f, UI, null, active);
+		static T U<T>(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) where T : Component => U(name, parent, x, y, active).Add<T>();
+		static UILabel L(string name, Transform parent, string text = "", float x = 0f, float y = 0f) => U(name, parent, x, y).Add<UILabel>(l => l.text = text);
 		/// <summary>A button the player can touch: a collider on the interface layer.</summary>
 		static GameObject Btn(string name, Transform parent, float x, float y, bool active = true)
 		{
@@ -90,23 +85,11 @@ namespace Player
 			Vector3 p = go.transform.localPosition;
 			return Tw<TweenPosition>(go, t => { t.from = p; t.to = p + new Vector3(dx, dy, 0f); });
 		}
-		static T[] Many<T>(string name, Transform parent, int n, float dx = 60f, bool active = true) where T : Component
-		{
-			return Enumerable.Range(0, n).Select(i => U<T>(name + i, parent, i * dx, 0f, active)).ToArray();
-		}
-		static GameObject[] Objs(string name, Transform parent, int n, float dx = 60f, bool active = true)
-		{
-			return Many<Transform>(name, parent, n, dx, active).Select(t => t.gameObject).ToArray();
-		}
-		static T[] Art<T>(string name, int n) where T : UnityEngine.Object, new()
-		{
-			return Enumerable.Range(0, n).Select(i => new T { name = name + i }).ToArray();
-		}
-		static ParticleSystem Fx(string name, Transform parent, float x = 0f, float y = 0f, float z = 0f)
-		{
-			return B.Obj(name, parent, x, y, z, parent ? parent.gameObject.layer : 0).Add<ParticleSystem>();
-		}
-		static Color[] Colors(int n) { return new[] { new Color(0f, 1f, 0f), Color.yellow, new Color(1f, 0.5f, 0f), Color.red }.Take(n).ToArray(); }
+		static T[] Many<T>(string name, Transform parent, int n, float dx = 60f, bool active = true) where T : Component => Enumerable.Range(0, n).Select(i => U<T>(name + i, parent, i * dx, 0f, active)).ToArray();
+		static GameObject[] Objs(string name, Transform parent, int n, float dx = 60f, bool active = true) => Many<Transform>(name, parent, n, dx, active).Select(t => t.gameObject).ToArray();
+		static T[] Art<T>(string name, int n) where T : UnityEngine.Object, new() => Enumerable.Range(0, n).Select(i => new T { name = name + i }).ToArray();
+		static ParticleSystem Fx(string name, Transform parent, float x = 0f, float y = 0f, float z = 0f) => B.Obj(name, parent, x, y, z, parent ? parent.gameObject.layer : 0).Add<ParticleSystem>();
+		static Color[] Colors(int n) => new[] { new Color(0f, 1f, 0f), Color.yellow, new Color(1f, 0.5f, 0f), Color.red }.Take(n).ToArray();
 
 		/// <summary>Gives each still empty widget or tween field of the scene's scripts a child of its
 		/// own, so FillAll does not wire them all to the same label or tween.</summary>
@@ -130,8 +113,8 @@ namespace Player
 
 		static void Cameras()
 		{
-			GameObject cam = B.Obj("Main Camera", null, 4f, 2.5f, -7f, tag: "MainCamera");
-			cam.transform.LookAt(new Vector3(4f, Floor, 3f));
+			GameObject cam = B.Obj("Main Camera", null, 4f, 3f, -10f, tag: "MainCamera");
+			cam.transform.LookAt(new Vector3(4f, Floor, 2f));
 			cam.Add<Camera>();
 			follow = cam.Add<CameraFollowScript>();
 			GameObject text = B.Obj("gold_text", null, 4f, 0f, -4f, active: false);
@@ -172,7 +155,6 @@ namespace Player
 			Btn("button_potion", top, 280f, 0f);
 			Btn("button_gift", top, 180f, 0f).Add<Gift>(g => g.panel = U("Panel_gift", ui, 0f, 0f, false).Add<GiftPanel>().gameObject);
 			Btn("button_learn", top, 80f, 0f);
-			L("label_promo_time", top, "", 0f, -60f);
 		}
 
 		static void BottomBar()
@@ -210,7 +192,6 @@ namespace Player
 				i.buttonScale = Tw<TweenScale>(info, t => { t.from = Vector3.one; t.to = Vector3.one * 1.2f; });
 				i.labelFieldSecond = L("label_field", field.transform);
 				i.fieldgo = field;
-				i.label_name = L("label_name", progress.transform, "", 0f, 100f);
 			});
 			GameObject empty = Pan("Panel_empty");
 			bot = panel.Add<PanelBotScript>(b =>
@@ -219,7 +200,6 @@ namespace Player
 				b.nbrEatLabel = eat; b.nbrPoopLabel = poop; b.nbrWoolLabel = wool; b.nbrLaserLabel = laser;
 				b.labelEmpty = L("label_empty", empty.transform);
 				b.tweenScaleEmpty = empty.GetComponent<TweenScale>();
-				b.label_nbr_kitten = L("label_nbr_kitten", p, "", 560f, -220f);
 				b.button_settings = top.Find("button_settings").gameObject;
 				b.count_stars = starTarget.GetComponent<CountStarsScript>();
 				b.all_progress = progress;
@@ -248,9 +228,9 @@ namespace Player
 			GameObject lockPanel = Pan("Panel_lock");
 			lockPanel.Add<PanelLockScript>(l => { l.tweenScale = lockPanel.GetComponent<TweenScale>(); l.label_day = L("label_lock_day", lockPanel.transform); });
 			GameObject settings = Pan("Panel_settings");
-			settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = U("sprite_muted", settings.transform, 0f, 0f, false); s.label_promo = L("label_promo", settings.transform); });
+			settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = U("sprite_muted", settings.transform, 0f, 0f, false); });
 			GameObject promo = Pan("Panel_promo");
-			promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = top.Find("label_promo_time").GetComponent<UILabel>(); s.labelTimePanel = L("label_promo_panel", promo.transform); s.price = L("label_price", promo.transform); });
+			promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = L("label_promo_time", top, "", 0f, -60f); });
 			GameObject kub = Pan("Panel_fightkub");
 			kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
 			Pan("Panel_shop").Add<PanelButtonScript>(b => b.panelManager = manager);
@@ -266,7 +246,6 @@ namespace Player
 				n.tweenScalePanelRate = Pan("Panel_rate").GetComponent<TweenScale>();
 				n.mid_go = Objs("mid", newDay.transform, 2, 100f);
 				n.label_gold = L("new_day_gold", newDay.transform);
-				n.label_day = L("new_day_label", newDay.transform);
 				n.tiger_alpha = tiger.GetComponent<TweenScale>();
 			});
 			GameObject map = U("Panel_map", ui);
@@ -305,22 +284,18 @@ namespace Player
 			GameObject sleep = Pan("Panel_sleep"), price = Pan("Panel_price"), facebook = Pan("Panel_facebook");
 			PanelSleepScript sleepScript = sleep.Add<PanelSleepScript>(s =>
 			{
-				s.labelTime = L("label_time", sleep.transform);
 				s.TweenScalePanelWakeUpFacebook = facebook.GetComponent<TweenScale>();
-				s.labelFacebook = L("label_facebook", facebook.transform);
 				s.notifDream = new[] { Btn("dream_run", sleep.transform, -100f, -100f), Btn("dream_jump", sleep.transform, 100f, -100f) };
 			});
 			bot.panel_sleep = sleepScript;
 			sleepScript.panelShowPrice = price.Add<PanelShowPriceScript>(s =>
 			{
 				s.panelSleep = sleepScript;
-				s.text = L("label_price_text", price.transform);
-				s.price = L("label_price_value", price.transform);
 				s.buttonBuy = Btn("button_buy", price.transform, -80f, -40f);
 				s.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 			});
 			GameObject notif = U("notif_dream", top, -20f, 30f);
-			notif.Add<NotifDreamScript>(n => { n.notif = U("notif_dream_badge", notif.transform, 0f, 0f, false); n.label = L("notif_dream_count", n.notif.transform); });
+			notif.Add<NotifDreamScript>(n => n.notif = U("notif_dream_badge", notif.transform, 0f, 0f, false));
 		}
 
 		// ---- the garden ----
@@ -331,7 +306,6 @@ namespace Player
 			Transform g = garden.transform;
 			B.Obj("garden_ground", g, 4f, Floor - 500f, 3f, Ground).Box(60f, 1000f, 60f);
 			B.Obj("laser_floor", g, 4f, Floor, 3f, LaserFloor).Box(60f, 0.01f, 60f, true);
-			B.Obj("throw_plane", g, 4f, Floor, 3f, Throw).Box(60f, 0.01f, 60f, true);
 			B.Obj("bed", g, 2.1f, Floor, 8.5f);
 			B.Obj("griffoir", g, 6.38f, Floor, 9.8f);
 			B.Obj("mirror", g, 10.3f, Floor, 1f);
@@ -347,7 +321,16 @@ namespace Player
 
 		// ---- mini games ----
 
-		class Kit { public GameObject panel; public UISlider[] sliders; public UISprite[] stars; public ParticleSystem[] particles; public StarsScript[] flying; public GameObject[] bars { get { return sliders.Select(s => s.gameObject).ToArray(); } } }
+		class Kit
+		{
+			public GameObject panel, timer;
+			public UISlider[] sliders;
+			public UISprite[] stars;
+			public ParticleSystem[] particles;
+			public StarsScript[] flying;
+			public UILabel gold, level;
+			public GameObject[] bars => sliders.Select(s => s.gameObject).ToArray();
+		}
 
 		static Kit Game(string name)
 		{
@@ -355,6 +338,9 @@ namespace Player
 			Transform p = k.panel.transform;
 			Btn("button_back_" + name, p, -580f, 300f);
 			k.sliders = Many<UISlider>(name + "_bar", p, 3, 0f, false);
+			k.timer = U("panel_timer", p, 0f, 0f, false);
+			k.gold = L(name + "_gold", p, "0", 500f, 300f);
+			k.level = L(name + "_level", p, "", 0f, 300f);
 			k.stars = Many<UISprite>(name + "_star", p, 3);
 			foreach (UISprite s in k.stars) s.spriteName = "star_empty";
 			k.particles = k.stars.Select(s => Fx("particles", s.transform)).ToArray();
@@ -368,6 +354,25 @@ namespace Player
 			return k;
 		}
 
+		/// <summary>A mini game's script with the fields all of them share: the bars it hides, its panel, bars and stars.</summary>
+		static T Wire<T>(GameObject go, Kit k, Action<T> set) where T : MonoBehaviour
+		{
+			T s = go.Add<T>();
+			Dictionary<string, object> v = new Dictionary<string, object>
+			{
+				["panel_bot"] = bot, ["panel_top"] = top.gameObject, ["panel_tutorial"] = tutorialUi.gameObject, ["inside_panel"] = inside.gameObject, ["panelNoMoney"] = noMoney,
+				["panel_foodgame"] = k.panel, ["panel_poopgame"] = k.panel, ["panel_laser"] = k.panel, ["panel_griffoir"] = k.panel, ["panel_wool"] = k.panel,
+				["progress_bar"] = k.bars[0], ["mySlider"] = k.sliders[0], ["all_progress_bar"] = k.bars, ["all_progress"] = k.bars, ["all_slider"] = k.sliders,
+				["all_sprite_stars"] = k.stars, ["all_particles"] = k.particles, ["all_stars"] = k.flying, ["panel_timer"] = k.timer, ["circle_timer"] = k.timer.Add<UISprite>(),
+				["label_gold"] = k.gold, ["gold_label"] = k.gold, ["label_nbr_gold"] = k.gold, ["level_quille"] = k.level, ["level_wool"] = k.level,
+				["tweenLevel"] = Tw<TweenAlpha>(k.level.gameObject, a => a.from = 0f), ["tweenAlphaLevel"] = k.level.GetComponent<TweenAlpha>(),
+			};
+			foreach (FieldInfo f in typeof(T).GetFields())
+				if (v.TryGetValue(f.Name, out object o)) f.SetValue(s, o);
+			set(s);
+			return s;
+		}
+
 		static void MiniGames(Transform garden)
 		{
 			tutorialUi = U("tutorial_ui", ui).transform;
@@ -379,18 +384,15 @@ namespace Player
 			GameObject bar = progress;
 
 			Kit food = Game("panel_food");
-			root.Add<FoodGameScript>(f =>
+			B.Obj("throw_plane", m, 9.6f, Floor, -4.9f, Throw).Box(20f, 0.01f, 20f, true).transform.rotation = Quaternion.Euler(-45f, 0f, 0f);
+			Wire<FoodGameScript>(root, food, f =>
 			{
-				f.panel_bot = bot; f.panel_top = top.gameObject; f.panel_tutorial = tutorialUi.gameObject; f.inside_panel = inside.gameObject;
-				f.panel_foodgame = food.panel; f.progress_bar = food.bars[0]; f.mySlider = food.sliders[0];
-				f.all_sprite_stars = food.stars; f.all_particles = food.particles; f.all_stars = food.flying;
-				f.label_croquette = L("label_croquette", food.panel.transform);
 				f.all_croquette = Enumerable.Range(0, 6).Select(i =>
 				{
-					GameObject c = B.Obj("croquette", m, 7.5f + 0.3f * i, Floor + 0.3f, -3.5f, Kibble, "croquette", false);
+					GameObject c = B.Obj("croquette", m, 10.2f, Floor + 0.15f, -5.5f, Kibble, "croquette", false);
 					c.Add<SphereCollider>(s => s.radius = 0.1f);
-					c.Add<Rigidbody>(r => r.isKinematic = true);
-					Tw<TweenPosition>(c, t => t.from = t.to = c.transform.localPosition);
+					c.Add<Rigidbody>(r => { r.isKinematic = true; r.mass = 0.5f; });
+					Tw<TweenPosition>(c, t => { t.from = c.transform.localPosition; t.to = new Vector3(9.6f, Floor + 0.15f, -4.9f); t.duration = 0.5f; });
 					c.Add<CroquetteScript>(s => { s.typeOfCroquette = (CroquetteScript.kind)(i % 4); s.all_croquettes = Enumerable.Range(0, 4).Select(j => B.Obj("shape" + j, c.transform, layer: Kibble, active: false)).ToArray(); });
 					return c;
 				}).ToArray();
@@ -398,38 +400,26 @@ namespace Player
 
 			Kit poop = Game("panel_poop");
 			GameObject tap = Btn("button_tap", poop.panel.transform, 0f, -91f, false);
-			B.Obj("Poop_game", m).Add<PoopGameScript>(p =>
+			Wire<PoopGameScript>(B.Obj("Poop_game", m), poop, p =>
 			{
-				p.panel_bot = bot; p.panel_top = top.gameObject; p.panel_tutorial = tutorialUi.gameObject; p.inside_panel = inside.gameObject;
-				p.panel_poopgame = poop.panel; p.all_progress_bar = poop.bars; p.all_slider = poop.sliders;
-				p.all_sprite_stars = poop.stars; p.all_particles = poop.particles; p.all_stars = poop.flying;
 				p.button_tap = tap; p.tap_button = tap.transform;
 				p.all_poop = Enumerable.Range(0, 3).Select(i => B.Obj("poop" + i, garden.Find("litter"), active: false)).ToArray();
 			});
 
 			Kit laser = Game("panel_laser");
-			GameObject laserGo = B.Obj("laser", m, 4f, 0.4f, -6f);
+			GameObject laserGo = B.Obj("laser", m, 3f, 0.4f, -8.8f);
+			laserGo.transform.LookAt(new Vector3(4f, Floor, 2f));
 			laserGo.Add<LineRenderer>();
 			GameObject quille = Runtime.Prefab(B.Obj("quille", m, tag: "quille"));
 			quille.Box(0.25f, 0.8f, 0.25f);
 			quille.Add<Rigidbody>();
 			quille.Add<AudioSource>();
 			quille.Add<QuilleScript>(q => { q.tap = Art<AudioClip>("tap", 3); q.shadow = B.Obj("shadow", quille.transform); q.exclamation = B.Obj("exclamation", quille.transform); });
-			GameObject timer = U("panel_timer", laser.panel.transform, 0f, 0f, false);
-			LaserGameScript laserGame = B.Obj("Laser_game", m).Add<LaserGameScript>(l =>
+			LaserGameScript laserGame = Wire<LaserGameScript>(B.Obj("Laser_game", m), laser, l =>
 			{
-				l.panel_bot = bot; l.panel_top = top.gameObject; l.panel_tutorial = tutorialUi.gameObject; l.inside_panel = inside.gameObject;
-				l.panel_laser = laser.panel; l.all_progress_bar = laser.bars; l.all_slider = laser.sliders;
-				l.all_sprite_stars = laser.stars; l.all_particles = laser.particles; l.all_stars = laser.flying;
 				l.prefab_quille = quille;
-				l.label_gold = L("laser_gold", laser.panel.transform, "0");
 				l.particle_touch = Fx("particle_touch", m);
 				l.clock = L("clock", laser.panel.transform).gameObject.Add<ClockScript>(c => c.label_color = Colors(3));
-				l.panel_timer = timer;
-				l.circle_timer = U<UISprite>("circle_timer", timer.transform);
-				l.panelNoMoney = noMoney;
-				l.level_quille = L("level_quille", laser.panel.transform);
-				l.tweenLevel = Tw<TweenAlpha>(l.level_quille.gameObject, a => a.from = 0f);
 			});
 			bot.laser = laserGo.Add<LaserScript>(l =>
 			{
@@ -448,11 +438,8 @@ namespace Player
 			Transform area = U("game_area", griffoir.panel.transform).transform;
 			GameObject dot = Runtime.Prefab(U("dot", area, 0f, 0f, false));
 			dot.Add<DotScript>(d => { d.sprite = dot.Add<UISprite>(); d.all_color = Colors(3); });
-			B.Obj("Griffoir_game", m).Add<GriffoirGameScript>(gr =>
+			Wire<GriffoirGameScript>(B.Obj("Griffoir_game", m), griffoir, gr =>
 			{
-				gr.panel_bot = bot; gr.panel_top = top.gameObject; gr.panel_tutorial = tutorialUi.gameObject; gr.inside_panel = inside.gameObject;
-				gr.panel_griffoir = griffoir.panel; gr.progress_bar = griffoir.bars[0]; gr.mySlider = griffoir.sliders[0];
-				gr.all_sprite_stars = griffoir.stars; gr.all_particles = griffoir.particles; gr.all_stars = griffoir.flying;
 				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => Btn(b, griffoir.panel.transform, 100f * i - 100f, -200f)).ToArray();
 				gr.all_button = buttons.Select(b => b.transform).ToArray();
 				gr.all_tween_color = buttons.Select(b => Tw<TweenColor>(b)).ToArray();
@@ -461,20 +448,15 @@ namespace Player
 				gr.all_small_explode = buttons.Select(b => Fx("small_explode", b.transform)).ToArray();
 				gr.all_big_explode = buttons.Select(b => Fx("big_explode", b.transform)).ToArray();
 				gr.all_heart = Many<UISprite>("heart", griffoir.panel.transform, 3);
-				gr.gold_label = L("griffoir_gold", griffoir.panel.transform, "0");
 			});
 
 			Kit wool = Game("panel_wool");
-			GameObject ball = Runtime.Prefab(B.Obj("wool_ball", m, 4f, Floor + 0.15f, -3f, tag: "wool"));
+			GameObject ball = Runtime.Prefab(B.Obj("wool_ball", m, 4f, Floor + 0.2f, -3f, tag: "wool"));
 			ball.Add<SphereCollider>(s => s.radius = 0.15f);
 			ball.Add<Rigidbody>(r => r.isKinematic = true);
 			ball.Add<BallScript>();
-			GameObject woolTimer = U("panel_timer", wool.panel.transform, 0f, 0f, false);
-			B.Obj("Wool_game", m).Add<WoolGameScript>(w =>
+			Wire<WoolGameScript>(B.Obj("Wool_game", m), wool, w =>
 			{
-				w.panel_bot = bot; w.panel_top = top.gameObject; w.panel_tutorial = tutorialUi.gameObject; w.inside_panel = inside.gameObject;
-				w.panel_wool = wool.panel; w.all_progress = wool.bars; w.all_slider = wool.sliders;
-				w.all_sprite_stars = wool.stars; w.all_particles = wool.particles; w.all_stars = wool.flying;
 				w.prefab_wool = ball;
 				w.ground = B.Obj("wool_ground", m, 4f, Floor, 3f, active: false);
 				w.all_level = Enumerable.Range(0, 3).Select(i =>
@@ -482,7 +464,7 @@ namespace Player
 					GameObject level = B.Obj("wool_level_" + i, m, 2.5f + 1.5f * i, Floor, 4f, active: false);
 					for (int c = 0; c <= i + 1; c++)
 					{
-						GameObject can = B.Obj("tin_can", level.transform, 0.3f * c - 0.15f * i, 0.15f, 0f);
+						GameObject can = B.Obj("tin_can", level.transform, 0.3f * c - 0.15f * i, 0.16f, 0f);
 						can.Box(0.2f, 0.3f, 0.2f);
 						can.Add<Rigidbody>();
 						can.Add<TinCanScript>();
@@ -490,13 +472,6 @@ namespace Player
 					level.Add<LevelWoolScript>();
 					return level;
 				}).ToArray();
-				w.label_nbr_wool = L("label_nbr_wool", wool.panel.transform);
-				w.label_nbr_gold = L("label_nbr_gold", wool.panel.transform);
-				w.panel_timer = woolTimer;
-				w.circle_timer = U<UISprite>("circle_timer", woolTimer.transform);
-				w.panelNoMoney = noMoney;
-				w.level_wool = L("level_wool", wool.panel.transform);
-				w.tweenAlphaLevel = Tw<TweenAlpha>(w.level_wool.gameObject, a => a.from = 0f);
 			});
 			bot.wool = B.Obj("wool_toys", m).Add<ActiveWoolScript>(a => a.all_items = new GameObject[0]);
 		}
@@ -574,8 +549,6 @@ namespace Player
 			task.Add<TaskElementScript>(e =>
 			{
 				e.go = U("content", task.transform);
-				e.description = L("description", e.go.transform);
-				e.gold = L("gold", e.go.transform, "", 150f);
 				e.button = Btn("button_collect", task.transform, 250f, 0f, false);
 			});
 			B.Obj("_Task").Add<TaskScript>(s => { s.tweenScale = taskPanel.GetComponent<TweenScale>(); s.prefab_task = task; s.panel_task = U("tasks", taskPanel.transform); });
@@ -583,7 +556,6 @@ namespace Player
 			GameObject hf = Runtime.Prefab(U("hf", null));
 			hf.Add<OneHFScript>(o =>
 			{
-				o.description = L("description", hf.transform);
 				o.emerald = U("emerald", hf.transform, 150f);
 				o.emerald_label = L("emerald_label", o.emerald.transform);
 				o.valid = U("valid", hf.transform, 250f, 0f, false);
@@ -614,7 +586,7 @@ namespace Player
 			GameObject bubble = Pan("bubble", tutorialUi, false);
 			bubble.transform.localPosition = new Vector3(0f, 150f, 0f);
 			GameObject completed = U("completed", tutorialUi, 0f, 500f);
-			arrow = U("arrow_tuto", tutorialUi, 0f, 0f, false);
+			GameObject arrow = U("arrow_tuto", tutorialUi, 0f, 0f, false);
 			bot.arrow_tuto = arrow;
 			GameObject medal = U("medal_name", ui, 0f, 0f, false);
 			B.Obj("_Tutorial").Add<TutorialScript>(s =>
@@ -632,7 +604,6 @@ namespace Player
 				s.tweenScaleBubble = bubble.GetComponent<TweenScale>();
 				s.tweenPositionBubble = Slide(bubble, 0f, -50f);
 				s.tweenCompleted = Slide(completed, 0f, -200f);
-				s.spriteInfo = U<UISprite>("sprite_info", bubble.transform, -200f);
 				s.tweenPanelBot = bot.transform.Find("button_toggle_bot").GetComponent<UIButton>();
 				s.medal_name = medal;
 				s.nameKitten = L("label_name_kitten", medal.transform);

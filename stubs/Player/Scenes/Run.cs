@@ -32,6 +32,7 @@ namespace Player
 			kitten.Add<Animator>();
 			kitten.Add<CharacterController>(c => { c.height = 1f; c.radius = 0.4f; });
 			kitten.Add<KittenCustomizeScript>();
+			// inspector values: a lane change eased in ~0.2 s, a jump 2.5 high for 1 s (the coin arcs' shape)
 			RunKittenScript run_kitten = kitten.Add<RunKittenScript>(k => { k.speed = 10f; k.jump_speed = 10f; k.gravity = 20f; k.run_camera = run_camera; k.run_finger = finger; k.fadingScript = fading; });
 			finger.kitten = run_kitten;
 			// a trigger of the kitten's own, without a rigidbody: it meets nothing (as in Unity)
@@ -104,13 +105,19 @@ namespace Player
 			});
 		}
 
-		/// <summary>The scene's own _GameSettings (a duplicate destroys itself when the garden's survives);
-		/// made first so it wakes first, given its component after FillAll, which must not fill kitten_selected.</summary>
+		/// <summary>The scene's own _GameSettings, the garden's prefab (values as in Level.cs): a duplicate destroys
+		/// itself when the garden's survives, else it is the one kept. Made first so it wakes first; given its
+		/// component after FillAll, which must not fill kitten_selected.</summary>
 		public static void Settings(GameObject gs)
 		{
-			Material[] body = new Material[10], eyes = new Material[10];
-			for (int i = 0; i < 10; i++) { body[i] = new Material(); eyes[i] = new Material(); }
-			gs.Add<GameSettingsScript>(s => { s.cat_body_material = body; s.cat_eyes_material = eyes; });
+			Material[] body = new Material[7], eyes = new Material[7];
+			for (int i = 0; i < 7; i++) { body[i] = new Material { name = "body" + i }; eyes[i] = new Material { name = "eyes" + i }; }
+			gs.Add<GameSettingsScript>(s =>
+			{
+				s.cat_body_material = body;
+				s.cat_eyes_material = eyes;
+				s.powerItems = new[] { 1, 2, 3, 1, 2, 3, 1, 2, 3, 1, 1, 1, 2, 3, 2, 3, 3, 1, 2, 3, 1, 2, 3, 3 };
+			});
 		}
 	}
 }
