@@ -48,9 +48,10 @@ namespace Player
 			return Obj(name, parent, layer: UI).Add<UILabel>(l => l.text = text);
 		}
 
-		/// <summary>Fills each null public field of the scene's components that holds an object: a game
-		/// component of that type already in the scene, else a new child named after the field carrying it
-		/// (blank art for clips, materials and textures); arrays get one element.</summary>
+		/// <summary>Fills each null public field of the loaded scene's components that holds an object: a game
+		/// component of that type already there (not a widget or tween: each field has its own), else a new
+		/// child named after the field carrying it (blank art for clips, materials and textures); arrays get
+		/// one element.</summary>
 		public static void FillAll()
 		{
 			List<Component> all = Runtime.AllObjects.SelectMany(g => g.GetComponents<Component>()).ToList();
@@ -69,7 +70,8 @@ namespace Player
 
 		static UnityEngine.Object Make(Component owner, string field, Type t, List<Component> all)
 		{
-			if (typeof(Component).IsAssignableFrom(t) && t.Assembly.GetName().Name == "Game")
+			bool widget = typeof(UIWidget).IsAssignableFrom(t) || typeof(UIWidgetContainer).IsAssignableFrom(t) || typeof(UITweener).IsAssignableFrom(t);
+			if (typeof(Component).IsAssignableFrom(t) && t.Assembly.GetName().Name == "Game" && !widget)
 			{
 				Component found = all.FirstOrDefault(t.IsInstanceOfType);
 				if (found != null) return found;
@@ -77,7 +79,11 @@ namespace Player
 			if (t == typeof(GameObject)) return Obj(field, owner.transform, layer: owner.gameObject.layer);
 			if (t == typeof(Transform)) return Obj(field, owner.transform, layer: owner.gameObject.layer).transform;
 			if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
-				return Obj(field, owner.transform, layer: owner.gameObject.layer).AddComponent(t);
+			{
+				Component c = Obj(field, owner.transform, layer: owner.gameObject.layer).AddComponent(t);
+				if (c is UITweener tween) tween.enabled = false;
+				return c;
+			}
 			if (!t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
 			{
 				UnityEngine.Object art = (UnityEngine.Object)Activator.CreateInstance(t);

@@ -25,12 +25,14 @@ namespace Player
 			{
 				switch (w[0])
 				{
-					case "click": return Click(Need(w[1]), w[2], w.Skip(3).ToArray());
-					case "tap": return w.Length > 2 ? Tap(new Vector3(F(w[1]), F(w[2]), 0f)) : Tap(ScreenPoint(Need(w[1])));
-					case "drag": return Drag(ScreenPoint(Need(w[1])), F(w[2]), F(w[3]));
+					case "click":
+						GameObject target = Lead(w, out int at);
+						return Click(target, w[at], w.Skip(at + 1).ToArray());
+					case "tap": return w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, Inv, out float x) ? Tap(new Vector3(x, F(w[2]), 0f)) : Tap(ScreenPoint(Need(Rest(w, 1))));
+					case "drag": return Drag(ScreenPoint(Need(string.Join(" ", w.Skip(1).Take(w.Length - 3)))), F(w[w.Length - 2]), F(w[w.Length - 1]));
 					case "type":
-						UILabel label = Need(w[1]).GetComponentInChildren<UILabel>(true);
-						label.text = Rest(w, 2);
+						UILabel label = Lead(w, out int from).GetComponentInChildren<UILabel>(true);
+						label.text = Rest(w, from);
 						return "typed " + label.text;
 					case "key":
 						Input.Feed(w[1], true); Runtime.Frame();
@@ -69,6 +71,17 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>The object named by the longest run of words after the command.</summary>
+		static GameObject Lead(string[] w, out int next)
+		{
+			for (next = w.Length - 1; next > 1; next--)
+			{
+				string name = string.Join(" ", w.Skip(1).Take(next - 1));
+				if (GameObject.Find(name) != null) return Need(name);
+			}
+			return Need(w[1]);
+		}
+
 		static string Path(GameObject g)
 		{
 			return g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
@@ -82,7 +95,9 @@ namespace Player
 				MethodInfo mi = m.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
 				if (mi == null) continue;
 				object[] values = mi.GetParameters().Select((p, i) => Arg(args[i], p.ParameterType)).ToArray();
-				object r = mi.Invoke(m, values);
+				object r;
+				try { r = mi.Invoke(m, values); }
+				catch (TargetInvocationException x) { Debug.LogError(x.InnerException.GetType().Name + ": " + x.InnerException.Message); Runtime.Frame(); return "clicked " + go.name + "." + method + ": " + x.InnerException.GetType().Name; }
 				if (r is IEnumerator e) m.StartCoroutine(e);
 				Runtime.Frame();
 				return "clicked " + go.name + "." + method + (r is IEnumerator || r == null ? "" : " = " + r);

@@ -174,21 +174,29 @@ namespace UnityEngine
 			Vector3 start = transform.position;
 			CollisionFlags flags = CollisionFlags.None;
 			List<Collider> hits = new List<Collider>();
-			transform.position = start + new Vector3(motion.x, 0f, motion.z);
-			Collider block = Physics.Solid(this);
-			if (block != null) { transform.position = start; flags |= CollisionFlags.Sides; hits.Add(block); }
-			Vector3 p = transform.position;
-			transform.position = p + new Vector3(0f, motion.y, 0f);
-			block = Physics.Solid(this);
-			if (block != null)
+			foreach (Vector3 side in new[] { new Vector3(motion.x, 0f, motion.z), new Vector3(motion.x, 0f, 0f), new Vector3(0f, 0f, motion.z) })
+			{
+				transform.position = start + side;
+				Collider block = Physics.Solid(this);
+				if (block == null) break;
+				transform.position = start;
+				flags |= CollisionFlags.Sides;
+				if (!hits.Contains(block)) hits.Add(block);
+			}
+			Bounds from = bounds;
+			transform.position += new Vector3(0f, motion.y, 0f);
+			Bounds to = bounds, swept = new Bounds { min = Vector3.Min(from.min, to.min), max = Vector3.Max(from.max, to.max) };
+			Collider stop = Physics.All().Where(c => c != this && !c.isTrigger && c.transform.root != transform.root && c.bounds.Intersects(swept) && (motion.y <= 0f ? c.bounds.max.y <= from.center.y : c.bounds.min.y >= from.center.y))
+				.OrderBy(c => motion.y <= 0f ? -c.bounds.max.y : c.bounds.min.y).FirstOrDefault();
+			if (stop != null)
 			{
 				if (motion.y <= 0f)
 				{
 					flags |= CollisionFlags.Below;
-					transform.position += new Vector3(0f, block.bounds.max.y - bounds.min.y, 0f);
+					transform.position += new Vector3(0f, stop.bounds.max.y - to.min.y, 0f);
 				}
-				else { transform.position = p; flags |= CollisionFlags.Above; }
-				if (!hits.Contains(block)) hits.Add(block);
+				else { transform.position -= new Vector3(0f, motion.y, 0f); flags |= CollisionFlags.Above; }
+				if (!hits.Contains(stop)) hits.Add(stop);
 			}
 			isGrounded = (flags & CollisionFlags.Below) != 0;
 			collisionFlags = flags;
@@ -238,12 +246,11 @@ namespace UnityEngine
 		static bool Own(Collider a, Collider b) { return a.transform.root == b.transform.root && (a.attachedRigidbody == b.attachedRigidbody || a is CharacterController || b is CharacterController); }
 
 		/// <summary>The first solid collider that the given one overlaps, not of its own body.</summary>
-		internal static Collider Solid(Collider mover)
+		internal static Collider Solid(Collider mover, ICollection<Collider> ignore = null) { return Solids(mover).FirstOrDefault(c => ignore == null || !ignore.Contains(c)); }
+		static IEnumerable<Collider> Solids(Collider mover)
 		{
 			Bounds b = mover.bounds;
-			foreach (Collider c in All())
-				if (c != mover && !c.isTrigger && !Own(mover, c) && c.bounds.Intersects(b)) return c;
-			return null;
+			return All().Where(c => c != mover && !c.isTrigger && !Own(mover, c) && c.bounds.Intersects(b));
 		}
 
 		internal static void Step(float dt)
@@ -259,19 +266,21 @@ namespace UnityEngine
 					body.angularVelocity *= Mathf.Clamp01(1f - body.angularDrag * dt);
 				}
 				Vector3 start = body.transform.position, motion = body.velocity * dt;
-				body.transform.position = start + motion;
 				Collider[] own = body.GetComponentsInChildren<Collider>().Where(c => c.enabled && !c.isTrigger).ToArray();
-				if (own.Any(c => Solid(c) != null))
+				HashSet<Collider> already = new HashSet<Collider>(own.SelectMany(Solids));
+				Func<Collider, Collider> solid = c => Solid(c, already);
+				body.transform.position = start + motion;
+				if (own.Any(c => solid(c) != null))
 				{
 					float lo = 0f, hi = 1f;
 					for (int i = 0; i < 8; i++)
 					{
 						float mid = (lo + hi) / 2f;
 						body.transform.position = start + motion * mid;
-						if (own.Any(c => Solid(c) != null)) hi = mid; else lo = mid;
+						if (own.Any(c => solid(c) != null)) hi = mid; else lo = mid;
 					}
 					body.transform.position = start + motion * lo;
-					Collider other = own.Select(c => { body.transform.position = start + motion * hi; Collider s = Solid(c); body.transform.position = start + motion * lo; return s; }).FirstOrDefault(s => s != null);
+					Collider other = own.Select(c => { body.transform.position = start + motion * hi; Collider s = solid(c); body.transform.position = start + motion * lo; return s; }).FirstOrDefault(s => s != null);
 					Rigidbody ob = other == null ? null : other.attachedRigidbody;
 					if (ob != null && !ob.isKinematic) ob.velocity += body.velocity * (body.mass / (body.mass + ob.mass));
 					body.velocity = Vector3.zero;

@@ -26,6 +26,7 @@ namespace Player
 		public static void Build()
 		{
 			panels.Clear();
+			// Roots wake in creation order: the settings first, the kittens' generator before _Tutorial hides the bottom bar.
 			GameSettingsScript settings = B.Obj("_GameSettings").Add<GameSettingsScript>(g =>
 			{
 				g.cat_body_material = Art<Material>("body", 7);
@@ -43,8 +44,8 @@ namespace Player
 			Tasks();
 			Tutorial();
 			ui.GetComponent<PanelManagerScript>().allTween = panels.ToArray();
-			OwnWidgets();
 			B.FillAll();
+			// Empty in a new scene: FillAll would point them at the kitten prefab or at a stray child.
 			settings.kitten_selected = null;
 			UnityEngine.Object.FindObjectOfType<PanelPotionScript>().kitten_selected = null;
 			progress.GetComponent<PanelInfoScript>().stats = null;
@@ -91,24 +92,6 @@ namespace Player
 		static ParticleSystem Fx(string name, Transform parent, float x = 0f, float y = 0f, float z = 0f) => B.Obj(name, parent, x, y, z, parent ? parent.gameObject.layer : 0).Add<ParticleSystem>();
 		static Color[] Colors(int n) => new[] { new Color(0f, 1f, 0f), Color.yellow, new Color(1f, 0.5f, 0f), Color.red }.Take(n).ToArray();
 
-		/// <summary>Gives each still empty widget or tween field of the scene's scripts a child of its
-		/// own, so FillAll does not wire them all to the same label or tween.</summary>
-		static void OwnWidgets()
-		{
-			foreach (MonoBehaviour c in Runtime.AllObjects.SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(c => c.GetType().Assembly.GetName().Name == "Game").ToList())
-				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-				{
-					Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-					if (f.GetValue(c) != null || t.IsAbstract || !(typeof(UIWidget).IsAssignableFrom(t) || typeof(UITweener).IsAssignableFrom(t) || typeof(UIWidgetContainer).IsAssignableFrom(t))) continue;
-					Component w = B.Obj(f.Name, c.transform, layer: c.gameObject.layer).AddComponent(t);
-					if (w is UITweener tw) tw.enabled = false;
-					if (!f.FieldType.IsArray) { f.SetValue(c, w); continue; }
-					Array a = Array.CreateInstance(t, 1);
-					a.SetValue(w, 0);
-					f.SetValue(c, a);
-				}
-		}
-
 		// ---- cameras ----
 
 		static void Cameras()
@@ -125,6 +108,7 @@ namespace Player
 				g.tweenColor = Tw<TweenColor>(text, t => t.to = new Color(1f, 1f, 1f, 0f));
 			});
 			cam.Add<HandleTouchScript>(h => { h.goldText = gold; h.gold_particles = Fx("gold_particles", text.transform); });
+			// Away from the garden, so that no interface collider stands in a kitten's way.
 			GameObject root = B.Obj("UI Root", null, 0f, 500f, 0f, UI);
 			root.transform.localScale = Vector3.one * (2f / 720f);
 			root.Add<UIRoot>();
@@ -218,12 +202,8 @@ namespace Player
 			PanelManagerScript manager = ui.GetComponent<PanelManagerScript>();
 			GameObject inApp = Pan("Panel_InApp");
 			noMoney = Pan("Panel_no_money").Add<PanelNoMoneyScript>(n => n.tweenScaleInApp = inApp.GetComponent<TweenScale>());
-			GameObject golds = Pan("Panel_golds");
-			golds.Add<PanelGoldsScript>(g => g.VedioPanel = ui.Find("Panel_gift").gameObject);
-			bot.tweenScalePanelInAppGold = golds.GetComponent<TweenScale>();
-			GameObject close = Pan("Panel_close");
-			close.Add<PanelCloseScript>();
-			bot.tweenPanelClose = close.GetComponent<TweenScale>();
+			bot.tweenScalePanelInAppGold = Pan("Panel_golds").Add<PanelGoldsScript>(g => g.VedioPanel = ui.Find("Panel_gift").gameObject).GetComponent<TweenScale>();
+			bot.tweenPanelClose = Pan("Panel_close").Add<PanelCloseScript>().GetComponent<TweenScale>();
 			Pan("Panel_potion").Add<PanelPotionScript>(t => t.panelManager = manager);
 			GameObject lockPanel = Pan("Panel_lock");
 			lockPanel.Add<PanelLockScript>(l => { l.tweenScale = lockPanel.GetComponent<TweenScale>(); l.label_day = L("label_lock_day", lockPanel.transform); });
@@ -304,7 +284,7 @@ namespace Player
 		{
 			GameObject garden = B.Obj("garden");
 			Transform g = garden.transform;
-			B.Obj("garden_ground", g, 4f, Floor - 500f, 3f, Ground).Box(60f, 1000f, 60f);
+			B.Obj("garden_ground", g, 4f, Floor - 10000f, 3f, Ground).Box(60f, 20000f, 60f);
 			B.Obj("laser_floor", g, 4f, Floor, 3f, LaserFloor).Box(60f, 0.01f, 60f, true);
 			B.Obj("bed", g, 2.1f, Floor, 8.5f);
 			B.Obj("griffoir", g, 6.38f, Floor, 9.8f);
@@ -354,7 +334,7 @@ namespace Player
 			return k;
 		}
 
-		/// <summary>A mini game's script with the fields all of them share: the bars it hides, its panel, bars and stars.</summary>
+		/// <summary>A mini game's script, with the fields the games share set by name.</summary>
 		static T Wire<T>(GameObject go, Kit k, Action<T> set) where T : MonoBehaviour
 		{
 			T s = go.Add<T>();
@@ -482,7 +462,8 @@ namespace Player
 		{
 			GameObject k = Runtime.Prefab(B.Obj("kitten", null, 0f, Floor, 0f, Body, "kitten"));
 			Transform t = k.transform;
-			k.Add<CharacterController>(c => { c.center = new Vector3(0f, 0.25f, 0f); c.radius = 0.2f; c.height = 0.5f; });
+			// A trigger to the others: the stand-in's controllers do not slide, two kittens walking into each other would stick.
+			k.Add<CharacterController>(c => { c.center = new Vector3(0f, 0.25f, 0f); c.radius = 0.2f; c.height = 0.5f; c.isTrigger = true; });
 			Animator animator = k.Add<Animator>();
 			k.Add<AudioSource>();
 			B.Obj("body", t, 0f, 0.25f, 0f, Body).Box(0.35f, 0.35f, 0.7f, true);
@@ -557,7 +538,6 @@ namespace Player
 			hf.Add<OneHFScript>(o =>
 			{
 				o.emerald = U("emerald", hf.transform, 150f);
-				o.emerald_label = L("emerald_label", o.emerald.transform);
 				o.valid = U("valid", hf.transform, 250f, 0f, false);
 				o.button_take = Btn("button_take", hf.transform, 250f, 0f, false);
 			});
