@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A wool ball. In the wool game the player swipes it from the ball along the ground towards the
 /// tin cans, which calls WoolGameScript.cast(); the ball handed to a kitten makes it play with it
-/// until the round ends (can_disable). Needs a Rigidbody; the swipe is read on the ground (layer 8).
+/// until the round ends (can_disable). Needs a Rigidbody; the swipe is read on the ground plane
+/// under the ball.
 /// </summary>
 public class BallScript : MonoBehaviour {
 
@@ -72,10 +73,9 @@ public class BallScript : MonoBehaviour {
 	}
 
 	void Current_touch(){
-		RaycastHit hit;
-		if(Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 200, 256)){
-			currPos = hit.point;
-		}
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		if(ray.direction.y < 0)
+			currPos = ray.GetPoint((defaultPos.y - ray.origin.y) / ray.direction.y);
 	}
 
 	public void Kitten_whool(KittenControllerScript kitten_script){ // appelé par le jeu de laine

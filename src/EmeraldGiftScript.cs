@@ -10,7 +10,9 @@ public class EmeraldGiftScript : MonoBehaviour {
 		GameObject emerald = new GameObject("emerald_gift");
 		emerald.layer = 22; // the coins' layer
 		emerald.transform.position = position;
-		emerald.AddComponent<SphereCollider>();
+		SphereCollider touch = emerald.AddComponent<SphereCollider>();
+		touch.radius = 0.2f;
+		touch.isTrigger = true; // only touched, never in the kitten's way
 		emerald.AddComponent<EmeraldGiftScript>();
 	}
 

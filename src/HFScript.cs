@@ -85,6 +85,7 @@ public class HFScript : MonoBehaviour {
 			all_oneHF[i].reference = i;
 			all_oneHF[i].hfScript = this;
 		}
+		refresh_panel();
 	}
 
 	void tmp_erase()
@@ -121,7 +122,6 @@ public class HFScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		refresh_panel();
 	}
 
 	/// <summary>

@@ -953,6 +953,8 @@ public class KittenControllerScript : MonoBehaviour
             {
                 StartCoroutine("cat_not_ready_wool", 0.1f);
             }
+            // Only the pose of ask_for_*: its call to the player would stop the wait for the game.
+            StopCoroutine("call_cat_time");
         }
     }
 
@@ -1011,6 +1013,8 @@ public class KittenControllerScript : MonoBehaviour
             {
                 StartCoroutine("cat_not_ready_laser", 0.1f);
             }
+            // Only the pose of ask_for_*: its call to the player would stop the wait for the game.
+            StopCoroutine("call_cat_time");
         }
     }
 
@@ -1379,7 +1383,7 @@ public class KittenControllerScript : MonoBehaviour
         curr_state = state.idle_stand;
         cancel_all_pos();
         kitten_animator.CrossFade("run", 0.3f);
-        StartCoroutine(call_cat_time(0.3f));
+        StartCoroutine("call_cat_time", 0.3f);
     }
     void ask_for_sit()
     {
@@ -1388,7 +1392,7 @@ public class KittenControllerScript : MonoBehaviour
         curr_state = state.idle_sit;
         cancel_all_pos();
         kitten_animator.CrossFade("run", 0.3f);
-        StartCoroutine(call_cat_time(0.3f));
+        StartCoroutine("call_cat_time", 0.3f);
     }
     void ask_for_couch()
     {
@@ -1400,7 +1404,7 @@ public class KittenControllerScript : MonoBehaviour
         cancel_all_pos();
         kitten_animator.CrossFade("couch", 0.3f);
         StartCoroutine(late_crossfade(1f));
-        StartCoroutine(call_cat_time(1.3f));
+        StartCoroutine("call_cat_time", 1.3f);
     }
 
     IEnumerator late_crossfade(float time)

@@ -104,9 +104,32 @@ public class UIColorPicker : MonoBehaviour
 			try { EventDelegate.Execute(onChange); } finally { current = before; }
 		}
 	}
+
+	/// <summary>Picks the colour at that point of the picker (0..1 each way), as a touch on it does.</summary>
+	public void Select(Vector2 v) { value = Sample(Mathf.Clamp01(v.x), Mathf.Clamp01(v.y)); }
+
+	/// <summary>NGUI's palette: hue along x (its red, green and blue curves, linear here), dark below y = 0.5, toward white above.</summary>
+	public static Color Sample(float x, float y)
+	{
+		Vector3 c = new Vector3(Curve(x, 0f, 1f, 1f / 7f, 1f, 2f / 7f, 0f, 4f / 7f, 0f, 5f / 7f, 1f, 1f, 0.5f), Curve(x, 0f, 0f, 1f / 7f, 1f, 3f / 7f, 1f, 4f / 7f, 0f, 1f, 0f), Curve(x, 0f, 0f, 3f / 7f, 0f, 4f / 7f, 1f, 6f / 7f, 1f, 1f, 0.5f));
+		c = y < 0.5f ? c * (y * 2f) : Vector3.Lerp(c, Vector3.one, y * 2f - 1f);
+		return new Color(c.x, c.y, c.z, 1f);
+	}
+
+	static float Curve(float x, params float[] k)
+	{
+		for (int i = 2; i < k.Length; i += 2)
+			if (x <= k[i]) return Mathf.Lerp(k[i - 1], k[i + 1], (x - k[i - 2]) / (k[i] - k[i - 2]));
+		return k[k.Length - 1];
+	}
 }
 
-public class UIButton : UIWidgetContainer { }
+public class UIButton : UIWidgetContainer
+{
+	/// <summary>What the button does when clicked, as wired in the inspector; a disabled button does nothing.</summary>
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+	void OnClick() { if (enabled) EventDelegate.Execute(onClick); }
+}
 
 public class UIRoot : MonoBehaviour { }
 

@@ -29,7 +29,7 @@ namespace Player
 						GameObject target = Lead(w, out int at);
 						return Click(target, w[at], w.Skip(at + 1).ToArray());
 					case "tap": return w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, Inv, out float x) ? Tap(new Vector3(x, F(w[2]), 0f)) : Tap(ScreenPoint(Need(Rest(w, 1))));
-					case "drag": return Drag(ScreenPoint(Need(string.Join(" ", w.Skip(1).Take(w.Length - 3)))), F(w[w.Length - 2]), F(w[w.Length - 1]));
+					case "drag": return Drag(w.Length == 5 && float.TryParse(w[1], NumberStyles.Float, Inv, out float dx) ? new Vector3(dx, F(w[2]), 0f) : ScreenPoint(Need(string.Join(" ", w.Skip(1).Take(w.Length - 3)))), F(w[w.Length - 2]), F(w[w.Length - 1]));
 					case "type":
 						UILabel label = Lead(w, out int from).GetComponentInChildren<UILabel>(true);
 						label.text = Rest(w, from);
@@ -43,7 +43,7 @@ namespace Player
 					case "wait": Runtime.Play(F(w[1])); return "waited " + w[1] + " s, scene " + Runtime.SceneName;
 					case "show": return Show(Need(Rest(w, 1)));
 					case "find":
-						return string.Join("\n", Runtime.AllObjects.Where(g => g.activeInHierarchy && g.name.Contains(Rest(w, 1))).Select(Path));
+						return string.Join("\n", Runtime.AllObjects.Where(g => g.activeInHierarchy && g.name.Contains(Rest(w, 1))).Select(g => Path(g) + (g.GetComponent<UILabel>() is UILabel l ? " \"" + l.text + "\"" : "")));
 					case "prefs":
 						return string.Join("\n", PlayerPrefs.All().Where(p => w.Length < 2 || p.Key == w[1]).Select(p => p.Key + " = " + Convert.ToString(p.Value, Inv)));
 					case "setpref":
@@ -66,7 +66,9 @@ namespace Player
 
 		static GameObject Need(string name)
 		{
-			GameObject go = GameObject.Find(name) ?? Runtime.AllObjects.FirstOrDefault(g => g.activeInHierarchy && Path(g) == name);
+			string[] nth = name.Split('#');	// "NAME#2": the second active object of that name or path
+			GameObject go = nth.Length == 2 && int.TryParse(nth[1], out int n) ? Runtime.AllObjects.Where(g => g.activeInHierarchy && (g.name == nth[0] || Path(g) == nth[0])).Skip(n - 1).FirstOrDefault()
+				: GameObject.Find(name) ?? Runtime.AllObjects.FirstOrDefault(g => g.activeInHierarchy && Path(g) == name);
 			if (go == null) throw new ArgumentException("no active object " + name);
 			return go;
 		}
@@ -108,6 +110,8 @@ namespace Player
 		static object Arg(string s, Type t)
 		{
 			if (t.IsEnum) return Enum.Parse(t, s);
+			if (t == typeof(Vector2)) { string[] v = s.Split(','); return new Vector2(F(v[0]), F(v[1])); }
+			if (t == typeof(GameObject)) return Runtime.AllObjects.FirstOrDefault(g => g.name == s) ?? throw new ArgumentException("no object " + s);
 			return Convert.ChangeType(s, t, Inv);
 		}
 
@@ -147,7 +151,7 @@ namespace Player
 		public static string Show(GameObject go)
 		{
 			StringBuilder s = new StringBuilder();
-			s.AppendFormat(Inv, "{0} [{1}] at {2} scale {3}", Path(go), go.activeInHierarchy ? "active" : "inactive", go.transform.position, go.transform.localScale);
+			s.AppendFormat(Inv, "{0} [{1}] at {2} rotation {3} scale {4}", Path(go), go.activeInHierarchy ? "active" : "inactive", go.transform.position, go.transform.eulerAngles, go.transform.localScale);
 			foreach (Component c in go.GetComponents<Component>().Skip(1))
 			{
 				string state = Describe(c);
@@ -165,15 +169,19 @@ namespace Player
 				case UILabel l: return "\"" + l.text + "\" " + l.color;
 				case UISprite sp: return sp.spriteName + " fill " + sp.fillAmount.ToString(Inv) + " " + sp.color;
 				case UISlider sl: return "value " + sl.value.ToString("0.###", Inv);
+				case UIPopupList pl: return pl.value + " of " + string.Join(", ", pl.items);
 				case UITweener t: return t.enabled ? "playing" : "idle";
 				case Animator a: return "state " + a.State;
-				case Camera cam: return "fov " + cam.fieldOfView.ToString(Inv);
+				case Camera cam: return "fov " + cam.fieldOfView.ToString(Inv) + (cam.depthTextureMode != 0 ? " depth texture " + cam.depthTextureMode : "");
+				case UITexture tx: return (tx.mainTexture != null ? "texture " : "no texture ") + tx.width + "x" + tx.height;
 				case AudioSource au: return au.isPlaying ? "playing" : "stopped";
 				case ParticleSystem ps: return ps.isPlaying ? "playing" : "stopped";
 				case TextMesh tm: return "\"" + tm.text + "\"";
 				case GUIText gt: return "\"" + gt.text + "\"";
-				case Renderer r: return r.enabled ? "shown" : "hidden";
+				case Renderer r: return (r.enabled ? "shown" : "hidden") + (r.sharedMaterial != null ? " " + r.sharedMaterial.color : "");
 				case Collider col: return (col.enabled ? "on" : "off") + " layer " + col.gameObject.layer;
+				case KittenControllerScript k: return "state " + k.curr_state;
+				case CameraFollowScript cf: return "target " + (cf.target ? Path(cf.target.gameObject) : "none") + (cf.follow ? ", following" : "");
 				case Behaviour b: return b.enabled ? "" : "disabled";
 				default: return "";
 			}

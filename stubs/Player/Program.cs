@@ -12,6 +12,7 @@ namespace Player
 			Scenes.Register();
 			Runtime.LoadSceneNow("StartMenu");
 			Runtime.Frame();
+			Console.WriteLine("scene " + Runtime.SceneName);
 			Commands commands = new Commands();
 			string line;
 			while (!Runtime.QuitRequested && (line = Console.ReadLine()) != null)

@@ -22,5 +22,60 @@ namespace Game.Tests
 			Assert.True(p.Logged("[toast] OnAdHidden"));
 			Assert.False(p.Logged("OnAdCompleted"));
 		}
+
+		static Play Garden() { return new Play("level", ("select_kitten", 1), ("kitten_count", 1), ("nbr_cat", 1), ("my_kittens_0", 2), ("tutorial", 15)); }
+		static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+		[Fact]
+		public void G24_closing_the_gift_gives_nothing_the_video_watched_to_its_end_gives_200_emeralds()
+		{
+			Play p = Garden();
+			p.Do("click button_gift OnClick");
+			Assert.True(Shown("Panel_gift") && !Shown("button_gift"));
+			p.Do("click button_close OnClick", "wait 0.2");
+			Assert.True(!Shown("Panel_gift") && Shown("button_gift"));
+			Assert.Equal(100, PlayerPrefs.GetInt("emerald"));
+			Assert.False(p.Logged("GameVideo1"));
+			p.Do("click button_gift OnClick", "click button_watch OnClick", "wait 0.2");
+			Assert.True(p.Logged("[Android] GameVideo1(1)"));
+			Assert.Equal((300, "300"), (PlayerPrefs.GetInt("emerald"), p.Label("label_emerald")));
+			Assert.True(!Shown("Panel_gift") && Shown("button_gift"));
+			p.NoErrors();
+		}
+
+		[Fact]
+		public void G24_a_video_whose_callback_was_removed_answers_into_the_exception_and_gives_nothing()
+		{
+			Play p = Garden();
+			p.Do("click button_gift OnClick");
+			GiftPanel panel = GameObject.Find("Panel_gift").GetComponent<GiftPanel>();
+			panel.BuyClick();
+			AndroidTool.single.RemoveEvent(AndroidToolEnum.VideoClick, panel.GetDiamonds);
+			p.Do("wait 0.2");
+			Assert.Contains(Runtime.Errors, e => e.StartsWith("Exception: 此委托没有数据VideoClick"));
+			Assert.Equal(100, PlayerPrefs.GetInt("emerald"));
+		}
+
+		[Fact]
+		public void G25_each_pack_grants_its_emeralds_an_unknown_product_nothing()
+		{
+			Play p = Garden();
+			int expected = 100;
+			foreach (var (product, gain) in new[] { ("50_emeralds", 50), ("com.fenrevio.dailykitten.100", 120), ("200_emerald", 250), ("com.fenrevio.dailykitten.500", 650), ("1000_emerald", 1400), ("com.fenrevio.dailykitten.2000", 2000), ("50_emerald", 0) })
+			{
+				p.Do("click _ValidInApp Add_item " + product);
+				Assert.Equal(expected += gain, PlayerPrefs.GetInt("emerald"));
+			}
+			Assert.Equal("4570", p.Label("label_emerald"));
+		}
+
+		[Fact]
+		public void Gold_packs_show_an_interstitial_and_too_little_money_asks_the_android_side()
+		{
+			Play p = Garden();
+			p.Do("click Panel_bot in_app_panel_gold_toggle", "click Panel_bot in_app_panel_toggle");
+			Assert.True(p.Logged("[Android] ChaPing"));
+			Assert.True(p.Logged("[Android] NotEnough"));
+		}
 	}
 }

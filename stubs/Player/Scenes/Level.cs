@@ -43,6 +43,7 @@ namespace Player
 			Kitten();
 			Tasks();
 			Tutorial();
+			Components();
 			ui.GetComponent<PanelManagerScript>().allTween = panels.ToArray();
 			B.FillAll();
 			// Empty in a new scene: FillAll would point them at the kitten prefab or at a stray child.
@@ -96,9 +97,11 @@ namespace Player
 
 		static void Cameras()
 		{
-			GameObject cam = B.Obj("Main Camera", null, 4f, 3f, -10f, tag: "MainCamera");
-			cam.transform.LookAt(new Vector3(4f, Floor, 2f));
+			// Low, just behind the laser (LaserScript aims from (3, 0.4, -8.8)), as its touch pad needs.
+			GameObject cam = B.Obj("Main Camera", null, 3f, 0.5f, -9.5f, tag: "MainCamera");
+			cam.transform.LookAt(new Vector3(3.5f, Floor, 2f));
 			cam.Add<Camera>();
+			cam.Add<CheckSoundScript>();
 			follow = cam.Add<CameraFollowScript>();
 			GameObject text = B.Obj("gold_text", null, 4f, 0f, -4f, active: false);
 			text.Add<TextMesh>();
@@ -158,7 +161,9 @@ namespace Player
 			UISlider[] sliders = Many<UISlider>("slider_", progress.transform, 5);
 			foreach (UISlider s in sliders)
 			{
-				StatColorScript c = s.gameObject.Add<StatColorScript>(k => { k.green = new Color(0f, 1f, 0f); k.yellow = Color.yellow; k.orange = new Color(1f, 0.5f, 0f); k.red = Color.red; });
+				StatColorScript c = s.gameObject.Add<StatColorScript>(k => { k.green = new Color(0f, 1f, 0f); k.yellow = Color.yellow; k.orange = new Color(1f, 0.5f, 0f); k.red = Color.red;
+					// A full bar is green from the start: the slider's value only signals a change.
+					k.sprite_to_color = U<UISprite>("fill", s.transform); k.background_label = U<UISprite>("background", s.transform); k.sprite_to_color.color = k.background_label.color = k.green; });
 				s.onChange.Add(new EventDelegate(c, "update_color"));
 			}
 			GameObject info = Btn("button_info", progress.transform, -80f, 0f);
@@ -208,7 +213,9 @@ namespace Player
 			GameObject lockPanel = Pan("Panel_lock");
 			lockPanel.Add<PanelLockScript>(l => { l.tweenScale = lockPanel.GetComponent<TweenScale>(); l.label_day = L("label_lock_day", lockPanel.transform); });
 			GameObject settings = Pan("Panel_settings");
-			settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = U("sprite_muted", settings.transform, 0f, 0f, false); });
+			PanelSettingsScript settingsScript = settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = U("sprite_muted", settings.transform, 0f, 0f, false); s.label_promo = L("label_promo", U("field_promo", settings.transform, 0f, -100f).transform); });
+			top.Find("button_settings").GetComponent<UIButton>().onClick.Add(new EventDelegate(settingsScript, "Toggle"));
+			U<UIPopupList>("language_list", settings.transform, 0f, 100f).gameObject.Add<LanguageSelection>();
 			GameObject promo = Pan("Panel_promo");
 			promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = L("label_promo_time", top, "", 0f, -60f); });
 			GameObject kub = Pan("Panel_fightkub");
@@ -308,7 +315,7 @@ namespace Player
 			public UISprite[] stars;
 			public ParticleSystem[] particles;
 			public StarsScript[] flying;
-			public UILabel gold, level;
+			public UILabel gold, level, count;
 			public GameObject[] bars => sliders.Select(s => s.gameObject).ToArray();
 		}
 
@@ -321,6 +328,7 @@ namespace Player
 			k.timer = U("panel_timer", p, 0f, 0f, false);
 			k.gold = L(name + "_gold", p, "0", 500f, 300f);
 			k.level = L(name + "_level", p, "", 0f, 300f);
+			k.count = L(name + "_count", p, "", -400f, 300f);
 			k.stars = Many<UISprite>(name + "_star", p, 3);
 			foreach (UISprite s in k.stars) s.spriteName = "star_empty";
 			k.particles = k.stars.Select(s => Fx("particles", s.transform)).ToArray();
@@ -344,7 +352,7 @@ namespace Player
 				["panel_foodgame"] = k.panel, ["panel_poopgame"] = k.panel, ["panel_laser"] = k.panel, ["panel_griffoir"] = k.panel, ["panel_wool"] = k.panel,
 				["progress_bar"] = k.bars[0], ["mySlider"] = k.sliders[0], ["all_progress_bar"] = k.bars, ["all_progress"] = k.bars, ["all_slider"] = k.sliders,
 				["all_sprite_stars"] = k.stars, ["all_particles"] = k.particles, ["all_stars"] = k.flying, ["panel_timer"] = k.timer, ["circle_timer"] = k.timer.Add<UISprite>(),
-				["label_gold"] = k.gold, ["gold_label"] = k.gold, ["label_nbr_gold"] = k.gold, ["level_quille"] = k.level, ["level_wool"] = k.level,
+				["label_gold"] = k.gold, ["gold_label"] = k.gold, ["label_nbr_gold"] = k.gold, ["level_quille"] = k.level, ["level_wool"] = k.level, ["label_croquette"] = k.count, ["label_nbr_wool"] = k.count,
 				["tweenLevel"] = Tw<TweenAlpha>(k.level.gameObject, a => a.from = 0f), ["tweenAlphaLevel"] = k.level.GetComponent<TweenAlpha>(),
 			};
 			foreach (FieldInfo f in typeof(T).GetFields())
@@ -364,7 +372,8 @@ namespace Player
 			GameObject bar = progress;
 
 			Kit food = Game("panel_food");
-			B.Obj("throw_plane", m, 9.6f, Floor, -4.9f, Throw).Box(20f, 0.01f, 20f, true).transform.rotation = Quaternion.Euler(-45f, 0f, 0f);
+			// The kibble waits between the camera and the bowl; the swipe is read on a slope rising away from the camera, a swipe towards the bowl lobs it in.
+			B.Obj("throw_plane", m, 9.38f, Floor + 0.15f, -4.73f, Throw).Box(20f, 0.01f, 20f, true).transform.rotation = Quaternion.Euler(-45f, 53f, 0f);
 			Wire<FoodGameScript>(root, food, f =>
 			{
 				f.all_croquette = Enumerable.Range(0, 6).Select(i =>
@@ -372,7 +381,7 @@ namespace Player
 					GameObject c = B.Obj("croquette", m, 10.2f, Floor + 0.15f, -5.5f, Kibble, "croquette", false);
 					c.Add<SphereCollider>(s => s.radius = 0.1f);
 					c.Add<Rigidbody>(r => { r.isKinematic = true; r.mass = 0.5f; });
-					Tw<TweenPosition>(c, t => { t.from = c.transform.localPosition; t.to = new Vector3(9.6f, Floor + 0.15f, -4.9f); t.duration = 0.5f; });
+					Tw<TweenPosition>(c, t => { t.from = c.transform.localPosition; t.to = new Vector3(9.38f, Floor + 0.15f, -4.73f); t.duration = 0.5f; });
 					c.Add<CroquetteScript>(s => { s.typeOfCroquette = (CroquetteScript.kind)(i % 4); s.all_croquettes = Enumerable.Range(0, 4).Select(j => B.Obj("shape" + j, c.transform, layer: Kibble, active: false)).ToArray(); });
 					return c;
 				}).ToArray();
@@ -387,6 +396,11 @@ namespace Player
 			});
 
 			Kit laser = Game("panel_laser");
+			// The laser's touch pad (layer 8) while its panel shows: upright before the camera through the aim's reference point.
+			GameObject pad = B.Obj("laser_pad", laser.panel.transform, layer: Ground);
+			pad.transform.position = new Vector3(3f, 0.4f, -8.8f);
+			pad.transform.localScale = Vector3.one / ui.localScale.x;
+			pad.Box(40f, 20f, 0.01f, true);
 			GameObject laserGo = B.Obj("laser", m, 3f, 0.4f, -8.8f);
 			laserGo.transform.LookAt(new Vector3(4f, Floor, 2f));
 			laserGo.Add<LineRenderer>();
@@ -399,7 +413,7 @@ namespace Player
 			{
 				l.prefab_quille = quille;
 				l.particle_touch = Fx("particle_touch", m);
-				l.clock = L("clock", laser.panel.transform).gameObject.Add<ClockScript>(c => c.label_color = Colors(3));
+				l.clock = L("clock", laser.panel.transform).gameObject.Add<ClockScript>(c => c.label_color = new[] { new Color(1f, 0.5f, 0f), Color.red, Color.white });
 			});
 			bot.laser = laserGo.Add<LaserScript>(l =>
 			{
@@ -417,7 +431,7 @@ namespace Player
 			Kit griffoir = Game("panel_griffoir");
 			Transform area = U("game_area", griffoir.panel.transform).transform;
 			GameObject dot = Runtime.Prefab(U("dot", area, 0f, 0f, false));
-			dot.Add<DotScript>(d => { d.sprite = dot.Add<UISprite>(); d.all_color = Colors(3); });
+			dot.Add<DotScript>(d => { d.sprite = dot.Add<UISprite>(); d.all_color = new[] { new Color(0f, 0f, 1f), Color.yellow, Color.red }; });
 			Wire<GriffoirGameScript>(B.Obj("Griffoir_game", m), griffoir, gr =>
 			{
 				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => Btn(b, griffoir.panel.transform, 100f * i - 100f, -200f)).ToArray();
@@ -434,7 +448,7 @@ namespace Player
 			GameObject ball = Runtime.Prefab(B.Obj("wool_ball", m, 4f, Floor + 0.2f, -3f, tag: "wool"));
 			ball.Add<SphereCollider>(s => s.radius = 0.15f);
 			ball.Add<Rigidbody>(r => r.isKinematic = true);
-			ball.Add<BallScript>();
+			ball.Add<BallScript>(b => b.strength = 415f); // lands at the cans, 7 away
 			Wire<WoolGameScript>(B.Obj("Wool_game", m), wool, w =>
 			{
 				w.prefab_wool = ball;
@@ -465,13 +479,15 @@ namespace Player
 			// A trigger to the others: the stand-in's controllers do not slide, two kittens walking into each other would stick.
 			k.Add<CharacterController>(c => { c.center = new Vector3(0f, 0.25f, 0f); c.radius = 0.2f; c.height = 0.5f; c.isTrigger = true; });
 			Animator animator = k.Add<Animator>();
-			k.Add<AudioSource>();
+			k.Add<AudioSource>(a => { a.clip = new AudioClip { name = "purr" }; a.loop = true; });
 			B.Obj("body", t, 0f, 0.25f, 0f, Body).Box(0.35f, 0.35f, 0.7f, true);
 			GameObject head = B.Obj("head", t, 0f, 0.45f, 0.35f, Body);
 			head.Box(0.25f, 0.25f, 0.25f, true);
 			LookAtScript look = head.Add<LookAtScript>(l => l.cam_transform = Camera.main.transform);
 			GameObject call = B.Obj("call", t, 0f, 0.3f, 0f, Call);
 			call.Box(0.7f, 0.7f, 1f, true);
+			// Upright before it, on layer 8: sitting before the camera, swipes over it read by x and y (HandleTouchScript), the head follows the finger.
+			B.Obj("swipe", t, 0f, 0.8f, 0.5f, Ground).Box(2f, 2.4f, 0.02f, true);
 			GameObject paw = B.Obj("paw", t, 0.1f, 0.3f, 0.4f, Paw);
 			paw.Box(0.2f, 0.2f, 0.2f, true);
 			paw.Add<AudioSource>();
@@ -530,17 +546,26 @@ namespace Player
 			task.Add<TaskElementScript>(e =>
 			{
 				e.go = U("content", task.transform);
+				e.description = L("description", e.go.transform);
+				e.gold = L("gold", e.go.transform, "", 150f);
 				e.button = Btn("button_collect", task.transform, 250f, 0f, false);
+				e.button.GetComponent<UIButton>().onClick.Add(new EventDelegate(e, "collect_task"));
 			});
-			B.Obj("_Task").Add<TaskScript>(s => { s.tweenScale = taskPanel.GetComponent<TweenScale>(); s.prefab_task = task; s.panel_task = U("tasks", taskPanel.transform); });
+			TaskScript tasks = B.Obj("_Task").Add<TaskScript>(s => { s.tweenScale = taskPanel.GetComponent<TweenScale>(); s.prefab_task = task; s.panel_task = U("tasks", taskPanel.transform); });
+			top.Find("button_task").GetComponent<UIButton>().onClick.Add(new EventDelegate(tasks, "Toggle_panel"));
 			GameObject hfPanel = Pan("Panel_hf");
 			GameObject hf = Runtime.Prefab(U("hf", null));
 			hf.Add<OneHFScript>(o =>
 			{
+				o.description = L("description", hf.transform);
 				o.emerald = U("emerald", hf.transform, 150f);
+				o.emerald_label = L("emerald_label", o.emerald.transform);
 				o.valid = U("valid", hf.transform, 250f, 0f, false);
 				o.button_take = Btn("button_take", hf.transform, 250f, 0f, false);
+				o.button_take.GetComponent<UIButton>().onClick.Add(new EventDelegate(o, "button_money"));
 			});
+			// The panel's own tween: the _HF kept from an earlier visit holds the old panel.
+			top.Find("button_hf").GetComponent<UIButton>().onClick.Add(new EventDelegate(hfPanel.GetComponent<TweenScale>(), "Toggle"));
 			B.Obj("_HF").Add<HFScript>(h =>
 			{
 				h.tween_panel = hfPanel.GetComponent<TweenScale>();
@@ -569,7 +594,7 @@ namespace Player
 			GameObject arrow = U("arrow_tuto", tutorialUi, 0f, 0f, false);
 			bot.arrow_tuto = arrow;
 			GameObject medal = U("medal_name", ui, 0f, 0f, false);
-			B.Obj("_Tutorial").Add<TutorialScript>(s =>
+			TutorialScript tutorial = B.Obj("_Tutorial").Add<TutorialScript>(s =>
 			{
 				s.all_kitten = kittens;
 				s.head_kitten = kittens.Select(k => k.transform.Find("head").gameObject).ToArray();
@@ -595,6 +620,28 @@ namespace Player
 				s.all_pos_arrow = Enumerable.Range(0, 12).Select(i => U("arrow_pos" + i, tutorialUi, 100f * (i % 6) - 250f, i < 6 ? -200f : 250f)).ToArray();
 				s.color_icon = Color.yellow;
 			});
+			// Step 1 ("open its status panel") is passed by the status button, wired with its step.
+			progress.transform.Find("button_info").GetComponent<UIButton>().onClick.Add(new EventDelegate(() => tutorial.valid_step(1)));
+		}
+
+		// ---- the gift video's buttons (G24) and the small components (U1) ----
+
+		static void Components()
+		{
+			Transform gift = ui.Find("Panel_gift");
+			GameObject button = top.Find("button_gift").gameObject;
+			button.GetComponent<UIButton>().onClick.Add(new EventDelegate(button.GetComponent<Gift>(), "Click"));
+			Btn("button_watch", gift, -100f, -100f).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift.GetComponent<GiftPanel>(), "BuyClick"));
+			Btn("button_close", gift, 100f, -100f).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift.GetComponent<GiftPanel>(), "CloseClick"));
+			gift.gameObject.Add<LoaderScript>(l => l.loader = button);
+			follow.gameObject.Add<TCP2_CameraDepth>();
+			B.Obj("fps").Add<GUIText>().gameObject.Add<ShowFPS>(f => f.enable = true);
+			B.Obj("_Debug").Add<Debugscript>(d => d.debuglabel = L("label_debug", top, "", 0f, -120f));
+			B.Obj("_gui").Add<GuiLayer>();
+			Transform settings = ui.Find("Panel_settings");
+			U<UIColorPicker>("color_picker", settings, 0f, -200f).onChange.Add(new EventDelegate(U<UISprite>("color_preview", settings, 150f, -200f).gameObject.Add<SetColorPickerColor>(), "SetToCurrent"));
+			kitten.head_kitten.gameObject.Add<InvAttachmentPoint>();
+			Runtime.Prefab(B.Obj("party_hat")).Add<MeshRenderer>();
 		}
 	}
 }

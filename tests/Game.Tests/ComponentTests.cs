@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ComponentTests
+	{
+		static Play Garden(params (string, object)[] prefs)
+		{
+			return new Play("level", new (string, object)[] { ("select_kitten", 1), ("kitten_count", 1), ("nbr_cat", 1), ("my_kittens_0", 2), ("tutorial", 15) }.Concat(prefs).ToArray());
+		}
+
+		[Fact]
+		public void U1_start_menu_link_opens_its_address_and_the_wool_button_loads_its_level()
+		{
+			Play p = new Play();
+			p.Do("click credits OnClick");
+			Assert.True(p.Logged("OpenURL: market://details?id=com.example.dailykitten"));
+			p.Do("click Woll OnClick");
+			Assert.Equal("woll", Runtime.SceneName);
+		}
+
+		[Fact]
+		public void U1_more_games_icon_shows_the_picture_fetched_from_its_address()
+		{
+			string png = Path.Combine(Directory.CreateTempSubdirectory().FullName, "icon.png");
+			File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP438AARww4OQBqQBH1OV4fMAAAAABJRU5ErkJggg=="));
+			Environment.SetEnvironmentVariable("APP_CHANNEL", "Oppo");
+			try
+			{
+				Play p = new Play();
+				Runtime.AllObjects.Single(g => g.name == "icon").GetComponent<DownloadTexture>().url = new Uri(png).AbsoluteUri;
+				p.Do("wait 0.5");
+				UITexture icon = GameObject.Find("icon").GetComponent<UITexture>();
+				Assert.NotNull(icon.mainTexture);
+				Assert.Equal((4, 3), (icon.width, icon.height));
+			}
+			finally { Environment.SetEnvironmentVariable("APP_CHANNEL", null); }
+		}
+
+		[Fact]
+		public void U1_a_double_tap_recolours_the_logo_only_when_it_is_on_the_logo()
+		{
+			Play p = new Play();
+			Renderer logo = GameObject.Find("logo").GetComponent<Renderer>();
+			p.Do("tap 100 100", "tap 100 100");
+			Assert.Null(logo.sharedMaterial);
+			p.Do("tap logo", "tap logo");
+			Assert.NotEqual(Color.white, logo.material.color);
+		}
+
+		[Fact]
+		public void U1_main_menu_loads_the_start_menu_where_the_persistent_singleton_stays_one()
+		{
+			Play p = new Play();
+			PersistentSingleton first = UnityEngine.Object.FindObjectOfType<PersistentSingleton>();
+			p.Do("click LoadingScreen Play", "wait 0.5", "gui Main menu", "wait 0.1");
+			Assert.Equal("StartMenu", Runtime.SceneName);
+			Assert.Same(first, UnityEngine.Object.FindObjectsOfType<PersistentSingleton>().Single());
+		}
+
+		[Fact]
+		public void U1_garden_shows_the_frame_rate_the_picked_colour_and_one_hat_on_the_kitten()
+		{
+			Play p = Garden();
+			p.Do("wait 1", "click color_picker Select 0.2,0.5", "click kitten(Clone)/head Attach party_hat", "click kitten(Clone)/head Attach party_hat");
+			Assert.Equal("30", GameObject.Find("fps").GetComponent<GUIText>().text);
+			Assert.Equal(GameObject.Find("color_picker").GetComponent<UIColorPicker>().value, GameObject.Find("color_preview").GetComponent<UISprite>().color);
+			Assert.NotEqual(Color.white, GameObject.Find("color_preview").GetComponent<UISprite>().color);
+			Assert.Single(Runtime.AllObjects, g => g.name == "party_hat(Clone)" && g.transform.parent.name == "head" && g.activeInHierarchy);
+		}
+
+		[Fact]
+		public void U1_stars_won_in_a_game_fly_to_the_counter_which_shows_them()
+		{
+			Play p = Garden();
+			Assert.Null(GameObject.Find("stars_count"));
+			p.Do("wait 1", "click Panel_bot ask_pet_poop_game", "wait 3");
+			for (int i = 0; i < 8; i++) p.Do("click Poop_game tap");
+			p.Do("wait 1.6");
+			Assert.Equal("3", p.Label("stars_nbr"));
+			p.Do("wait 4");
+			Assert.True(GameObject.Find("stars_count").transform.localScale.x > 1f);
+		}
+	}
+}
