@@ -58,7 +58,7 @@ namespace Player
 			foreach (Component c in Runtime.SceneObjects.SelectMany(g => g.GetComponents<Component>()).Where(c => c.GetType().Assembly.GetName().Name == "Game"))
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				{
-					if (f.GetValue(c) != null || f.IsDefined(typeof(HideInInspector), false)) continue;
+					if (f.GetValue(c) != null) continue;
 					Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					if (!typeof(UnityEngine.Object).IsAssignableFrom(t)) continue;
 					UnityEngine.Object value = Make(c, f.Name, t, all);

@@ -42,10 +42,6 @@ namespace UnityEngine
 		public static bool GetButtonUp(string name) { return up.Contains(name); }
 		public static bool GetKey(KeyCode key) { return held.Contains(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key.ToString()); }
-		public static bool GetMouseButton(int button) { return GetButton("Fire1"); }
-		public static bool GetMouseButtonDown(int button) { return GetButtonDown("Fire1"); }
-		public static bool GetMouseButtonUp(int button) { return GetButtonUp("Fire1"); }
 
 		/// <summary>Presses (true) or releases (false) a button or key at the next frame.</summary>
 		public static void Feed(string name, bool press) { pending.Add((name, press)); }
@@ -120,8 +116,6 @@ namespace UnityEngine
 	{
 		public static void LoadLevel(string name) { Runtime.LoadScene(name); }
 		public static void LoadLevel(int index) { Runtime.LoadScene(Runtime.SceneAt(index)); }
-		public static int loadedLevel { get { return Runtime.SceneIndex(Runtime.SceneName); } }
-		public static string loadedLevelName { get { return Runtime.SceneName; } }
 		public static void OpenURL(string url) { Runtime.Log("OpenURL: " + url); }
 		public static void Quit()
 		{
@@ -180,17 +174,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-		public int buildIndex;
-	}
-
 	public static class SceneManager
 	{
 		public static void LoadScene(string name) { Runtime.LoadScene(name); }
 		public static void LoadScene(int index) { Runtime.LoadScene(Runtime.SceneAt(index)); }
-		public static Scene GetActiveScene() { return new Scene { name = Runtime.SceneName, buildIndex = Runtime.SceneIndex(Runtime.SceneName) }; }
 	}
 }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal string state;
 		internal float time;
 		public bool IsName(string name) { return state == name; }
-		public float normalizedTime { get { return time; } }
 	}
 
 	public class Animator : Behaviour, IEngineUpdate
@@ -43,9 +42,6 @@ namespace UnityEngine
 		}
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetTrigger(string name) { Enter(name, true); }
 		public void SetLayerWeight(int layer, float weight) { parameters["layer" + layer] = weight; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state, time = stateTime }; }
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) { return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = state } } }; }
@@ -63,15 +59,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour, IEngineUpdate
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f;
+		public bool loop;
 		float left;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; left = clip == null ? 0f : clip.length; }
-		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume = 1f) { }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		void IEngineUpdate.EngineUpdate(float dt) { if (isPlaying && !loop && (left -= dt) <= 0f) isPlaying = false; }
 	}
 
@@ -97,7 +91,6 @@ namespace UnityEngine
 		public void Play() { isPlaying = true; left = duration; }
 		public void Stop() { isPlaying = false; }
 		public void Clear() { }
-		public void Emit(int count) { }
 		/// <summary>The collision module, plain: while playing, each frame, every collider within this distance
 		/// of the system gets OnParticleCollision(the system's object) and the system's object gets
 		/// OnParticleCollision(the collider's object), as Unity sends both. 0 (the default): no collision.</summary>
@@ -152,7 +145,6 @@ namespace UnityEngine
 			get { return materialValue ?? (materialValue = new Material { name = name }); }
 			set { materialValue = value; }
 		}
-		public Material[] materials { get { return new[] { material }; } set { materialValue = value.FirstOrDefault(); } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -208,7 +200,6 @@ namespace UnityEngine
 		public static void Box(Rect position, string text, GUIStyle style = null) { if (pass && !string.IsNullOrEmpty(text)) drawn.Add(text); }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static Color color = Color.white;
-		public static int depth;
 	}
 
 	public static class GUILayout

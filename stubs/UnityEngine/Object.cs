@@ -108,7 +108,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -150,7 +149,6 @@ namespace UnityEngine
 			return Runtime.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Runtime.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
@@ -165,8 +163,6 @@ namespace UnityEngine
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public bool CompareTag(string t) { return go.tag == t; }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -232,15 +228,6 @@ namespace UnityEngine
 		{
 			Runtime.invokes.Add(new Runtime.Scheduled { owner = this, name = methodName, time = Time.time + time, action = () => Runtime.Call(this, methodName) });
 		}
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Runtime.Scheduled s = new Runtime.Scheduled { owner = this, name = methodName, time = Time.time + time, repeat = repeatRate };
-			s.action = () => Runtime.Call(this, methodName);
-			Runtime.invokes.Add(s);
-		}
-		public void CancelInvoke() { Runtime.invokes.RemoveAll(s => s.owner == (object)this); }
-		public void CancelInvoke(string methodName) { Runtime.invokes.RemoveAll(s => s.owner == (object)this && s.name == methodName); }
-		public bool IsInvoking(string methodName) { return Runtime.invokes.Any(s => s.owner == (object)this && s.name == methodName); }
 	}
 
 	public enum Space { World, Self }
@@ -341,7 +328,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 t, Space space = Space.Self) { position += space == Space.Self ? TransformDirection(t) : t; }
 		public void Rotate(Vector3 euler, Space space = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler(euler);
@@ -371,8 +357,4 @@ namespace UnityEngine
 	public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
@@ -126,13 +125,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f, height = 2f;
-		internal override void LocalBox(out Vector3 c, out Vector3 half) { c = center; half = new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius); }
-	}
-
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	public class Rigidbody : Component
@@ -164,7 +156,6 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f, height = 2f;
 		public bool isGrounded { get; private set; }
-		public CollisionFlags collisionFlags { get; private set; }
 		public Vector3 velocity { get; private set; }
 
 		internal override void LocalBox(out Vector3 c, out Vector3 half) { c = center; half = new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius); }
@@ -199,7 +190,6 @@ namespace UnityEngine
 				if (!hits.Contains(stop)) hits.Add(stop);
 			}
 			isGrounded = (flags & CollisionFlags.Below) != 0;
-			collisionFlags = flags;
 			velocity = Time.deltaTime > 0f ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 			foreach (Collider c in hits)
 				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { controller = this, collider = c, point = c.bounds.center, normal = Vector3.up, moveDirection = motion.normalized, moveLength = motion.magnitude }, SendMessageOptions.DontRequireReceiver);
@@ -313,9 +303,8 @@ namespace UnityEngine
 					}
 					else
 					{
-						Vector3 rv = (m.attachedRigidbody ? m.attachedRigidbody.velocity : Vector3.zero) - (o.attachedRigidbody ? o.attachedRigidbody.velocity : Vector3.zero);
-						Send(m, "OnCollisionEnter", new Collision { collider = o, relativeVelocity = rv });
-						Send(o, "OnCollisionEnter", new Collision { collider = m, relativeVelocity = -rv });
+						Send(m, "OnCollisionEnter", new Collision { collider = o });
+						Send(o, "OnCollisionEnter", new Collision { collider = m });
 					}
 				}
 			touching.Clear();
@@ -345,10 +334,9 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, depth, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
+		public float fieldOfView = 60f, depth, orthographicSize = 5f;
 		public bool orthographic;
 		public DepthTextureMode depthTextureMode;
-		public Color backgroundColor;
 
 		public static Camera main
 		{
@@ -383,11 +371,5 @@ namespace UnityEngine
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 v)
-		{
-			Ray r = ScreenPointToRay(new Vector3(v.x * Screen.width, v.y * Screen.height, 0f));
-			Vector3 fwd = transform.forward;
-			return r.origin + r.direction * (v.z / Mathf.Max(1e-6f, Vector3.Dot(r.direction, fwd)));
-		}
 	}
 }

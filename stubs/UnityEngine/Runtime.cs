@@ -35,7 +35,7 @@ namespace UnityEngine
 		{
 			public object owner;
 			public string name;
-			public float time, repeat;
+			public float time;
 			public Action action;
 		}
 
@@ -394,7 +394,7 @@ namespace UnityEngine
 
 			foreach (Scheduled s in invokes.Where(s => s.time <= Time.time).OrderBy(s => s.time).ToList())
 			{
-				if (s.repeat > 0f) s.time += s.repeat; else invokes.Remove(s);
+				invokes.Remove(s);
 				try { s.action(); } catch (Exception e) { Exception(e, s.owner as Object); }
 			}
 			foreach (Coroutine c in coroutines.ToList())
