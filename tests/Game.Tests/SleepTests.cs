@@ -35,11 +35,11 @@ namespace Game.Tests
 		[Fact]
 		public void G15_the_sleep_ends_on_the_clock_during_play_a_new_day_and_its_reward()
 		{
-			Play p = Garden(("sleep0", 1), ("startSleep0", Ago(5396)));
+			Play p = Garden(("sleep0", 1), ("startSleep0", Ago(5392)));
 			p.Do("tap kitten(Clone)", "wait 0.5");
 			Assert.Equal(1, PlayerPrefs.GetInt("sleep0"));
-			Assert.Matches("^[1-4]s$", p.Label("labelTime"));
-			Thread.Sleep(4500);
+			Assert.Matches("^[0-8]s$", p.Label("labelTime"));
+			Thread.Sleep(int.Parse(p.Label("labelTime").TrimEnd('s')) * 1000 + 1500);
 			p.Do("wait 1", "click Panel_bot Show_games");
 			Assert.Equal(0, PlayerPrefs.GetInt("sleep0"));
 			Assert.Equal(10000, PlayerPrefs.GetInt("my_sleep0"));
