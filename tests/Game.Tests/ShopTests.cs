@@ -59,6 +59,7 @@ namespace Game.Tests
 			Assert.True(GameObject.Find("kitten").GetComponent<KittenCustomizeScript>().stuff[11].activeSelf);
 			p.Do("click Panel_shop go_back_home", "wait 2");
 			Assert.Equal("level", Runtime.SceneName);
+			Assert.NotNull(GameObject.Find("kitten(Clone)/head/stuff11"));
 		}
 
 		[Fact]

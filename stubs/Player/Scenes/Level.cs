@@ -505,13 +505,7 @@ namespace Player
 			k.Add<MoveHeadKittenScript>(m => m.all_lookat = new[] { look });
 			k.Add<KittenEmoteScript>(e => e.emotes = new[] { "mood", "hunger", "poop", "fur", "sleep" }.Select(n => B.Obj("emote_" + n, t, 0f, 0.9f, 0f, active: false)).ToArray());
 			k.Add<KittenStatsScript>();
-			k.Add<KittenCustomizeScript>(c =>
-			{
-				c.body = B.Obj("body_mesh", t).Add<SkinnedMeshRenderer>();
-				c.eyes = B.Obj("eyes_mesh", head.transform).Add<MeshRenderer>();
-				GameObject[] Items(string name) { return Enumerable.Range(0, 5).Select(i => B.Obj(name + i, head.transform, active: false)).ToArray(); }
-				c.new_stuff = Items("helmet"); c.new_jewel = Items("jewel"); c.new_neck = Items("neck"); c.new_glasses = Items("glasses"); c.new_eyes = Items("new_eyes"); c.stuff = Items("stuff");
-			});
+			k.Add<KittenCustomizeScript>(c => ShopNew.Dress(c, head.transform));
 			generate = B.Obj("_GenerateKitten").Add<GenerateKittenScript>(g => { g.prefab_kitten = k; g.spriteKitten = U<UISprite>("head_kitten", top, -600f); });
 			kitten = controller;
 		}
