@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A wool ball. In the wool game the player swipes it from the ball along the ground towards the
 /// tin cans, which calls WoolGameScript.cast(); the ball handed to a kitten makes it play with it
-/// until the round ends (can_disable). Needs a Rigidbody; the swipe is read on the ground plane
-/// under the ball.
+/// until the round ends (can_disable). Needs a Rigidbody; the swipe is read on the horizontal plane
+/// at the ball's height.
 /// </summary>
 public class BallScript : MonoBehaviour {
 

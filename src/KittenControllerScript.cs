@@ -953,7 +953,6 @@ public class KittenControllerScript : MonoBehaviour
             {
                 StartCoroutine("cat_not_ready_wool", 0.1f);
             }
-            // Only the pose of ask_for_*: its call to the player would stop the wait for the game.
             StopCoroutine("call_cat_time");
         }
     }
@@ -1013,7 +1012,6 @@ public class KittenControllerScript : MonoBehaviour
             {
                 StartCoroutine("cat_not_ready_laser", 0.1f);
             }
-            // Only the pose of ask_for_*: its call to the player would stop the wait for the game.
             StopCoroutine("call_cat_time");
         }
     }

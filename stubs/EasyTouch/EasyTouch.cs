@@ -1,5 +1,5 @@
-// Stand-in for EasyTouch's EasyTouch: the double-tap event. The first subscription creates a hidden
-// object kept across scenes whose EasyTouch watches Fire1; a second press within 0.3 s raises
+// Stand-in for EasyTouch's EasyTouch: the double-tap event. The first subscription creates an object
+// "EasyTouch" kept across scenes whose EasyTouch watches Fire1; a second press within 0.3 s raises
 // On_DoubleTap with the object under the pointer (a ray from the main camera).
 using UnityEngine;
 

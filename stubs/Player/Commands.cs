@@ -92,7 +92,8 @@ namespace Player
 		static string Click(GameObject go, string method, string[] args)
 		{
 			if (method == "OnClick") { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Runtime.Frame(); return "clicked " + go.name; }
-			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+			// The game's own scripts first: the kit's tweens and widgets have methods of the same names.
+			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>().OrderBy(m => m is UITweener || m is UIWidget || m is UIWidgetContainer))
 			{
 				MethodInfo mi = m.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
 				if (mi == null) continue;

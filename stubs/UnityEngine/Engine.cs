@@ -29,7 +29,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, A, K, L, Escape, LeftArrow, RightArrow, Space, Return }
+	public enum KeyCode { None, A, K, L, Escape, LeftArrow, RightArrow }
 
 	public static class Input
 	{
@@ -90,7 +90,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Values()[key] = value; }
 		public static void SetString(string key, string value) { Values()[key] = value; }
 		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteKey(string key) { Values().Remove(key); }
 		public static void DeleteAll() { Values().Clear(); }
 		/// <summary>Every key with its value, for the player's `prefs`.</summary>
 		public static IEnumerable<KeyValuePair<string, object>> All() { return Values().OrderBy(p => p.Key, StringComparer.Ordinal).ToList(); }
@@ -107,7 +106,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Runtime.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Runtime.Error(message == null ? "Null" : message.ToString()); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
@@ -115,7 +113,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static void LoadLevel(string name) { Runtime.LoadScene(name); }
-		public static void LoadLevel(int index) { Runtime.LoadScene(Runtime.SceneAt(index)); }
 		public static void OpenURL(string url) { Runtime.Log("OpenURL: " + url); }
 		public static void Quit()
 		{
@@ -132,7 +129,7 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	/// <summary>Reads file:// addresses, and http:// on 127.0.0.1 only.</summary>
 	public class WWW : IDisposable
@@ -177,7 +174,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(string name) { Runtime.LoadScene(name); }
-		public static void LoadScene(int index) { Runtime.LoadScene(Runtime.SceneAt(index)); }
 	}
 }
 

@@ -7,12 +7,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class AnimationClip : Object { public float length = 1f; }
+	public class AnimationClip : Object { }
 	public struct AnimatorClipInfo { public AnimationClip clip; }
 	public struct AnimatorStateInfo
 	{
 		internal string state;
-		internal float time;
 		public bool IsName(string name) { return state == name; }
 	}
 
@@ -23,7 +22,6 @@ namespace UnityEngine
 		string state = "idle";
 		float stateTime;
 		bool timed;
-		public float speed = 1f;
 
 		/// <summary>The current state's name.</summary>
 		public string State { get { return state; } }
@@ -32,7 +30,6 @@ namespace UnityEngine
 		public void Play(string name) { Enter(name, true); }
 		public void Play(string name, int layer, float normalizedTime = 0f) { Enter(name, true); }
 		public void CrossFade(string name, float transition) { Enter(name, true); }
-		public void CrossFade(string name, float transition, int layer) { Enter(name, true); }
 		public void SetBool(string name, bool value)
 		{
 			parameters[name] = value;
@@ -43,12 +40,12 @@ namespace UnityEngine
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public void SetLayerWeight(int layer, float weight) { parameters["layer" + layer] = weight; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state, time = stateTime }; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state }; }
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) { return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = state } } }; }
 
 		void IEngineUpdate.EngineUpdate(float dt)
 		{
-			stateTime += dt * speed;
+			stateTime += dt;
 			if (timed && stateTime >= 1f)
 				Enter(bools.Count > 0 ? bools[bools.Count - 1] : "idle", false);
 		}
@@ -72,7 +69,6 @@ namespace UnityEngine
 	public static class AudioListener
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class ParticleSystem : Component, IEngineUpdate
@@ -81,16 +77,8 @@ namespace UnityEngine
 		public bool loop;
 		float left;
 		public bool isPlaying { get; private set; }
-		public MainModule main { get { return new MainModule { system = this }; } }
-		public struct MainModule
-		{
-			internal ParticleSystem system;
-			public float duration { get { return system.duration; } }
-			public bool loop { get { return system.loop; } set { system.loop = value; } }
-		}
 		public void Play() { isPlaying = true; left = duration; }
 		public void Stop() { isPlaying = false; }
-		public void Clear() { }
 		/// <summary>The collision module, plain: while playing, each frame, every collider within this distance
 		/// of the system gets OnParticleCollision(the system's object) and the system's object gets
 		/// OnParticleCollision(the collider's object), as Unity sends both. 0 (the default): no collision.</summary>
@@ -132,7 +120,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public Texture mainTexture;
 		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
 	}
 
 	public class Renderer : Component
@@ -168,7 +155,7 @@ namespace UnityEngine
 	}
 	public class GUISkin
 	{
-		public GUIStyle button = new GUIStyle(), label = new GUIStyle(), box = new GUIStyle();
+		public GUIStyle button = new GUIStyle(), label = new GUIStyle();
 	}
 
 	/// <summary>IMGUI: buttons return true once for the text the player pressed; labels and boxes keep their text.</summary>
@@ -228,7 +215,6 @@ namespace UnityEngine
 			else if (method == "GameVideo1")
 				UnitySendMessage("AndroidObj", "AdSuccessCallBack", args.Length > 0 ? args[0].ToString() : "0");
 		}
-		public T Call<T>(string method, params object[] args) { Call(method, args); return default(T); }
 
 		static void UnitySendMessage(string objectName, string method, string arg)
 		{

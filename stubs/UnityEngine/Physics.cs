@@ -283,6 +283,7 @@ namespace UnityEngine
 		{
 			List<Collider> all = All().ToList();
 			List<Collider> movers = all.Where(c => c is CharacterController || c.attachedRigidbody != null).ToList();
+			Dictionary<Collider, int> order = all.Select((c, i) => (c, i)).ToDictionary(p => p.c, p => p.i);
 			Dictionary<Collider, Bounds> boxes = all.ToDictionary(c => c, c => c.bounds);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			HashSet<Collider> moving = new HashSet<Collider>(movers);
@@ -290,10 +291,10 @@ namespace UnityEngine
 			foreach (Collider m in movers)
 				foreach (Collider o in all)
 				{
-					if ((object)o == m || ((object)of[m].Item1 == of[o].Item1 && ((object)of[m].Item2 == of[o].Item2 || m is CharacterController || o is CharacterController)) || (moving.Contains(o) && o.GetHashCode() < m.GetHashCode())) continue;
+					if ((object)o == m || ((object)of[m].Item1 == of[o].Item1 && ((object)of[m].Item2 == of[o].Item2 || m is CharacterController || o is CharacterController)) || (moving.Contains(o) && order[o] < order[m])) continue;
 					if (!boxes[m].Intersects(boxes[o], Skin)) continue;
 					bool trigger = m.isTrigger || o.isTrigger;
-					if (!trigger && (m is CharacterController || o is CharacterController)) continue;
+					if (!trigger && (m is CharacterController || o is CharacterController || !Dynamic(of[m].Item2) && !Dynamic(of[o].Item2))) continue;
 					now.Add((m, o));
 					if (touching.Contains((m, o)) || touching.Contains((o, m))) continue;
 					if (trigger)
@@ -310,6 +311,8 @@ namespace UnityEngine
 			touching.Clear();
 			touching.UnionWith(now);
 		}
+
+		static bool Dynamic(Rigidbody body) { return body != null && !body.isKinematic; }
 
 		static void Send(Collider c, string message, object arg)
 		{

@@ -45,7 +45,6 @@ namespace UnityEngine
 			scenes[name] = builder;
 		}
 		internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-		internal static string SceneAt(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index; }
 
 		/// <summary>All the objects of the scene, active or not (prefabs included).</summary>
 		public static IEnumerable<GameObject> AllObjects { get { return objects.Where(g => !g.destroyed).ToList(); } }
@@ -101,20 +100,18 @@ namespace UnityEngine
 
 		internal static void ActivationChanged(GameObject go, bool active)
 		{
-			if (building) return;
-			foreach (Transform t in go.transform.Self().ToList())
+			if (building || go.destroyed) return;
+			foreach (MonoBehaviour m in Behaviours(go))
 			{
-				if (t.gameObject.destroyed || t.gameObject.activeInHierarchy != active) continue;
-				foreach (MonoBehaviour m in Behaviours(t.gameObject))
+				if (active) Awaken(m);
+				else
 				{
-					if (active) Awaken(m);
-					else
-					{
-						foreach (Coroutine c in m.coroutines.ToList()) Stop(c);
-						if (m.awoken && m.enabledValue) Call(m, "OnDisable");
-					}
+					foreach (Coroutine c in m.coroutines.ToList()) Stop(c);
+					if (m.awoken && m.enabledValue) Call(m, "OnDisable");
 				}
 			}
+			foreach (Transform child in go.transform.children.ToList())
+				if (child.gameObject.activeSelfValue) ActivationChanged(child.gameObject, active);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -270,7 +267,7 @@ namespace UnityEngine
 
 		// ---- cloning ----
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent = null)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -278,7 +275,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 				if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
 			copy.name = src.name + "(Clone)";
-			if (parent != null) copy.transform.SetParentRaw(parent);
 			if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
 			copy.activeSelfValue = src.activeSelfValue;
 			if (copy.activeInHierarchy) ActivationChanged(copy, true);
@@ -432,6 +428,8 @@ namespace UnityEngine
 			PlayerPrefs.Clear();
 			Input.Reset();
 			Time.Reset();
+			AudioListener.volume = 1f;
+			GUI.color = Color.white;
 			GUI.Reset();
 			Physics.Reset();
 			Random.Reseed(0);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -23,13 +24,10 @@ namespace Game.Tests
 			Assert.False(p.Logged("OnAdCompleted"));
 		}
 
-		static Play Garden() { return new Play("level", ("select_kitten", 1), ("kitten_count", 1), ("nbr_cat", 1), ("my_kittens_0", 2), ("tutorial", 15)); }
-		static bool Shown(string name) { return GameObject.Find(name) != null; }
-
 		[Fact]
 		public void G24_closing_the_gift_gives_nothing_the_video_watched_to_its_end_gives_200_emeralds()
 		{
-			Play p = Garden();
+			Play p = new Play("level", SavedGarden());
 			p.Do("click button_gift OnClick");
 			Assert.True(Shown("Panel_gift") && !Shown("button_gift"));
 			p.Do("click button_close OnClick", "wait 0.2");
@@ -46,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void G24_a_video_whose_callback_was_removed_answers_into_the_exception_and_gives_nothing()
 		{
-			Play p = Garden();
+			Play p = new Play("level", SavedGarden());
 			p.Do("click button_gift OnClick");
 			GiftPanel panel = GameObject.Find("Panel_gift").GetComponent<GiftPanel>();
 			panel.BuyClick();
@@ -59,7 +57,7 @@ namespace Game.Tests
 		[Fact]
 		public void G25_each_pack_grants_its_emeralds_an_unknown_product_nothing()
 		{
-			Play p = Garden();
+			Play p = new Play("level", SavedGarden());
 			int expected = 100;
 			foreach (var (product, gain) in new[] { ("50_emeralds", 50), ("com.fenrevio.dailykitten.100", 120), ("200_emerald", 250), ("com.fenrevio.dailykitten.500", 650), ("1000_emerald", 1400), ("com.fenrevio.dailykitten.2000", 2000), ("50_emerald", 0) })
 			{
@@ -72,7 +70,7 @@ namespace Game.Tests
 		[Fact]
 		public void Gold_packs_show_an_interstitial_and_too_little_money_asks_the_android_side()
 		{
-			Play p = Garden();
+			Play p = new Play("level", SavedGarden());
 			p.Do("click Panel_bot in_app_panel_gold_toggle", "click Panel_bot in_app_panel_toggle");
 			Assert.True(p.Logged("[Android] ChaPing"));
 			Assert.True(p.Logged("[Android] NotEnough"));

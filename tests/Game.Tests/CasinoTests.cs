@@ -21,6 +21,7 @@ namespace Game.Tests
 		static readonly Dictionary<string, (string, int)> Items = new Dictionary<string, (string, int)> {
 			{ "baseball", ("wool_active", 2) }, { "food", ("food_active", 8) }, { "poop", ("poop_active", 22) }, { "hat", ("all_stuff_10", 1) }, { "moustache", ("all_stuff_17", 1) } };
 
+		// Unlike the shared Play.Pref (-99), an absent value reads 0 here, as Money() and the item prizes count it.
 		static int Pref(string key) { return PlayerPrefs.GetInt(key, 0); }
 		static int[] Money() { return new[] { Pref("gold"), Pref("emerald"), Pref("star") }; }
 

@@ -3,16 +3,12 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
 	public class ComponentTests
 	{
-		static Play Garden(params (string, object)[] prefs)
-		{
-			return new Play("level", new (string, object)[] { ("select_kitten", 1), ("kitten_count", 1), ("nbr_cat", 1), ("my_kittens_0", 2), ("tutorial", 15) }.Concat(prefs).ToArray());
-		}
-
 		[Fact]
 		public void U1_start_menu_link_opens_its_address_and_the_wool_button_loads_its_level()
 		{
@@ -65,7 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void U1_garden_shows_the_frame_rate_the_picked_colour_and_one_hat_on_the_kitten()
 		{
-			Play p = Garden();
+			Play p = new Play("level", SavedGarden());
 			p.Do("wait 1", "click color_picker Select 0.2,0.5", "click kitten(Clone)/head Attach party_hat", "click kitten(Clone)/head Attach party_hat");
 			Assert.Equal("30", GameObject.Find("fps").GetComponent<GUIText>().text);
 			Assert.Equal(GameObject.Find("color_picker").GetComponent<UIColorPicker>().value, GameObject.Find("color_preview").GetComponent<UISprite>().color);
@@ -76,7 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void U1_stars_won_in_a_game_fly_to_the_counter_which_shows_them()
 		{
-			Play p = Garden();
+			Play p = new Play("level", SavedGarden());
 			Assert.Null(GameObject.Find("stars_count"));
 			p.Do("wait 1", "click Panel_bot ask_pet_poop_game", "wait 3");
 			for (int i = 0; i < 8; i++) p.Do("click Poop_game tap");

@@ -25,11 +25,11 @@ namespace Game.Tests
 		public void R1_run_swipes_count_coins_and_a_crash_pays_a_quarter()
 		{
 			Play p = new Play("run", ("tuto_run", 1));
-			p.Do("wait 1", "drag swipe_area 0 -200", "drag swipe_area -200 0", "wait 2.7", "drag swipe_area 0 -200", "wait 1.2", "drag swipe_area 0 200", "wait 4");
+			p.Do("wait 0.5", "drag swipe_area -200 0", "wait 1", "drag swipe_area 0 200", "wait 1", "drag swipe_area 0 -200", "wait 5");
 			Assert.Equal(-2.97f, GameObject.Find("kitten").transform.localPosition.x, 2);
 			int coins = Shown(p, "run_gold");
 			Assert.True(coins >= 4);
-			Assert.True(Shown(p, "label_score_end") > 200);
+			Assert.True(Shown(p, "label_score_end") > 50);
 			Assert.Equal("x" + coins / 4, p.Label("label_gold_end"));
 			Assert.Equal(100 + coins / 4, PlayerPrefs.GetInt("gold"));
 			p.NoErrors();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 using S = KittenControllerScript.state;
 
 namespace Game.Tests
@@ -10,15 +11,8 @@ namespace Game.Tests
 	public class GardenLifeTests
 	{
 		const string K = "kitten(Clone)";
-		static Play Saved(params (string, object)[] more)
-		{
-			Play p = new Play("level", new (string, object)[] { ("select_kitten", 1), ("kitten_count", 1), ("nbr_cat", 1), ("my_kittens_0", 2), ("tutorial", 15) }.Concat(more).ToArray());
-			p.Do("wait 1");
-			return p;
-		}
 		static KittenControllerScript First => GameSettingsScript.first_kitten;
 		static CameraFollowScript Cam => Camera.main.GetComponent<CameraFollowScript>();
-		static int Pref(string key) { return PlayerPrefs.GetInt(key, -99); }
 		static string Bubble(Play p) { return p.Label("label_bubble"); }
 		/// <summary>Two taps on the kitten: the first selects it, the second calls it; it runs to the player.</summary>
 		static void Call(Play p) { p.Do("tap " + K + "/call", "tap " + K + "/call", "wait 4"); }
@@ -55,7 +49,7 @@ namespace Game.Tests
 		[Fact]
 		public void G2_saved_tutorial_step_7_skipped_then_sleep_dream_waking_shop_and_name_to_the_end()
 		{
-			Play p = Saved(("tutorial", 6), ("emerald", 10));
+			Play p = Garden(("tutorial", 6), ("emerald", 10));
 			p.Do("wait 1", "click _Tutorial watch_kitten", "wait 1.5");
 			Assert.Equal((9, S.go_sleep, "Your kitten is tired and goes to sleep."), (Pref("tutorial"), First.curr_state, Bubble(p)));
 			p.Do("wait 7");
@@ -74,7 +68,7 @@ namespace Game.Tests
 		[Fact]
 		public void G3_two_kittens_from_the_save_with_their_looks_needs_and_head_icon()
 		{
-			Saved(("kitten_count", 2), ("nbr_cat", 2), ("my_kittens_1", 5), ("first_kitten_helmet", 1), ("my_hunger1", 2500));
+			Garden(("kitten_count", 2), ("nbr_cat", 2), ("my_kittens_1", 5), ("first_kitten_helmet", 1), ("my_hunger1", 2500));
 			KittenControllerScript second = GameSettingsScript.second_kitten;
 			Assert.Equal((second, First), (First.other_kitten, second.other_kitten));
 			Assert.Equal((0, 1), (First.get_reference(), second.get_reference()));
@@ -87,7 +81,7 @@ namespace Game.Tests
 		[Fact]
 		public void G4_over_five_minutes_the_kitten_does_several_things_by_itself()
 		{
-			Play p = Saved();
+			Play p = Garden();
 			HashSet<string> seen = new HashSet<string>();
 			for (int i = 0; i < 600; i++)
 			{
@@ -100,18 +94,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void G4_below_100_sleep_it_goes_to_bed_and_sleeps()
-		{
-			Play p = Saved(("my_sleep0", 50));
-			p.Do("wait 15");
-			Assert.Equal((S.sleep, 1, 1), (First.curr_state, Pref("sleep0"), Pref("dream_run")));
-			Assert.True(Vector3.Distance(First.transform.position, new Vector3(2.1f, -0.94f, 8.5f)) < 0.3f);
-		}
-
-		[Fact]
 		public void G5_a_short_tap_selects_the_kitten_a_long_press_does_not()
 		{
-			Play p = Saved(("kitten_count", 2), ("nbr_cat", 2), ("my_kittens_1", 5), ("my_hunger1", 2500));
+			Play p = Garden(("kitten_count", 2), ("nbr_cat", 2), ("my_kittens_1", 5), ("my_hunger1", 2500));
 			KittenControllerScript second = GameSettingsScript.second_kitten;
 			p.Do("drag " + K + "/call#2 0 0");
 			Assert.Null(Cam.target);
@@ -124,7 +109,7 @@ namespace Game.Tests
 		[Fact]
 		public void G6_called_it_comes_and_sits_stroking_purrs_and_the_head_follows_the_finger()
 		{
-			Play p = Saved();
+			Play p = Garden();
 			Call(p);
 			Assert.Equal((S.master_on, "master_on"), (First.curr_state, First.GetComponent<Animator>().State));
 			Assert.True(Vector3.Distance(First.transform.position, First.master_transform) < 0.2f);
@@ -139,7 +124,7 @@ namespace Game.Tests
 		[Fact]
 		public void G7_swipes_train_it_down_to_its_back_and_up_one_step_at_a_time_a_diagonal_repeats_the_last()
 		{
-			Play p = Saved();
+			Play p = Garden();
 			Call(p);
 			S Swipe(string dxdy) { p.Do("drag " + K + "/body " + dxdy, "wait 0.6"); return First.curr_state; }
 			string[] swipes = { "0 -60", "-60 0", "0 -60", "-60 0", "60 0", "0 60", "60 60" };

@@ -2,20 +2,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
 	/// <summary>The garden's mini games (G8-G14), started from the bottom bar and played through the player's commands.</summary>
 	public class MiniGameTests
 	{
-		static Play Garden(params (string, object)[] more)
-		{
-			var prefs = new (string, object)[] { ("select_kitten", 1), ("kitten_count", 1), ("nbr_cat", 1), ("my_kittens_0", 2), ("tutorial", 15) };
-			Play p = new Play("level", [.. prefs, .. more]);
-			p.Do("wait 1");
-			return p;
-		}
-		static int Pref(string key) { return PlayerPrefs.GetInt(key, -99); }
 		/// <summary>The first kitten's needs: mood, hunger, poop, fur, sleep (a new kitten's are full).</summary>
 		static int[] Needs() { return new[] { "mood", "hunger", "poop", "fur", "sleep" }.Select(n => PlayerPrefs.GetInt("my_" + n + "0", 10000)).ToArray(); }
 		static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }

@@ -2,23 +2,18 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
 	public class PanelTests
 	{
-		/// <summary>The garden with one saved kitten (two with kittens = 2) and the extra saved values.</summary>
+		/// <summary>The shared saved garden with one kitten (two with kittens = 2), my_kittens_1 5, 1000 gold and the extra saved values.</summary>
 		static Play Garden(int kittens = 1, params (string, object)[] more)
 		{
-			Play p = new Play("level", new (string, object)[] { ("select_kitten", 1), ("tutorial", 15), ("kitten_count", kittens), ("nbr_cat", kittens),
-				("my_kittens_0", 2), ("my_kittens_1", 5), ("gold", 1000) }.Concat(more).ToArray());
-			p.Do("wait 1");
-			return p;
+			return Play.Garden([("kitten_count", kittens), ("nbr_cat", kittens), ("my_kittens_1", 5), ("gold", 1000), .. more]);
 		}
 
-		static int Pref(string key) { return PlayerPrefs.GetInt(key, -99); }
-		static bool Open(string panel) { return GameObject.Find(panel).transform.localScale.x > 0f; }
-		static bool Shown(string name) { return GameObject.Find(name) != null; }
 		static string[] Tasks() { return TaskScript.all_task_script.Select(t => t.description.text).ToArray(); }
 
 		[Fact]

@@ -1,20 +1,19 @@
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
 	public class ShopTests
 	{
-		/// <summary>The garden with a saved kitten (two with kittens = 2), then the bottom bar's launch of a shop.</summary>
+		/// <summary>The shared saved garden with a kitten (two with kittens = 2, my_kittens_1 5), then the bottom bar's launch of a shop.</summary>
 		static Play Shop(string launch, int kittens = 1, int gold = 100, int emerald = 100)
 		{
-			Play p = new Play("level", ("select_kitten", 1), ("tutorial", 15), ("kitten_count", kittens), ("nbr_cat", kittens),
-				("my_kittens_0", 2), ("my_kittens_1", 5), ("gold", gold), ("emerald", emerald));
-			p.Do("wait 1", "click Panel_bot " + launch, "wait 3");
+			Play p = Garden(("kitten_count", kittens), ("nbr_cat", kittens), ("my_kittens_1", 5), ("gold", gold), ("emerald", emerald));
+			p.Do("click Panel_bot " + launch, "wait 3");
 			return p;
 		}
 
-		static int Pref(string key) { return PlayerPrefs.GetInt(key, -99); }
 		static bool Worn(KittenControllerScript k, int helmet) { return k.GetComponent<KittenCustomizeScript>().new_stuff[helmet].activeSelf; }
 
 		[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -9,14 +10,8 @@ namespace Game.Tests
 	{
 		// startSleep as KittenControllerScript stores it: seconds since 2000-01-01 08:00 UTC, "ago" seconds back.
 		static int Ago(int ago) { return (int)(DateTime.UtcNow - new DateTime(2000, 1, 1, 8, 0, 0, DateTimeKind.Utc)).TotalSeconds - ago; }
-		static Play Garden(params (string, object)[] more)
-		{
-			var prefs = new (string, object)[] { ("select_kitten", 1), ("kitten_count", 1), ("nbr_cat", 1), ("my_kittens_0", 2), ("tutorial", 15), ("tuto_run", 1) };
-			Play p = new Play("level", [.. prefs, .. more]);
-			p.Do("wait 1");
-			return p;
-		}
-		static bool Open(string panel) { return GameObject.Find(panel).transform.localScale.x > 0f; }
+		/// <summary>The shared saved garden with the dream's tutorial done (tuto_run 1).</summary>
+		static Play Garden(params (string, object)[] more) { return Play.Garden([("tuto_run", 1), .. more]); }
 
 		[Theory]
 		[InlineData(10000, "click Panel_bot ask_pet_sleep")]

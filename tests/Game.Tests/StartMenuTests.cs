@@ -1,13 +1,12 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
 	public class StartMenuTests
 	{
-		static bool Shown(string name) { return GameObject.Find(name) != null; }
-
 		[Theory]
 		[InlineData("Oppo", true, true, true)]
 		[InlineData("Vivo", true, false, true)]

@@ -476,7 +476,7 @@ namespace Player
 		{
 			GameObject k = Runtime.Prefab(B.Obj("kitten", null, 0f, Floor, 0f, Body, "kitten"));
 			Transform t = k.transform;
-			// A trigger to the others: the stand-in's controllers do not slide, two kittens walking into each other would stick.
+			// A trigger to the others, so two kittens walking into each other do not stop each other.
 			k.Add<CharacterController>(c => { c.center = new Vector3(0f, 0.25f, 0f); c.radius = 0.2f; c.height = 0.5f; c.isTrigger = true; });
 			Animator animator = k.Add<Animator>();
 			k.Add<AudioSource>(a => { a.clip = new AudioClip { name = "purr" }; a.loop = true; });
