@@ -30,6 +30,21 @@ namespace Player
 			return c;
 		}
 
+		/// <summary>An object on the interface layer.</summary>
+		public static GameObject U(string name, Transform parent, float x = 0f, float y = 0f, bool active = true)
+		{
+			return Obj(name, parent, x, y, 0f, UI, null, active);
+		}
+
+		/// <summary>A button the player can touch: a collider on the interface layer.</summary>
+		public static GameObject Btn(string name, Transform parent, float x, float y, bool active = true)
+		{
+			GameObject g = U(name, parent, x, y, active);
+			g.Box(80f, 80f, 1f);
+			g.Add<UIButton>();
+			return g;
+		}
+
 		/// <summary>A box collider of that size on the object.</summary>
 		public static BoxCollider Box(this GameObject go, float sx = 1f, float sy = 1f, float sz = 1f, bool trigger = false)
 		{

@@ -90,8 +90,9 @@ namespace UnityEngine
 				if (tmin > tmax) { distance = 0; normal = Vector3.zero; return false; }
 			}
 			distance = tmin;
+			if (axis < 0) { normal = Vector3.zero; return false; }
 			Vector3 n = Vector3.zero;
-			if (axis >= 0) n[axis] = -Mathf.Sign(d[axis]);
+			n[axis] = -Mathf.Sign(d[axis]);
 			normal = transform.TransformDirection(n);
 			return true;
 		}
@@ -117,8 +118,7 @@ namespace UnityEngine
 			distance = 0; normal = Vector3.zero;
 			if (disc < 0f || a == 0f) return false;
 			float t = (-b - Mathf.Sqrt(disc)) / (2f * a);
-			if (t < 0f) t = k <= 0f ? 0f : (-b + Mathf.Sqrt(disc)) / (2f * a);
-			if (t < 0f) return false;
+			if (k <= 0f || t < 0f) return false;
 			distance = t;
 			normal = transform.TransformDirection(o + d * t).normalized;
 			return true;

@@ -27,12 +27,7 @@ namespace Player
 		{
 			panels.Clear();
 			// Roots wake in creation order: the settings first, the kittens' generator before _Tutorial hides the bottom bar.
-			GameSettingsScript settings = B.Obj("_GameSettings").Add<GameSettingsScript>(g =>
-			{
-				g.cat_body_material = Art<Material>("body", 7);
-				g.cat_eyes_material = Art<Material>("eyes", 7);
-				g.powerItems = new[] { 1, 2, 3, 1, 2, 3, 1, 2, 3, 1, 1, 1, 2, 3, 2, 3, 3, 1, 2, 3, 1, 2, 3, 3 };
-			});
+			GameSettingsScript settings = Run.Settings(B.Obj("_GameSettings"));
 			B.Obj("_ValidInApp").Add<ValidInAppScript>();
 			Cameras();
 			TopBar();
@@ -56,21 +51,12 @@ namespace Player
 
 		// ---- helpers ----
 
-		static GameObject U(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) => B.Obj(name, parent, x, y, 0f, UI, null, active);
-		static T U<T>(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) where T : Component => U(name, parent, x, y, active).Add<T>();
-		static UILabel L(string name, Transform parent, string text = "", float x = 0f, float y = 0f) => U(name, parent, x, y).Add<UILabel>(l => l.text = text);
-		/// <summary>A button the player can touch: a collider on the interface layer.</summary>
-		static GameObject Btn(string name, Transform parent, float x, float y, bool active = true)
-		{
-			GameObject g = U(name, parent, x, y, active);
-			g.Box(80f, 80f, 1f);
-			g.Add<UIButton>();
-			return g;
-		}
+		static T U<T>(string name, Transform parent, float x = 0f, float y = 0f, bool active = true) where T : Component => B.U(name, parent, x, y, active).Add<T>();
+		static UILabel L(string name, Transform parent, string text = "", float x = 0f, float y = 0f) => B.U(name, parent, x, y).Add<UILabel>(l => l.text = text);
 		/// <summary>A closed panel that PanelManagerScript.CloseAll closes.</summary>
 		static GameObject Pan(string name, Transform parent = null, bool active = true)
 		{
-			GameObject g = U(name, parent ?? ui, 0f, 0f, active);
+			GameObject g = B.U(name, parent ?? ui, 0f, 0f, active);
 			panels.Add(g.Panel());
 			return g;
 		}
@@ -117,7 +103,7 @@ namespace Player
 			root.Add<UIRoot>();
 			root.Add<PanelManagerScript>();
 			ui = root.transform;
-			U("Camera", ui, 0f, 0f).transform.localPosition = new Vector3(0f, 0f, -100f);
+			B.U("Camera", ui, 0f, 0f).transform.localPosition = new Vector3(0f, 0f, -100f);
 			ui.Find("Camera").gameObject.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1f; c.depth = 1f; }).gameObject.Add<UICamera>();
 		}
 
@@ -125,39 +111,39 @@ namespace Player
 
 		static void TopBar()
 		{
-			top = U("Panel_top", ui, 0f, 320f).transform;
+			top = B.U("Panel_top", ui, 0f, 320f).transform;
 			L("label_gold", top, "0", -450f);
 			L("label_emerald", top, "0", -300f);
 			L("label_star", top, "0", -150f);
 			L("kitten_name", top, "", -540f, -50f).gameObject.Add<TakeNameScript>();
-			GameObject stars = U("stars_count", top, -150f, -50f);
+			GameObject stars = B.U("stars_count", top, -150f, -50f);
 			starTarget = stars.transform;
 			starPulse = Tw<TweenScale>(stars, t => { t.from = Vector3.one * 1.3f; t.to = Vector3.one; });
 			stars.Add<CountStarsScript>(c => c.label_nbr = L("stars_nbr", stars.transform, "0"));
-			Btn("button_settings", top, 580f, 0f);
-			Btn("button_task", top, 480f, 0f);
-			U("arrow_show_task", top, 480f, -70f);
-			L("notif_label", U("notif_red", top, 510f, 30f).transform, "0");
-			Btn("button_hf", top, 380f, 0f);
-			Btn("button_potion", top, 280f, 0f);
-			Btn("button_gift", top, 180f, 0f).Add<Gift>(g => g.panel = U("Panel_gift", ui, 0f, 0f, false).Add<GiftPanel>().gameObject);
-			Btn("button_learn", top, 80f, 0f);
+			B.Btn("button_settings", top, 580f, 0f);
+			B.Btn("button_task", top, 480f, 0f);
+			B.U("arrow_show_task", top, 480f, -70f);
+			L("notif_label", B.U("notif_red", top, 510f, 30f).transform, "0");
+			B.Btn("button_hf", top, 380f, 0f);
+			B.Btn("button_potion", top, 280f, 0f);
+			B.Btn("button_gift", top, 180f, 0f).Add<Gift>(g => g.panel = B.U("Panel_gift", ui, 0f, 0f, false).Add<GiftPanel>().gameObject);
+			B.Btn("button_learn", top, 80f, 0f);
 		}
 
 		static void BottomBar()
 		{
-			GameObject panel = U("Panel_bot", ui);
+			GameObject panel = B.U("Panel_bot", ui);
 			Transform p = panel.transform;
-			GameObject actions = U("actions", p, 0f, -300f);
+			GameObject actions = B.U("actions", p, 0f, -300f);
 			foreach (string b in new[] { "button_eat", "button_poop", "button_games", "button_sleep" })
-				Btn(b, actions.transform, -560f + 100f * actions.transform.childCount, 0f);
+				B.Btn(b, actions.transform, -560f + 100f * actions.transform.childCount, 0f);
 			UILabel eat = L("nbr_food", actions.transform, "", -560f, -40f), poop = L("nbr_poop", actions.transform, "", -460f, -40f);
-			GameObject games = U("all_games", p, -300f, -200f, false);
+			GameObject games = B.U("all_games", p, -300f, -200f, false);
 			foreach (string b in new[] { "button_wool", "button_laser", "button_griffoir", "button_mirror", "button_hide_games" })
-				Btn(b, games.transform, 100f * games.transform.childCount, 0f);
-			ButtonActivateScript Lock(string button, int day) { return games.transform.Find(button).gameObject.Add<ButtonActivateScript>(a => { a.day = day; a.locked = U("lock", a.transform, 0f, 0f, false); }); }
+				B.Btn(b, games.transform, 100f * games.transform.childCount, 0f);
+			ButtonActivateScript Lock(string button, int day) { return games.transform.Find(button).gameObject.Add<ButtonActivateScript>(a => { a.day = day; a.locked = B.U("lock", a.transform, 0f, 0f, false); }); }
 			UILabel wool = L("nbr_wool", games.transform, "", 0f, -40f), laser = L("nbr_laser", games.transform, "", 100f, -40f);
-			progress = U("all_button_progress", p, 250f, -300f);
+			progress = B.U("all_button_progress", p, 250f, -300f);
 			UISlider[] sliders = Many<UISlider>("slider_", progress.transform, 5);
 			foreach (UISlider s in sliders)
 			{
@@ -166,9 +152,9 @@ namespace Player
 					k.sprite_to_color = U<UISprite>("fill", s.transform); k.background_label = U<UISprite>("background", s.transform); k.sprite_to_color.color = k.background_label.color = k.green; });
 				s.onChange.Add(new EventDelegate(c, "update_color"));
 			}
-			GameObject info = Btn("button_info", progress.transform, -80f, 0f);
-			GameObject tabs = U("multiple_kitten", progress.transform, 0f, 60f, false);
-			GameObject field = U("field_second_name", progress.transform, 0f, 100f, false);
+			GameObject info = B.Btn("button_info", progress.transform, -80f, 0f);
+			GameObject tabs = B.U("multiple_kitten", progress.transform, 0f, 60f, false);
+			GameObject field = B.U("field_second_name", progress.transform, 0f, 100f, false);
 			progress.Add<PanelInfoScript>(i =>
 			{
 				i.all_slider = sliders;
@@ -185,7 +171,7 @@ namespace Player
 			GameObject empty = Pan("Panel_empty");
 			bot = panel.Add<PanelBotScript>(b =>
 			{
-				b.button_action = new[] { actions, Btn("button_sleeping", p, 0f, -300f, false) };
+				b.button_action = new[] { actions, B.Btn("button_sleeping", p, 0f, -300f, false) };
 				b.nbrEatLabel = eat; b.nbrPoopLabel = poop; b.nbrWoolLabel = wool; b.nbrLaserLabel = laser;
 				b.labelEmpty = L("label_empty", empty.transform);
 				b.tweenScaleEmpty = empty.GetComponent<TweenScale>();
@@ -199,7 +185,7 @@ namespace Player
 			Lock("button_griffoir", 3); Lock("button_mirror", 10); Lock("button_laser", 2);
 			Tw<TweenPosition>(panel, t => t.to = new Vector3(0f, -250f, 0f));
 			panel.Add<FadingScript>();
-			Btn("button_toggle_bot", p, 600f, -300f);
+			B.Btn("button_toggle_bot", p, 600f, -300f);
 		}
 
 		static void Panels()
@@ -213,7 +199,7 @@ namespace Player
 			GameObject lockPanel = Pan("Panel_lock");
 			lockPanel.Add<PanelLockScript>(l => { l.tweenScale = lockPanel.GetComponent<TweenScale>(); l.label_day = L("label_lock_day", lockPanel.transform); });
 			GameObject settings = Pan("Panel_settings");
-			PanelSettingsScript settingsScript = settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = U("sprite_muted", settings.transform, 0f, 0f, false); s.label_promo = L("label_promo", U("field_promo", settings.transform, 0f, -100f).transform); });
+			PanelSettingsScript settingsScript = settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = B.U("sprite_muted", settings.transform, 0f, 0f, false); s.label_promo = L("label_promo", B.U("field_promo", settings.transform, 0f, -100f).transform); });
 			top.Find("button_settings").GetComponent<UIButton>().onClick.Add(new EventDelegate(settingsScript, "Toggle"));
 			U<UIPopupList>("language_list", settings.transform, 0f, 100f).gameObject.Add<LanguageSelection>();
 			GameObject promo = Pan("Panel_promo");
@@ -221,7 +207,7 @@ namespace Player
 			GameObject kub = Pan("Panel_fightkub");
 			kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
 			Pan("Panel_shop").Add<PanelButtonScript>(b => b.panelManager = manager);
-			U("Panel_screen", ui, 0f, 0f, false).Add<PanelScreenScript>(s => s.go_plane = B.Obj("screen_plane", active: false));
+			B.U("Panel_screen", ui, 0f, 0f, false).Add<PanelScreenScript>(s => s.go_plane = B.Obj("screen_plane", active: false));
 			GameObject tiger = Pan("Panel_tiger");
 			tiger.Add<PanelTigerScript>(t => t.tweenScale = tiger.GetComponent<TweenScale>());
 			GameObject newDay = Pan("Panel_new_day");
@@ -235,14 +221,14 @@ namespace Player
 				n.label_gold = L("new_day_gold", newDay.transform);
 				n.tiger_alpha = tiger.GetComponent<TweenScale>();
 			});
-			GameObject map = U("Panel_map", ui);
+			GameObject map = B.U("Panel_map", ui);
 			map.transform.localScale = Vector3.zero;
 			Tw<TweenAlpha>(map, a => { a.from = 0f; a.to = 1f; }).ResetToBeginning();
-			Transform scroll = U("scroll", map.transform).transform;
-			GameObject head = U("map_head", scroll);
+			Transform scroll = B.U("scroll", map.transform).transform;
+			GameObject head = B.U("map_head", scroll);
 			PanelMapDayScript mapScript = map.Add<PanelMapDayScript>(m =>
 			{
-				m.all_day = Enumerable.Range(0, PanelDayScript.MAX_DAY).Select(i => U("day" + (i + 1), scroll, (i % 10) * 100f - 450f, (i / 10) * -120f).transform).ToArray();
+				m.all_day = Enumerable.Range(0, PanelDayScript.MAX_DAY).Select(i => B.U("day" + (i + 1), scroll, (i % 10) * 100f - 450f, (i / 10) * -120f).transform).ToArray();
 				m.t_head = head.transform;
 				m.sprite_head = head.Add<UISprite>();
 				m.linear = Tw<TweenPosition>(head);
@@ -250,8 +236,8 @@ namespace Player
 				m.scrollViewTransform = scroll;
 				m.panelNewDay = newDayScript;
 			});
-			GameObject day = U("Panel_day", ui);
-			GameObject banner = U("new_day", day.transform, 0f, 100f, false);
+			GameObject day = B.U("Panel_day", ui);
+			GameObject banner = B.U("new_day", day.transform, 0f, 100f, false);
 			banner.Panel();
 			day.Add<PanelDayScript>(d =>
 			{
@@ -272,17 +258,17 @@ namespace Player
 			PanelSleepScript sleepScript = sleep.Add<PanelSleepScript>(s =>
 			{
 				s.TweenScalePanelWakeUpFacebook = facebook.GetComponent<TweenScale>();
-				s.notifDream = new[] { Btn("dream_run", sleep.transform, -100f, -100f), Btn("dream_jump", sleep.transform, 100f, -100f) };
+				s.notifDream = new[] { B.Btn("dream_run", sleep.transform, -100f, -100f), B.Btn("dream_jump", sleep.transform, 100f, -100f) };
 			});
 			bot.panel_sleep = sleepScript;
 			sleepScript.panelShowPrice = price.Add<PanelShowPriceScript>(s =>
 			{
 				s.panelSleep = sleepScript;
-				s.buttonBuy = Btn("button_buy", price.transform, -80f, -40f);
+				s.buttonBuy = B.Btn("button_buy", price.transform, -80f, -40f);
 				s.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 			});
-			GameObject notif = U("notif_dream", top, -20f, 30f);
-			notif.Add<NotifDreamScript>(n => n.notif = U("notif_dream_badge", notif.transform, 0f, 0f, false));
+			GameObject notif = B.U("notif_dream", top, -20f, 30f);
+			notif.Add<NotifDreamScript>(n => n.notif = B.U("notif_dream_badge", notif.transform, 0f, 0f, false));
 		}
 
 		// ---- the garden ----
@@ -321,11 +307,11 @@ namespace Player
 
 		static Kit Game(string name)
 		{
-			Kit k = new Kit { panel = U(name, inside, 0f, 0f, false) };
+			Kit k = new Kit { panel = B.U(name, inside, 0f, 0f, false) };
 			Transform p = k.panel.transform;
-			Btn("button_back_" + name, p, -580f, 300f);
+			B.Btn("button_back_" + name, p, -580f, 300f);
 			k.sliders = Many<UISlider>(name + "_bar", p, 3, 0f, false);
-			k.timer = U("panel_timer", p, 0f, 0f, false);
+			k.timer = B.U("panel_timer", p, 0f, 0f, false);
 			k.gold = L(name + "_gold", p, "0", 500f, 300f);
 			k.level = L(name + "_level", p, "", 0f, 300f);
 			k.count = L(name + "_count", p, "", -400f, 300f);
@@ -334,7 +320,7 @@ namespace Player
 			k.particles = k.stars.Select(s => Fx("particles", s.transform)).ToArray();
 			k.flying = k.stars.Select(s =>
 			{
-				GameObject f = U("flying_star", s.transform, 0f, 0f, false);
+				GameObject f = B.U("flying_star", s.transform, 0f, 0f, false);
 				Tw<TweenRotation>(f);
 				Tw<TweenTransform>(f);
 				return f.Add<StarsScript>(x => { x.to = starTarget; x.tweenScaleButton = starPulse; x.trail = Fx("trail", f.transform); });
@@ -363,10 +349,10 @@ namespace Player
 
 		static void MiniGames(Transform garden)
 		{
-			tutorialUi = U("tutorial_ui", ui).transform;
-			inside = U("Panel_games", ui).transform;
+			tutorialUi = B.U("tutorial_ui", ui).transform;
+			inside = B.U("Panel_games", ui).transform;
 			inside.gameObject.SetActive(false);
-			U("games_background", inside);
+			B.U("games_background", inside);
 			GameObject root = B.Obj("MiniGames");
 			Transform m = root.transform;
 			GameObject bar = progress;
@@ -388,7 +374,7 @@ namespace Player
 			});
 
 			Kit poop = Game("panel_poop");
-			GameObject tap = Btn("button_tap", poop.panel.transform, 0f, -91f, false);
+			GameObject tap = B.Btn("button_tap", poop.panel.transform, 0f, -91f, false);
 			Wire<PoopGameScript>(B.Obj("Poop_game", m), poop, p =>
 			{
 				p.button_tap = tap; p.tap_button = tap.transform;
@@ -429,12 +415,12 @@ namespace Player
 			laserGame.laserScript = bot.laser;
 
 			Kit griffoir = Game("panel_griffoir");
-			Transform area = U("game_area", griffoir.panel.transform).transform;
-			GameObject dot = Runtime.Prefab(U("dot", area, 0f, 0f, false));
+			Transform area = B.U("game_area", griffoir.panel.transform).transform;
+			GameObject dot = Runtime.Prefab(B.U("dot", area, 0f, 0f, false));
 			dot.Add<DotScript>(d => { d.sprite = dot.Add<UISprite>(); d.all_color = new[] { new Color(0f, 0f, 1f), Color.yellow, Color.red }; });
 			Wire<GriffoirGameScript>(B.Obj("Griffoir_game", m), griffoir, gr =>
 			{
-				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => Btn(b, griffoir.panel.transform, 100f * i - 100f, -200f)).ToArray();
+				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => B.Btn(b, griffoir.panel.transform, 100f * i - 100f, -200f)).ToArray();
 				gr.all_button = buttons.Select(b => b.transform).ToArray();
 				gr.all_tween_color = buttons.Select(b => Tw<TweenColor>(b)).ToArray();
 				gr.prefab_dot = dot;
@@ -530,32 +516,32 @@ namespace Player
 			GameObject taskPanel = Pan("Panel_tasks");
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject anim = U("anim_gold_" + (i + 1), taskPanel.transform, 200f, 75f - 75f * i);
+				GameObject anim = B.U("anim_gold_" + (i + 1), taskPanel.transform, 200f, 75f - 75f * i);
 				anim.Add<UILabel>(l => l.text = "+10");
 				Slide(anim, 0f, 40f);
 				Tw<TweenAlpha>(anim, a => { a.from = 1f; a.to = 0f; });
 				anim.Add<GoldJumpTaskScript>();
 			}
-			GameObject task = Runtime.Prefab(U("task", null));
+			GameObject task = Runtime.Prefab(B.U("task", null));
 			task.Add<TaskElementScript>(e =>
 			{
-				e.go = U("content", task.transform);
+				e.go = B.U("content", task.transform);
 				e.description = L("description", e.go.transform);
 				e.gold = L("gold", e.go.transform, "", 150f);
-				e.button = Btn("button_collect", task.transform, 250f, 0f, false);
+				e.button = B.Btn("button_collect", task.transform, 250f, 0f, false);
 				e.button.GetComponent<UIButton>().onClick.Add(new EventDelegate(e, "collect_task"));
 			});
-			TaskScript tasks = B.Obj("_Task").Add<TaskScript>(s => { s.tweenScale = taskPanel.GetComponent<TweenScale>(); s.prefab_task = task; s.panel_task = U("tasks", taskPanel.transform); });
+			TaskScript tasks = B.Obj("_Task").Add<TaskScript>(s => { s.tweenScale = taskPanel.GetComponent<TweenScale>(); s.prefab_task = task; s.panel_task = B.U("tasks", taskPanel.transform); });
 			top.Find("button_task").GetComponent<UIButton>().onClick.Add(new EventDelegate(tasks, "Toggle_panel"));
 			GameObject hfPanel = Pan("Panel_hf");
-			GameObject hf = Runtime.Prefab(U("hf", null));
+			GameObject hf = Runtime.Prefab(B.U("hf", null));
 			hf.Add<OneHFScript>(o =>
 			{
 				o.description = L("description", hf.transform);
-				o.emerald = U("emerald", hf.transform, 150f);
+				o.emerald = B.U("emerald", hf.transform, 150f);
 				o.emerald_label = L("emerald_label", o.emerald.transform);
-				o.valid = U("valid", hf.transform, 250f, 0f, false);
-				o.button_take = Btn("button_take", hf.transform, 250f, 0f, false);
+				o.valid = B.U("valid", hf.transform, 250f, 0f, false);
+				o.button_take = B.Btn("button_take", hf.transform, 250f, 0f, false);
 				o.button_take.GetComponent<UIButton>().onClick.Add(new EventDelegate(o, "button_money"));
 			});
 			// The panel's own tween: the _HF kept from an earlier visit holds the old panel.
@@ -564,7 +550,7 @@ namespace Player
 			{
 				h.tween_panel = hfPanel.GetComponent<TweenScale>();
 				h.prefab_oneHF = hf;
-				h.parent_oneHF = U("hf_list", hfPanel.transform).transform;
+				h.parent_oneHF = B.U("hf_list", hfPanel.transform).transform;
 				h.reference_gift = Enumerable.Range(0, (int)HFScript.list_hf.new_cat + 1).Select(i => 5 + 5 * (i % 3)).ToArray();
 			});
 		}
@@ -581,20 +567,20 @@ namespace Player
 				B.Obj("head", k.transform, 0f, 0.45f, 0.35f, Tuto);
 				return k;
 			}).ToArray();
-			GameObject select = U("Panel_select", ui, 0f, -250f);
+			GameObject select = B.U("Panel_select", ui, 0f, -250f);
 			GameObject bubble = Pan("bubble", tutorialUi, false);
 			bubble.transform.localPosition = new Vector3(0f, 150f, 0f);
-			GameObject completed = U("completed", tutorialUi, 0f, 500f);
-			GameObject arrow = U("arrow_tuto", tutorialUi, 0f, 0f, false);
+			GameObject completed = B.U("completed", tutorialUi, 0f, 500f);
+			GameObject arrow = B.U("arrow_tuto", tutorialUi, 0f, 0f, false);
 			bot.arrow_tuto = arrow;
-			GameObject medal = U("medal_name", ui, 0f, 0f, false);
+			GameObject medal = B.U("medal_name", ui, 0f, 0f, false);
 			TutorialScript tutorial = B.Obj("_Tutorial").Add<TutorialScript>(s =>
 			{
 				s.all_kitten = kittens;
 				s.head_kitten = kittens.Select(k => k.transform.Find("head").gameObject).ToArray();
 				s.cameraFollowScript = follow;
 				s.text = L("label_select", select.transform, LanguageScript.get_string(21), 0f, 80f);
-				s.buttonSelect = new[] { Btn("button_valid_kitten", select.transform, -100f, 0f, false), Btn("button_other_kitten", select.transform, 100f, 0f, false) };
+				s.buttonSelect = new[] { B.Btn("button_valid_kitten", select.transform, -100f, 0f, false), B.Btn("button_other_kitten", select.transform, 100f, 0f, false) };
 				s.select_kitten_panel = select;
 				s.othersPanel = new[] { bot.gameObject };
 				s.generateKitten = generate;
@@ -606,12 +592,12 @@ namespace Player
 				s.tweenPanelBot = bot.transform.Find("button_toggle_bot").GetComponent<UIButton>();
 				s.medal_name = medal;
 				s.nameKitten = L("label_name_kitten", medal.transform);
-				s.unlock_laser = U("unlock_laser", tutorialUi, 0f, 0f, false);
+				s.unlock_laser = B.U("unlock_laser", tutorialUi, 0f, 0f, false);
 				s.button_learn = top.Find("button_learn").gameObject;
 				s.hf_button = top.Find("button_hf").gameObject;
-				s.button_yellow = Btn("button_ok", bubble.transform, 200f, -60f);
+				s.button_yellow = B.Btn("button_ok", bubble.transform, 200f, -60f);
 				s.arrow_tuto = arrow.transform;
-				s.all_pos_arrow = Enumerable.Range(0, 12).Select(i => U("arrow_pos" + i, tutorialUi, 100f * (i % 6) - 250f, i < 6 ? -200f : 250f)).ToArray();
+				s.all_pos_arrow = Enumerable.Range(0, 12).Select(i => B.U("arrow_pos" + i, tutorialUi, 100f * (i % 6) - 250f, i < 6 ? -200f : 250f)).ToArray();
 				s.color_icon = Color.yellow;
 			});
 			// Step 1 ("open its status panel") is passed by the status button, wired with its step.
@@ -625,8 +611,8 @@ namespace Player
 			Transform gift = ui.Find("Panel_gift");
 			GameObject button = top.Find("button_gift").gameObject;
 			button.GetComponent<UIButton>().onClick.Add(new EventDelegate(button.GetComponent<Gift>(), "Click"));
-			Btn("button_watch", gift, -100f, -100f).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift.GetComponent<GiftPanel>(), "BuyClick"));
-			Btn("button_close", gift, 100f, -100f).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift.GetComponent<GiftPanel>(), "CloseClick"));
+			B.Btn("button_watch", gift, -100f, -100f).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift.GetComponent<GiftPanel>(), "BuyClick"));
+			B.Btn("button_close", gift, 100f, -100f).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift.GetComponent<GiftPanel>(), "CloseClick"));
 			gift.gameObject.Add<LoaderScript>(l => l.loader = button);
 			follow.gameObject.Add<TCP2_CameraDepth>();
 			B.Obj("fps").Add<GUIText>().gameObject.Add<ShowFPS>(f => f.enable = true);

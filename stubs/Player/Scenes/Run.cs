@@ -105,14 +105,14 @@ namespace Player
 			});
 		}
 
-		/// <summary>The scene's own _GameSettings, the garden's prefab (values as in Level.cs): a duplicate destroys
+		/// <summary>The scene's own _GameSettings, as the garden's (materials, item powers): a duplicate destroys
 		/// itself when the garden's survives, else it is the one kept. Made first so it wakes first; given its
 		/// component after FillAll, which must not fill kitten_selected.</summary>
-		public static void Settings(GameObject gs)
+		public static GameSettingsScript Settings(GameObject gs)
 		{
 			Material[] body = new Material[7], eyes = new Material[7];
 			for (int i = 0; i < 7; i++) { body[i] = new Material { name = "body" + i }; eyes[i] = new Material { name = "eyes" + i }; }
-			gs.Add<GameSettingsScript>(s =>
+			return gs.Add<GameSettingsScript>(s =>
 			{
 				s.cat_body_material = body;
 				s.cat_eyes_material = eyes;

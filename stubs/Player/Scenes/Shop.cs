@@ -17,38 +17,38 @@ namespace Player
 		{
 			Transform ui = S.Frame();
 			GameObject kitten = S.Kitten(null, 0f, -0.5f, 0f).gameObject;
-			GameObject shop = S.U("Panel_shop", ui);
+			GameObject shop = Player.Build.U("Panel_shop", ui);
 			Transform s = shop.transform;
 			GameObject[] panels = new GameObject[4];
 			for (int c = 0; c < 4; c++)
 			{
-				S.Btn("button_" + Categories[c], s, -580f, 200f - 100f * c);
-				panels[c] = S.U(Categories[c], s, 0f, -320f, c == 1);
+				Player.Build.Btn("button_" + Categories[c], s, -580f, 200f - 100f * c);
+				panels[c] = Player.Build.U(Categories[c], s, 0f, -320f, c == 1);
 				for (int i = 0; i < 6; i++)
 				{
 					int reference = 6 * c + i;
-					GameObject item = S.Btn(Categories[c] + "_" + reference, panels[c].transform, 120f * i - 300f, 0f);
+					GameObject item = Player.Build.Btn(Categories[c] + "_" + reference, panels[c].transform, 120f * i - 300f, 0f);
 					S.L("price", item.transform, Price[i].ToString());
 					item.Add<UISprite>(sp => sp.spriteName = i == 3 || i == 5 ? "gemmes" : "gold_piece");
 				}
-				S.Btn(Categories[c] + "_none", panels[c].transform, 420f, 0f);
+				Player.Build.Btn(Categories[c] + "_none", panels[c].transform, 420f, 0f);
 			}
-			S.Btn("button_home", s, -580f, 300f);
-			GameObject parentBuy = S.U("parent_buy", s, 0f, -220f);
-			GameObject priceAndBuy = S.U("price_and_buy", parentBuy.transform);
-			GameObject buy = S.Btn("button_buy", priceAndBuy.transform, 0f, 0f);
-			GameObject day = S.Btn("button_day", parentBuy.transform, 0f, 0f, false);
-			GameObject multiple = S.U("multiple_cat", s, 560f, 150f);
-			UISprite first = S.Btn("button_first_kitten", multiple.transform, 0f, 0f).Add<UISprite>();
-			UISprite second = S.Btn("button_second_kitten", multiple.transform, 0f, -100f).Add<UISprite>();
-			GameObject purchased = S.U("Panel_purchased", ui, 0f, 500f);
+			Player.Build.Btn("button_home", s, -580f, 300f);
+			GameObject parentBuy = Player.Build.U("parent_buy", s, 0f, -220f);
+			GameObject priceAndBuy = Player.Build.U("price_and_buy", parentBuy.transform);
+			GameObject buy = Player.Build.Btn("button_buy", priceAndBuy.transform, 0f, 0f);
+			GameObject day = Player.Build.Btn("button_day", parentBuy.transform, 0f, 0f, false);
+			GameObject multiple = Player.Build.U("multiple_cat", s, 560f, 150f);
+			UISprite first = Player.Build.Btn("button_first_kitten", multiple.transform, 0f, 0f).Add<UISprite>();
+			UISprite second = Player.Build.Btn("button_second_kitten", multiple.transform, 0f, -100f).Add<UISprite>();
+			GameObject purchased = Player.Build.U("Panel_purchased", ui, 0f, 500f);
 			GameObject noMoney = S.Pan("Panel_no_money", ui);
 			ui.GetComponent<PanelManagerScript>().allTween = new[] { noMoney.GetComponent<TweenScale>() };
 			shop.Add<PanelShopScript>(p =>
 			{
 				p.necklace = panels[0]; p.hat = panels[1]; p.glass = panels[2]; p.ears = panels[3];
 				p.price_label = S.L("price_label", priceAndBuy.transform);
-				p.sprite_money = S.U("sprite_money", priceAndBuy.transform, -60f).Add<UISprite>();
+				p.sprite_money = Player.Build.U("sprite_money", priceAndBuy.transform, -60f).Add<UISprite>();
 				p.price_and_buy = priceAndBuy;
 				p.button_buy = buy;
 				p.button_day = day;

@@ -19,41 +19,41 @@ namespace Player
 		public static void Build()
 		{
 			Transform ui = S.Frame();
-			GameObject shop = S.U("Panel_shop_items", ui);
+			GameObject shop = Player.Build.U("Panel_shop_items", ui);
 			Transform s = shop.transform;
 			GameObject[] panels = new GameObject[4];
 			for (int c = 0; c < 4; c++)
 			{
-				S.Btn("button_" + Categories[c], s, -580f, 200f - 100f * c);
-				panels[c] = S.U("panel_" + Categories[c], s, 0f, -320f, c == 0);
+				Player.Build.Btn("button_" + Categories[c], s, -580f, 200f - 100f * c);
+				panels[c] = Player.Build.U("panel_" + Categories[c], s, 0f, -320f, c == 0);
 				foreach (int r in Items[c])
 				{
-					GameObject item = S.Btn(Categories[c] + "_" + r, panels[c].transform, 120f * panels[c].transform.childCount - 300f, 0f);
+					GameObject item = Player.Build.Btn(Categories[c] + "_" + r, panels[c].transform, 120f * panels[c].transform.childCount - 300f, 0f);
 					S.L("price", item.transform, Price[r].ToString());
 					item.Add<UISprite>(sp => sp.spriteName = Emerald.Contains(r) ? "gemmes" : "gold_piece");
 				}
 			}
-			S.Btn("button_home", s, -580f, 300f);
-			Transform preview = S.U("items_preview", s, 0f, 100f).transform;
-			GameObject buy = S.U("parent_buy", s, 300f, -200f, false);
-			GameObject stats = S.U("parent_stats", s, -300f, -200f, false);
-			GameObject dayButton = S.Btn("button_day", buy.transform, 0f, 0f, false);
-			GameObject purchased = S.U("Panel_purchased", ui, 0f, 500f);
+			Player.Build.Btn("button_home", s, -580f, 300f);
+			Transform preview = Player.Build.U("items_preview", s, 0f, 100f).transform;
+			GameObject buy = Player.Build.U("parent_buy", s, 300f, -200f, false);
+			GameObject stats = Player.Build.U("parent_stats", s, -300f, -200f, false);
+			GameObject dayButton = Player.Build.Btn("button_day", buy.transform, 0f, 0f, false);
+			GameObject purchased = Player.Build.U("Panel_purchased", ui, 0f, 500f);
 			GameObject noMoney = S.Pan("Panel_no_money", ui);
 			ui.GetComponent<PanelManagerScript>().allTween = new[] { noMoney.GetComponent<TweenScale>() };
 			shop.Add<PanelShopItemScript>(p =>
 			{
-				p.reference_go = Enumerable.Range(0, Price.Length).Select(i => S.U("item_" + i, preview, 0f, 0f, false)).ToArray();
+				p.reference_go = Enumerable.Range(0, Price.Length).Select(i => Player.Build.U("item_" + i, preview, 0f, 0f, false)).ToArray();
 				p.priceItems = Price;
 				p.panel_items = panels;
-				p.spriteStat = S.U("sprite_stat", stats.transform).Add<UISprite>();
+				p.spriteStat = Player.Build.U("sprite_stat", stats.transform).Add<UISprite>();
 				p.labelStat = S.L("label_stat", stats.transform);
 				p.labelBonusGold = S.L("label_bonus_gold", stats.transform);
 				p.parentBuyButton = buy;
 				p.parentStatsButton = stats;
 				p.labelPrice = S.L("label_price", buy.transform);
-				p.sprite_gold = S.U("sprite_gold", buy.transform, -60f).Add<UISprite>();
-				p.all_button = new[] { S.Btn("button_buy", buy.transform, 0f, 0f, false), dayButton };
+				p.sprite_gold = Player.Build.U("sprite_gold", buy.transform, -60f).Add<UISprite>();
+				p.all_button = new[] { Player.Build.Btn("button_buy", buy.transform, 0f, 0f, false), dayButton };
 				p.label_day = S.L("label_day", dayButton.transform);
 				p.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 				p.tweenPositionItemPurchasedPanel = S.Slide(purchased, 0f, -200f);

@@ -25,19 +25,19 @@ namespace Player
 				k.Add<SkinnedMeshRenderer>();
 			}
 			carousel.transform.rotation = Quaternion.Euler(6f, 0f, 0f);
-			GameObject shop = S.U("Panel_shop_kitten", ui);
+			GameObject shop = Player.Build.U("Panel_shop_kitten", ui);
 			Transform s = shop.transform;
-			S.Btn("button_home", s, -580f, 300f);
+			Player.Build.Btn("button_home", s, -580f, 300f);
 			GameObject noMoney = S.Pan("Panel_no_money", ui);
 			ui.GetComponent<PanelManagerScript>().allTween = new[] { noMoney.GetComponent<TweenScale>() };
 			shop.Add<PanelShopKittenScript>(p =>
 			{
 				p.fadingScript = S.Fading;
-				p.leftArrow = S.Btn("button_left", s, -400f, 0f, false);
-				p.rightArrow = S.Btn("button_right", s, 400f, 0f);
+				p.leftArrow = Player.Build.Btn("button_left", s, -400f, 0f, false);
+				p.rightArrow = Player.Build.Btn("button_right", s, 400f, 0f);
 				p.myCamera = S.Fading.gameObject;
 				p.tweenRotation = carousel.Add<TweenRotation>(t => { t.from = t.to = new Vector3(6f, 0f, 0f); t.duration = 0.5f; t.enabled = false; });
-				p.ui_buy = S.Btn("button_adopt", s, 0f, -250f);
+				p.ui_buy = Player.Build.Btn("button_adopt", s, 0f, -250f);
 				p.sound_buy = new AudioClip { name = "adopt" };
 				p.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 			});

@@ -26,32 +26,32 @@ namespace Player
 		{
 			Transform ui = Frame();
 			KittenCustomizeScript kitten = Kitten(null, 0f, -0.5f, 0f);
-			GameObject shop = U("Panel_shop_new", ui);
+			GameObject shop = B.U("Panel_shop_new", ui);
 			Transform s = shop.transform;
 			string[] categories = { "button_helmet", "button_jewel", "button_neck", "button_glasses", "button_eyes" };
-			for (int i = 0; i < categories.Length; i++) Btn(categories[i], s, -580f, 200f - 100f * i);
-			Btn("button_previous", s, -300f, 0f);
-			Btn("button_next", s, 300f, 0f);
-			Btn("button_home", s, -580f, 300f);
-			GameObject buy = Btn("button_buy", s, 0f, -250f, false);
-			GameObject locked = U("locked", s, 0f, -170f, false);
-			GameObject multiple = U("multiple_kittens", s, 560f, 150f);
-			UISprite[] heads = new[] { "button_first_kitten", "button_second_kitten" }.Select((n, i) => Btn(n, multiple.transform, 0f, -100f * i).Add<UISprite>()).ToArray();
-			GameObject video = U("Panel_video", ui, 0f, 0f, false);
+			for (int i = 0; i < categories.Length; i++) B.Btn(categories[i], s, -580f, 200f - 100f * i);
+			B.Btn("button_previous", s, -300f, 0f);
+			B.Btn("button_next", s, 300f, 0f);
+			B.Btn("button_home", s, -580f, 300f);
+			GameObject buy = B.Btn("button_buy", s, 0f, -250f, false);
+			GameObject locked = B.U("locked", s, 0f, -170f, false);
+			GameObject multiple = B.U("multiple_kittens", s, 560f, 150f);
+			UISprite[] heads = new[] { "button_first_kitten", "button_second_kitten" }.Select((n, i) => B.Btn(n, multiple.transform, 0f, -100f * i).Add<UISprite>()).ToArray();
+			GameObject video = B.U("Panel_video", ui, 0f, 0f, false);
 			video.Add<GiftPanel>();
 			GameObject golds = Pan("Panel_golds", ui);
 			foreach (string pack in new[] { "buy_500", "buy_1400", "buy_2500", "buy_6500", "buy_14000" })
-				Btn("button_" + pack, golds.transform, 200f * golds.transform.childCount - 400f, 0f);
+				B.Btn("button_" + pack, golds.transform, 200f * golds.transform.childCount - 400f, 0f);
 			golds.Add<PanelGoldsScript>(g => { g.VedioPanel = video; g.clip = new AudioClip { name = "coins" }; });
 			GameObject unlock = Pan("Panel_unlock", ui);
-			Btn("button_unlock", unlock.transform, 0f, -100f);
+			B.Btn("button_unlock", unlock.transform, 0f, -100f);
 			PanelManagerScript manager = ui.GetComponent<PanelManagerScript>();
 			manager.allTween = new[] { golds.GetComponent<TweenScale>(), unlock.GetComponent<TweenScale>() };
 			shop.Add<PanelShopNewScript>(p =>
 			{
 				p.vedioPanel = video;
 				p.price_label = L("price_label", buy.transform);
-				p.unlocked = U("unlocked", s, 0f, -250f, false);
+				p.unlocked = B.U("unlocked", s, 0f, -250f, false);
 				p.button_buy = buy;
 				p.locked = locked;
 				p.day_locked = L("day_locked", locked.transform);
@@ -85,11 +85,11 @@ namespace Player
 			root.transform.localScale = Vector3.one * (2f / 720f);
 			root.Add<UIRoot>();
 			root.Add<PanelManagerScript>(m => m.allTween = new TweenScale[0]);
-			GameObject uiCam = U("Camera", root.transform);
+			GameObject uiCam = B.U("Camera", root.transform);
 			uiCam.transform.localPosition = new Vector3(0f, 0f, -100f);
 			uiCam.Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 1f; c.depth = 1f; });
 			uiCam.Add<UICamera>();
-			Transform top = U("Panel_top", root.transform, 0f, 320f).transform;
+			Transform top = B.U("Panel_top", root.transform, 0f, 320f).transform;
 			L("label_gold", top, "0").transform.localPosition = new Vector3(-450f, 0f, 0f);
 			L("label_emerald", top, "0").transform.localPosition = new Vector3(-300f, 0f, 0f);
 			L("label_star", top, "0").transform.localPosition = new Vector3(-150f, 0f, 0f);
@@ -115,26 +115,12 @@ namespace Player
 			c.new_glasses = Items("glasses", Accessories); c.new_eyes = Items("new_eyes", Accessories); c.stuff = Items("stuff", OldShopItems);
 		}
 
-		internal static GameObject U(string name, Transform parent, float x = 0f, float y = 0f, bool active = true)
-		{
-			return B.Obj(name, parent, x, y, 0f, B.UI, null, active);
-		}
-
 		internal static UILabel L(string name, Transform parent, string text = "") { return B.Label(name, parent, text); }
-
-		/// <summary>A button the player can touch: a collider on the interface layer.</summary>
-		internal static GameObject Btn(string name, Transform parent, float x, float y, bool active = true)
-		{
-			GameObject g = U(name, parent, x, y, active);
-			g.Box(80f, 80f, 1f);
-			g.Add<UIButton>();
-			return g;
-		}
 
 		/// <summary>A closed panel (scale 0) with the TweenScale that opens it.</summary>
 		internal static GameObject Pan(string name, Transform parent)
 		{
-			GameObject g = U(name, parent);
+			GameObject g = B.U(name, parent);
 			g.Panel();
 			return g;
 		}
