@@ -139,6 +139,17 @@ public class UICamera : MonoBehaviour
 	public static RaycastHit lastHit;
 	public static Vector3 lastWorldPosition;
 	public static Vector2 lastEventPosition { get { return Input.mousePosition; } }
+	static GameObject pressed;
+
+	/// <summary>A touch that starts and ends on the same interface collider clicks it: OnClick to its object.</summary>
+	void Update()
+	{
+		if (Input.GetButtonDown("Fire1")) pressed = Raycast(Input.mousePosition) ? lastHit.collider.gameObject : null;
+		if (!Input.GetButtonUp("Fire1") || pressed == null) return;
+		GameObject target = pressed;
+		pressed = null;
+		if (Raycast(Input.mousePosition) && lastHit.collider.gameObject == target) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
 
 	/// <summary>True when a collider on the interface layer (5, "UI") is under the screen point, as seen
 	/// by an enabled camera carrying a UICamera (deepest camera first); sets lastHit.</summary>

@@ -45,6 +45,13 @@ namespace Player
 			return g;
 		}
 
+		/// <summary>The button's onClick as the scene wires it (a UIButton added where there is none): each call in turn.</summary>
+		public static GameObject On(this GameObject button, params EventDelegate.Callback[] calls)
+		{
+			foreach (EventDelegate.Callback c in calls) button.Add<UIButton>().onClick.Add(new EventDelegate(c));
+			return button;
+		}
+
 		/// <summary>A box collider of that size on the object.</summary>
 		public static BoxCollider Box(this GameObject go, float sx = 1f, float sy = 1f, float sz = 1f, bool trigger = false)
 		{

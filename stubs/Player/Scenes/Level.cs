@@ -60,6 +60,8 @@ namespace Player
 			panels.Add(g.Panel());
 			return g;
 		}
+		static GameObject On(GameObject button, params EventDelegate.Callback[] calls) => button.On(calls);
+		static GameObject On(Transform parent, string button, params EventDelegate.Callback[] calls) => parent.Find(button).gameObject.On(calls);
 		/// <summary>A tween at rest (disabled) on the object.</summary>
 		static T Tw<T>(GameObject go, Action<T> set = null) where T : UITweener
 		{
@@ -128,6 +130,7 @@ namespace Player
 			B.Btn("button_potion", top, 280f, 0f);
 			B.Btn("button_gift", top, 180f, 0f).Add<Gift>(g => g.panel = B.U("Panel_gift", ui, 0f, 0f, false).Add<GiftPanel>().gameObject);
 			B.Btn("button_learn", top, 80f, 0f);
+			B.Btn("button_shop", top, -20f, 0f);
 		}
 
 		static void BottomBar()
@@ -135,11 +138,11 @@ namespace Player
 			GameObject panel = B.U("Panel_bot", ui);
 			Transform p = panel.transform;
 			GameObject actions = B.U("actions", p, 0f, -300f);
-			foreach (string b in new[] { "button_eat", "button_poop", "button_games", "button_sleep" })
+			foreach (string b in new[] { "button_eat", "button_poop", "button_bath", "button_games", "button_sleep" })
 				B.Btn(b, actions.transform, -560f + 100f * actions.transform.childCount, 0f);
 			UILabel eat = L("nbr_food", actions.transform, "", -560f, -40f), poop = L("nbr_poop", actions.transform, "", -460f, -40f);
 			GameObject games = B.U("all_games", p, -300f, -200f, false);
-			foreach (string b in new[] { "button_wool", "button_laser", "button_griffoir", "button_mirror", "button_hide_games" })
+			foreach (string b in new[] { "button_wool", "button_laser", "button_griffoir", "button_mirror", "button_casino", "button_hide_games" })
 				B.Btn(b, games.transform, 100f * games.transform.childCount, 0f);
 			ButtonActivateScript Lock(string button, int day) { return games.transform.Find(button).gameObject.Add<ButtonActivateScript>(a => { a.day = day; a.locked = B.U("lock", a.transform, 0f, 0f, false); }); }
 			UILabel wool = L("nbr_wool", games.transform, "", 0f, -40f), laser = L("nbr_laser", games.transform, "", 100f, -40f);
@@ -155,7 +158,7 @@ namespace Player
 			GameObject info = B.Btn("button_info", progress.transform, -80f, 0f);
 			GameObject tabs = B.U("multiple_kitten", progress.transform, 0f, 60f, false);
 			GameObject field = B.U("field_second_name", progress.transform, 0f, 100f, false);
-			progress.Add<PanelInfoScript>(i =>
+			PanelInfoScript infoScript = progress.Add<PanelInfoScript>(i =>
 			{
 				i.all_slider = sliders;
 				i.multiple_kitten = tabs;
@@ -168,6 +171,10 @@ namespace Player
 				i.labelFieldSecond = L("label_field", field.transform);
 				i.fieldgo = field;
 			});
+			On(info, infoScript.refresh);
+			On(B.Btn("button_name_second", field.transform, 150f, 0f), infoScript.name_second);
+			EventDelegate.Callback[] tab = { infoScript.first_kitten, infoScript.second_kitten };
+			for (int k = 0; k < 2; k++) { infoScript.kittens_icon[k].gameObject.Box(80f, 80f, 1f); On(infoScript.kittens_icon[k].gameObject, tab[k]); }
 			GameObject empty = Pan("Panel_empty");
 			bot = panel.Add<PanelBotScript>(b =>
 			{
@@ -183,9 +190,14 @@ namespace Player
 				b.camera_follow = follow;
 			});
 			Lock("button_griffoir", 3); Lock("button_mirror", 10); Lock("button_laser", 2);
+			Transform a = actions.transform, g = games.transform;
+			On(a, "button_eat", bot.ask_pet_eat); On(a, "button_poop", bot.ask_pet_poop_game); On(a, "button_bath", bot.launch_bathroom);
+			On(a, "button_games", bot.Show_games); On(a, "button_sleep", bot.ask_pet_sleep); On(bot.button_action[1], bot.kitten_panel_sleep);
+			On(g, "button_wool", bot.launch_wool_game); On(g, "button_laser", bot.launch_laser_game); On(g, "button_griffoir", bot.ask_pet_griffoir);
+			On(g, "button_mirror", bot.ask_pet_mirror); On(g, "button_casino", bot.launch_slot_machine); On(g, "button_hide_games", bot.Hide_games);
 			Tw<TweenPosition>(panel, t => t.to = new Vector3(0f, -250f, 0f));
 			panel.Add<FadingScript>();
-			B.Btn("button_toggle_bot", p, 600f, -300f);
+			On(B.Btn("button_toggle_bot", p, 600f, -300f), bot.toggle);
 		}
 
 		static void Panels()
@@ -195,7 +207,12 @@ namespace Player
 			noMoney = Pan("Panel_no_money").Add<PanelNoMoneyScript>(n => n.tweenScaleInApp = inApp.GetComponent<TweenScale>());
 			bot.tweenScalePanelInAppGold = Pan("Panel_golds").Add<PanelGoldsScript>(g => g.VedioPanel = ui.Find("Panel_gift").gameObject).GetComponent<TweenScale>();
 			bot.tweenPanelClose = Pan("Panel_close").Add<PanelCloseScript>().GetComponent<TweenScale>();
-			Pan("Panel_potion").Add<PanelPotionScript>(t => t.panelManager = manager);
+			GameObject potion = Pan("Panel_potion");
+			PanelPotionScript potionScript = potion.Add<PanelPotionScript>(t => t.panelManager = manager);
+			On(top, "button_potion", potionScript.Toggle_panel);
+			On(B.Btn("button_wake_up", potion.transform, -100f, 0f), potionScript.Use_wake_up);
+			On(B.Btn("button_full_stats", potion.transform, 0f, 0f), potionScript.Use_full_stats);
+			On(B.Btn("button_stay_awake", potion.transform, 100f, 0f), potionScript.Use_stay_awake);
 			GameObject lockPanel = Pan("Panel_lock");
 			lockPanel.Add<PanelLockScript>(l => { l.tweenScale = lockPanel.GetComponent<TweenScale>(); l.label_day = L("label_lock_day", lockPanel.transform); });
 			GameObject settings = Pan("Panel_settings");
@@ -206,7 +223,12 @@ namespace Player
 			promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = L("label_promo_time", top, "", 0f, -60f); });
 			GameObject kub = Pan("Panel_fightkub");
 			kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
-			Pan("Panel_shop").Add<PanelButtonScript>(b => b.panelManager = manager);
+			GameObject shops = Pan("Panel_shop");
+			On(top, "button_shop", shops.Add<PanelButtonScript>(b => b.panelManager = manager).Toggle_panel);
+			On(B.Btn("button_shop_new", shops.transform, -150f, 0f), bot.launch_shop_new);
+			On(B.Btn("button_shop_old", shops.transform, -50f, 0f), bot.launch_shop);
+			On(B.Btn("button_shop_items", shops.transform, 50f, 0f), bot.launch_shop_items);
+			On(B.Btn("button_shop_kitten", shops.transform, 150f, 0f), bot.launch_shop_kitten);
 			B.U("Panel_screen", ui, 0f, 0f, false).Add<PanelScreenScript>(s => s.go_plane = B.Obj("screen_plane", active: false));
 			GameObject tiger = Pan("Panel_tiger");
 			tiger.Add<PanelTigerScript>(t => t.tweenScale = tiger.GetComponent<TweenScale>());
@@ -258,8 +280,11 @@ namespace Player
 			PanelSleepScript sleepScript = sleep.Add<PanelSleepScript>(s =>
 			{
 				s.TweenScalePanelWakeUpFacebook = facebook.GetComponent<TweenScale>();
-				s.notifDream = new[] { B.Btn("dream_run", sleep.transform, -100f, -100f), B.Btn("dream_jump", sleep.transform, 100f, -100f) };
+				s.notifDream = new[] { B.U("dream_run", B.Btn("button_run", sleep.transform, -100f, -100f).transform, 30f, 30f), B.U("dream_jump", B.Btn("button_jump", sleep.transform, 100f, -100f).transform, 30f, 30f) };
 			});
+			On(sleep.transform, "button_run", sleepScript.launch_running_game);
+			On(sleep.transform, "button_jump", sleepScript.launch_jump_snow);
+			On(B.Btn("button_wake", sleep.transform, 0f, -200f), sleepScript.wake_up_kitten);
 			bot.panel_sleep = sleepScript;
 			sleepScript.panelShowPrice = price.Add<PanelShowPriceScript>(s =>
 			{
@@ -267,6 +292,7 @@ namespace Player
 				s.buttonBuy = B.Btn("button_buy", price.transform, -80f, -40f);
 				s.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 			});
+			On(sleepScript.panelShowPrice.buttonBuy, sleepScript.panelShowPrice.pay);
 			GameObject notif = B.U("notif_dream", top, -20f, 30f);
 			notif.Add<NotifDreamScript>(n => n.notif = B.U("notif_dream_badge", notif.transform, 0f, 0f, false));
 		}
@@ -296,7 +322,7 @@ namespace Player
 
 		class Kit
 		{
-			public GameObject panel, timer;
+			public GameObject panel, timer, back;
 			public UISlider[] sliders;
 			public UISprite[] stars;
 			public ParticleSystem[] particles;
@@ -309,7 +335,7 @@ namespace Player
 		{
 			Kit k = new Kit { panel = B.U(name, inside, 0f, 0f, false) };
 			Transform p = k.panel.transform;
-			B.Btn("button_back_" + name, p, -580f, 300f);
+			k.back = B.Btn("button_back_" + name, p, -580f, 300f);
 			k.sliders = Many<UISlider>(name + "_bar", p, 3, 0f, false);
 			k.timer = B.U("panel_timer", p, 0f, 0f, false);
 			k.gold = L(name + "_gold", p, "0", 500f, 300f);
@@ -377,7 +403,8 @@ namespace Player
 			GameObject tap = B.Btn("button_tap", poop.panel.transform, 0f, -91f, false);
 			Wire<PoopGameScript>(B.Obj("Poop_game", m), poop, p =>
 			{
-				p.button_tap = tap; p.tap_button = tap.transform;
+				p.button_tap = tap.On(p.tap); p.tap_button = tap.transform;
+				poop.back.On(p.button_back);
 				p.all_poop = Enumerable.Range(0, 3).Select(i => B.Obj("poop" + i, garden.Find("litter"), active: false)).ToArray();
 			});
 
@@ -400,6 +427,7 @@ namespace Player
 				l.prefab_quille = quille;
 				l.particle_touch = Fx("particle_touch", m);
 				l.clock = L("clock", laser.panel.transform).gameObject.Add<ClockScript>(c => c.label_color = new[] { new Color(1f, 0.5f, 0f), Color.red, Color.white });
+				laser.back.On(l.button_back);
 			});
 			bot.laser = laserGo.Add<LaserScript>(l =>
 			{
@@ -422,6 +450,7 @@ namespace Player
 			{
 				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => B.Btn(b, griffoir.panel.transform, 100f * i - 100f, -200f)).ToArray();
 				gr.all_button = buttons.Select(b => b.transform).ToArray();
+				buttons[0].On(gr.tab_blue); buttons[1].On(gr.tap_yellow); buttons[2].On(gr.tap_red); griffoir.back.On(gr.button_back);
 				gr.all_tween_color = buttons.Select(b => Tw<TweenColor>(b)).ToArray();
 				gr.prefab_dot = dot;
 				gr.game_area = area.gameObject;
@@ -438,6 +467,7 @@ namespace Player
 			Wire<WoolGameScript>(B.Obj("Wool_game", m), wool, w =>
 			{
 				w.prefab_wool = ball;
+				wool.back.On(w.button_back);
 				w.ground = B.Obj("wool_ground", m, 4f, Floor, 3f, active: false);
 				w.all_level = Enumerable.Range(0, 3).Select(i =>
 				{
@@ -600,8 +630,18 @@ namespace Player
 				s.all_pos_arrow = Enumerable.Range(0, 12).Select(i => B.U("arrow_pos" + i, tutorialUi, 100f * (i % 6) - 250f, i < 6 ? -200f : 250f)).ToArray();
 				s.color_icon = Color.yellow;
 			});
-			// Step 1 ("open its status panel") is passed by the status button, wired with its step.
-			progress.transform.Find("button_info").GetComponent<UIButton>().onClick.Add(new EventDelegate(() => tutorial.valid_step(1)));
+			// Each step is passed by the button its bubble names, wired with its step; the arrow goes with the buttons it points at.
+			On(progress.transform, "button_info", () => tutorial.valid_step(1));
+			On(tutorial.buttonSelect[0], tutorial.valid_kitten); On(tutorial.buttonSelect[1], tutorial.desactive_button_select);
+			On(tutorial.button_yellow, tutorial.button_ok); On(tutorial.button_learn, tutorial.toggle_current);
+			On(B.Btn("button_name_ok", medal.transform, 0f, -80f), tutorial.name_kitten);
+			Transform a = bot.transform.Find("actions"), sleep = ui.Find("Panel_sleep");
+			foreach (string b in new[] { "button_eat", "button_poop" }) On(a, b, tutorial.Hide_arrow);
+			On(a, "button_bath", tutorial.watch_kitten, tutorial.Hide_arrow); On(a, "button_games", tutorial.Change_arrow_wool);
+			On(bot.all_games.transform, "button_wool", tutorial.Hide_arrow); On(bot.button_action[1], tutorial.Change_arrow_sleep);
+			foreach (string b in new[] { "button_run", "button_jump" }) On(sleep, b, tutorial.play_dream, tutorial.Hide_arrow);
+			On(top, "button_potion", tutorial.change_arrow_potion); On(top, "button_shop", tutorial.change_arrow_shop);
+			On(ui.Find("Panel_shop"), "button_shop_new", tutorial.shop, tutorial.Hide_arrow);
 		}
 
 		// ---- the gift video's buttons (G24) and the small components (U1) ----
