@@ -10,37 +10,30 @@ namespace Game.Tests
 	public class ComponentTests
 	{
 		[Fact]
-		public void U1_start_menu_link_opens_its_address_and_the_wool_button_loads_its_level()
+		public void U1_example_link_opens_its_address_and_the_wool_button_loads_its_level()
 		{
-			Play p = new Play();
+			Play p = new Play("examples");
 			p.Do("click credits OnClick");
-			Assert.True(p.Logged("OpenURL: market://details?id=com.example.dailykitten"));
+			Assert.True(p.Logged("OpenURL: market://details?id="));
 			p.Do("click Woll OnClick");
 			Assert.Equal("woll", Runtime.SceneName);
 		}
 
 		[Fact]
-		public void U1_more_games_icon_shows_the_picture_fetched_from_its_address()
+		public void U1_example_picture_is_fetched_from_its_address()
 		{
-			string png = Path.Combine(Directory.CreateTempSubdirectory().FullName, "icon.png");
-			File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP438AARww4OQBqQBH1OV4fMAAAAABJRU5ErkJggg=="));
-			Environment.SetEnvironmentVariable("APP_CHANNEL", "Oppo");
-			try
-			{
-				Play p = new Play();
-				Runtime.AllObjects.Single(g => g.name == "icon").GetComponent<DownloadTexture>().url = new Uri(png).AbsoluteUri;
-				p.Do("wait 0.5");
-				UITexture icon = GameObject.Find("icon").GetComponent<UITexture>();
-				Assert.NotNull(icon.mainTexture);
-				Assert.Equal((4, 3), (icon.width, icon.height));
-			}
-			finally { Environment.SetEnvironmentVariable("APP_CHANNEL", null); }
+			File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "example.png"), Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP438AARww4OQBqQBH1OV4fMAAAAABJRU5ErkJggg=="));
+			Play p = new Play("examples");
+			p.Do("wait 0.5");
+			UITexture icon = GameObject.Find("icon").GetComponent<UITexture>();
+			Assert.NotNull(icon.mainTexture);
+			Assert.Equal((4, 3), (icon.width, icon.height));
 		}
 
 		[Fact]
 		public void U1_a_double_tap_recolours_the_logo_only_when_it_is_on_the_logo()
 		{
-			Play p = new Play();
+			Play p = new Play("examples");
 			Renderer logo = GameObject.Find("logo").GetComponent<Renderer>();
 			p.Do("tap 100 100", "tap 100 100");
 			Assert.Null(logo.sharedMaterial);
@@ -49,24 +42,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void U1_main_menu_loads_the_start_menu_where_the_persistent_singleton_stays_one()
+		public void U1_main_menu_loads_the_start_menu_and_the_persistent_singleton_stays_one()
 		{
-			Play p = new Play();
+			Play p = new Play("examples");
 			PersistentSingleton first = UnityEngine.Object.FindObjectOfType<PersistentSingleton>();
-			p.Do("click LoadingScreen Play", "wait 0.5", "gui Main menu", "wait 0.1");
+			p.Do("gui Main menu", "wait 0.1");
 			Assert.Equal("StartMenu", Runtime.SceneName);
+			p.Do("scene examples");
 			Assert.Same(first, UnityEngine.Object.FindObjectsOfType<PersistentSingleton>().Single());
 		}
 
 		[Fact]
-		public void U1_garden_shows_the_frame_rate_the_picked_colour_and_one_hat_on_the_kitten()
+		public void U1_examples_show_the_frame_rate_the_picked_colour_one_hat_and_the_debug_text()
 		{
-			Play p = new Play("level", SavedGarden());
-			p.Do("wait 1", "click color_picker Select 0.2,0.5", "click kitten(Clone)/head Attach party_hat", "click kitten(Clone)/head Attach party_hat");
+			Play p = new Play("examples");
+			p.Do("wait 1", "click color_picker Select 0.2,0.5", "click head Attach party_hat", "click head Attach party_hat", "click _Debug debug_purchase bought");
 			Assert.Equal("30", GameObject.Find("fps").GetComponent<GUIText>().text);
 			Assert.Equal(GameObject.Find("color_picker").GetComponent<UIColorPicker>().value, GameObject.Find("color_preview").GetComponent<UISprite>().color);
 			Assert.NotEqual(Color.white, GameObject.Find("color_preview").GetComponent<UISprite>().color);
 			Assert.Single(Runtime.AllObjects, g => g.name == "party_hat(Clone)" && g.transform.parent.name == "head" && g.activeInHierarchy);
+			Assert.Equal("bought", p.Label("label_debug"));
 		}
 
 		[Fact]

@@ -615,13 +615,6 @@ namespace Player
 			B.Btn("button_close", gift, 100f, -100f).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift.GetComponent<GiftPanel>(), "CloseClick"));
 			gift.gameObject.Add<LoaderScript>(l => l.loader = button);
 			follow.gameObject.Add<TCP2_CameraDepth>();
-			B.Obj("fps").Add<GUIText>().gameObject.Add<ShowFPS>(f => f.enable = true);
-			B.Obj("_Debug").Add<Debugscript>(d => d.debuglabel = L("label_debug", top, "", 0f, -120f));
-			B.Obj("_gui").Add<GuiLayer>();
-			Transform settings = ui.Find("Panel_settings");
-			U<UIColorPicker>("color_picker", settings, 0f, -200f).onChange.Add(new EventDelegate(U<UISprite>("color_preview", settings, 150f, -200f).gameObject.Add<SetColorPickerColor>(), "SetToCurrent"));
-			kitten.head_kitten.gameObject.Add<InvAttachmentPoint>();
-			Runtime.Prefab(B.Obj("party_hat")).Add<MeshRenderer>();
 		}
 	}
 }

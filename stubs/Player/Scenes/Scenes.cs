@@ -19,6 +19,7 @@ namespace Player
 			Runtime.RegisterScene("jump_snow", JumpSnow.Build);
 			Runtime.RegisterScene("woll", Woll.Build);
 			Runtime.RegisterScene("AdinCubeExample", AdinCubeExample.Build);
+			Runtime.RegisterScene("examples", Examples.Build);
 		}
 	}
 }

@@ -17,15 +17,6 @@ namespace Player
 			loading.kefuobj = Player.Build.Obj("KeFu", screen.transform, -2f, -3f, layer: Player.Build.UI, active: false);
 			loading.moregameobj = Player.Build.Obj("Moregame", screen.transform, 0f, -3f, layer: Player.Build.UI, active: false);
 			loading.priobj = Player.Build.Obj("Privacy", screen.transform, 2f, -3f, layer: Player.Build.UI, active: false);
-			// The small components (U1): the more-games icon is fetched from a local address (the stand-in's WWW reaches no web).
-			Player.Build.Obj("icon", loading.moregameobj.transform, layer: Player.Build.UI).Add<UITexture>().gameObject.Add<DownloadTexture>(d => d.url = new System.Uri(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "more_games.png")).AbsoluteUri);
-			Player.Build.Obj("Woll", screen.transform, 0f, -4f, layer: Player.Build.UI).Add<LoadLevelOnClick>(l => l.levelName = "woll").gameObject.Box();
-			Player.Build.Label("credits", screen.transform, "[url=market://details?id=com.example.dailykitten]Daily Kitten[/url]").gameObject.Add<OpenURLOnClick>();
-			Player.Build.Obj("spinner", screen.transform, 0f, -1f, layer: Player.Build.UI).Add<SlowRotate>();
-			Player.Build.Obj("frame", Player.Build.Obj("window", root.transform, -3f, 1f, layer: Player.Build.UI).Add<PanWithMouse>().transform, layer: Player.Build.UI).Add<WindowAutoYaw>();
-			GameObject logo = Player.Build.Obj("logo", null, 0f, 1f, 0f);
-			logo.Box(); logo.Add<MeshRenderer>(); logo.Add<ActRotatorExample>(); logo.Add<DoubleTap>(); logo.Add<GuiOneFinger>();
-			Player.Build.Obj("_Persistent").Add<PersistentSingleton>();
 		}
 	}
 }
