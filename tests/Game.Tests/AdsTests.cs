@@ -59,7 +59,7 @@ namespace Game.Tests
 		{
 			Play p = new Play("level", SavedGarden());
 			int expected = 100;
-			foreach (var (product, gain) in new[] { ("50_emeralds", 50), ("com.fenrevio.dailykitten.100", 120), ("200_emerald", 250), ("com.fenrevio.dailykitten.500", 650), ("1000_emerald", 1400), ("com.fenrevio.dailykitten.2000", 2000), ("50_emerald", 0) })
+			foreach (var (product, gain) in new[] { ("50_emeralds", 50), ("100_emerald", 120), ("200_emerald", 250), ("500_emerald", 650), ("1000_emerald", 1400), ("2000_emerald", 2000), ("50_emerald", 0) })
 			{
 				p.Do("click _ValidInApp Add_item " + product);
 				Assert.Equal(expected += gain, PlayerPrefs.GetInt("emerald"));

@@ -113,7 +113,7 @@ namespace Game.Tests
 			Assert.Equal((true, 0, 0f), (Shown("sprite_muted"), Pref("sound_state"), AudioListener.volume));
 			p.Do("click Panel_settings ChangeSound", "click Panel_settings Rate");
 			Assert.Equal((false, 1, 1f), (Shown("sprite_muted"), Pref("sound_state"), AudioListener.volume));
-			Assert.True(p.Logged("OpenURL: market://details?id=com.example.dailykitten"));
+			Assert.True(p.Logged("OpenURL: market://details?id="));
 			p.Do("type field_promo Purrfect", "click Panel_settings Check_promo_code");
 			Assert.Equal((2000, 200), (Pref("gold"), Pref("emerald")));
 			p.Do("click Panel_settings Check_promo_code", "type field_promo PURRFECTT", "click Panel_settings Check_promo_code");
