@@ -7,7 +7,7 @@ using UnityEngine;
 public class FadingScript : MonoBehaviour {
 
 	public Texture2D fadeOutTexture;	// drawn over the whole screen
-	public float fadeSpeed = 0.8f;		// alpha per second
+	public float fadeSpeed = 1.25f;		// alpha per second
 
 	private float alpha = 1.0f;
 	private int fadeDir = -1;			// -1 fades in, 1 fades out

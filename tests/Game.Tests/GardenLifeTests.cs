@@ -33,33 +33,39 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void G2_new_game_steps_the_call_and_the_status_panel_step_2_is_skipped()
+		public void G2_new_game_steps_the_call_and_the_status_panel_by_its_button_step_2_is_skipped()
 		{
 			Play p = new Play("level");
-			p.Do("wait 1", "tap kitten_tuto_002", "click _Tutorial valid_kitten", "wait 2");
+			p.Do("wait 1", "tap kitten_tuto_002", "tap button_valid_kitten", "wait 2");
 			Call(p);
 			Assert.Equal((S.master_on, 1), (First.curr_state, Pref("tutorial")));
-			p.Do("wait 5", "click _Tutorial shop");
-			Assert.Equal((1, "Your kitten has needs: open its status panel to see them."), (Pref("tutorial"), Bubble(p)));
-			p.Do("click button_info OnClick", "wait 6");
+			p.Do("wait 5");
+			Assert.Equal("Your kitten has needs: open its status panel to see them.", Bubble(p));
+			p.Do("tap button_info", "wait 6");
 			Assert.Equal((3, "Your kitten is hungry: give it some kibble!"), (Pref("tutorial"), Bubble(p)));
 			Assert.True(GameObject.Find("arrow_tuto") != null);
+			p.Do("tap button_eat");
+			Assert.True(Shown("croquette") && !Shown("arrow_tuto"));
 		}
 
 		[Fact]
-		public void G2_saved_tutorial_step_7_skipped_then_sleep_dream_waking_shop_and_name_to_the_end()
+		public void G2_saved_tutorial_the_bath_sleep_dream_waking_shop_and_name_buttons_take_it_to_the_end()
 		{
 			Play p = Garden(("tutorial", 6), ("emerald", 10));
-			p.Do("wait 1", "click _Tutorial watch_kitten", "wait 1.5");
+			p.Do("tap button_bath", "wait 2");
+			Assert.Equal(("bathroom", 8), (Runtime.SceneName, Pref("tutorial")));
+			p.Do("key Escape", "wait 3", "wait 1.5");
 			Assert.Equal((9, S.go_sleep, "Your kitten is tired and goes to sleep."), (Pref("tutorial"), First.curr_state, Bubble(p)));
 			p.Do("wait 7");
 			Assert.Equal((10, "Play its dream: help your kitten run!"), (Pref("tutorial"), Bubble(p)));
 			Assert.Equal((S.sleep, 1), (First.curr_state, Pref("sleep0")));
-			p.Do("click _Tutorial play_dream", "wait 6", "tap " + K + "/call", "click Panel_sleep wake_up_kitten", "wait 0.5");
-			Assert.Equal((11, "0"), (Pref("tutorial"), Object.FindObjectOfType<PanelShowPriceScript>().price.text));
-			p.Do("click Panel_price pay", "wait 2", "click _Tutorial shop", "wait 8");
-			Assert.Equal((0, 10, 14), (Pref("sleep0"), Pref("emerald"), Pref("tutorial")));
-			p.Do("type label_name_kitten Tom", "click _Tutorial name_kitten", "wait 2");
+			p.Do("tap " + K + "/call", "wait 0.5", "tap button_run", "wait 1");
+			Assert.Equal(("run", 11), (Runtime.SceneName, Pref("tutorial")));
+			p.Do("key Escape", "wait 3", "wait 6", "tap " + K + "/call", "wait 0.5", "tap button_wake", "wait 0.5");
+			Assert.Equal("0", Object.FindObjectOfType<PanelShowPriceScript>().price.text);
+			p.Do("tap button_buy", "wait 2", "tap button_shop", "wait 0.5", "tap button_shop_new", "wait 2");
+			Assert.Equal(("shop_new", 0, 10, 13), (Runtime.SceneName, Pref("sleep0"), Pref("emerald"), Pref("tutorial")));
+			p.Do("tap button_home", "wait 3", "wait 8", "type label_name_kitten Tom", "tap button_name_ok", "wait 2");
 			Assert.Equal((15, "Tom"), (Pref("tutorial"), PlayerPrefs.GetString("_nameFirstKitten")));
 			Assert.False(Object.FindObjectOfType<TutorialScript>().enabled);
 			p.NoErrors();

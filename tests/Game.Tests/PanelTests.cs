@@ -26,14 +26,16 @@ namespace Game.Tests
 			Assert.Equal(new[] { Color.red, orange, orange, Color.red, green }, s.Select(x => x.GetComponent<StatColorScript>().sprite_to_color.color));
 			Assert.Equal(Color.red, GameObject.Find("button_info").GetComponent<UISprite>().color);
 			Assert.Equal(("Tom", "Tom"), (p.Label("kitten_name"), p.Label("label_name")));
-			p.Do("click all_button_progress second_kitten");
+			p.Do("tap tab_kitten1");
 			Assert.Equal(new[] { 1f, 1f, 1f, 1f, 1f }, s.Select(x => x.value));
 			Assert.Equal(green, GameObject.Find("button_info").GetComponent<UISprite>().color);
 			Assert.False(Shown("label_name"));
-			p.Do("type field_second_name Mimi", "click all_button_progress name_second");
+			p.Do("type field_second_name Mimi", "tap button_name_second");
 			Assert.Equal(("Mimi", "Mimi"), (PlayerPrefs.GetString("_nameSecondKitten"), p.Label("label_name")));
-			p.Do("click all_button_progress first_kitten");
+			p.Do("tap tab_kitten0");
 			Assert.Equal(0.2f, s[0].value);
+			p.Do("tap button_potion", "wait 0.5", "tap button_full_stats", "tap button_info");
+			Assert.Equal((93, 1f), (Pref("emerald"), s[0].value));
 			p.NoErrors();
 		}
 

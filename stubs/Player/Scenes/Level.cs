@@ -172,7 +172,7 @@ namespace Player
 				i.fieldgo = field;
 			});
 			On(info, infoScript.refresh);
-			On(B.Btn("button_name_second", field.transform, 150f, 0f), infoScript.name_second);
+			On(B.Btn("button_name_second", field.transform, 150f, 40f), infoScript.name_second);
 			EventDelegate.Callback[] tab = { infoScript.first_kitten, infoScript.second_kitten };
 			for (int k = 0; k < 2; k++) { infoScript.kittens_icon[k].gameObject.Box(80f, 80f, 1f); On(infoScript.kittens_icon[k].gameObject, tab[k]); }
 			GameObject empty = Pan("Panel_empty");
