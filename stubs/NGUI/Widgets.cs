@@ -139,6 +139,19 @@ public class UICamera : MonoBehaviour
 	public static RaycastHit lastHit;
 	public static Vector3 lastWorldPosition;
 	public static Vector2 lastEventPosition { get { return Input.mousePosition; } }
+	static GameObject pressed;
+	static int handled = -1;
+
+	/// <summary>A touch (Fire1) pressed and released on the same interface collider sends it OnClick,
+	/// once a frame however many cameras carry a UICamera.</summary>
+	void Update()
+	{
+		if (handled == Time.frameCount) return;
+		handled = Time.frameCount;
+		if (Input.GetButtonDown("Fire1")) pressed = Raycast(Input.mousePosition) ? lastHit.collider.gameObject : null;
+		if (Input.GetButtonUp("Fire1") && pressed != null && Raycast(Input.mousePosition) && lastHit.collider.gameObject == pressed)
+			pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+	}
 
 	/// <summary>True when a collider on the interface layer (5, "UI") is under the screen point, as seen
 	/// by an enabled camera carrying a UICamera (deepest camera first); sets lastHit.</summary>
