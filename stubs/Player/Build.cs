@@ -45,6 +45,21 @@ namespace Player
 			return g;
 		}
 
+		/// <summary>A button whose onClick calls what the scene's button calls.</summary>
+		public static GameObject Btn(string name, Transform parent, float x, float y, EventDelegate.Callback onClick, bool active = true)
+		{
+			GameObject g = Btn(name, parent, x, y, active);
+			g.GetComponent<UIButton>().onClick.Add(new EventDelegate(onClick));
+			return g;
+		}
+
+		/// <summary>The interface camera of an unscaled root (a unit a pixel of the 720-high screen), through which
+		/// a tap reaches a button.</summary>
+		public static void UiCamera(Transform root)
+		{
+			Obj("Camera", root, 0f, 0f, -100f, UI).Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 360f; c.depth = 1f; }).gameObject.Add<UICamera>();
+		}
+
 		/// <summary>A box collider of that size on the object.</summary>
 		public static BoxCollider Box(this GameObject go, float sx = 1f, float sy = 1f, float sz = 1f, bool trigger = false)
 		{

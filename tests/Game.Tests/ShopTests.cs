@@ -49,14 +49,14 @@ namespace Game.Tests
 		public void S2_day_lock_buy_with_gold_and_emeralds_worn_through_save_stuff()
 		{
 			Play p = Shop("launch_shop", gold: 500);
-			p.Do("click Panel_shop aff_hat", "click Panel_shop last_reference_and_price 7 450 false");
+			p.Do("tap button_hat", "tap hat_7");
 			Assert.Equal("Day 4", p.Label("label_day"));
-			p.Do("click Panel_shop last_reference_and_price 10 150 false", "click Panel_shop buy");
+			p.Do("tap hat_10", "tap button_buy");
 			Assert.Equal((350, 1, 10), (Pref("gold"), Pref("all_stuff_10"), Pref("stuff_0")));
-			p.Do("click Panel_shop last_reference_and_price 11 20 true", "click Panel_shop buy");
+			p.Do("tap hat_11", "tap button_buy");
 			Assert.Equal((80, 11), (Pref("emerald"), Pref("stuff_0")));
 			Assert.True(GameObject.Find("kitten").GetComponent<KittenCustomizeScript>().stuff[11].activeSelf);
-			p.Do("click Panel_shop go_back_home", "wait 2");
+			p.Do("tap button_home", "wait 2");
 			Assert.Equal("level", Runtime.SceneName);
 			Assert.NotNull(GameObject.Find("kitten(Clone)/head/stuff11"));
 		}
@@ -65,7 +65,7 @@ namespace Game.Tests
 		public void S2_too_little_money_asks_the_android_side()
 		{
 			Play p = Shop("launch_shop", gold: 100);
-			p.Do("click Panel_shop last_reference_and_price 10 150 false", "click Panel_shop buy");
+			p.Do("tap hat_10", "tap button_buy");
 			Assert.True(p.Logged("[Android] NotEnough"));
 			Assert.Equal((100, -99), (Pref("gold"), Pref("all_stuff_10")));
 		}
@@ -74,11 +74,11 @@ namespace Game.Tests
 		public void S3_bought_items_become_active_with_their_uses()
 		{
 			Play p = Shop("launch_shop_items", gold: 1000);
-			p.Do("click Panel_shop_items select_item 12 false", "click Panel_shop_items buy_item");
+			p.Do("tap wool_12", "tap button_buy");
 			Assert.Equal((500, 12, 3), (Pref("gold"), Pref("wool_active"), Pref("nbr_wool")));
-			p.Do("click Panel_shop_items active_laser", "click Panel_shop_items select_item 16 true", "click Panel_shop_items buy_item");
+			p.Do("tap button_laser", "tap laser_16", "tap button_buy");
 			Assert.Equal((60, 16, 200), (Pref("emerald"), Pref("laser_active"), Pref("nbr_laser")));
-			p.Do("click Panel_shop_items active_eat", "click Panel_shop_items select_item 19 false", "click Panel_shop_items buy_item");
+			p.Do("tap button_eat", "tap eat_19", "tap button_buy");
 			Assert.True(p.Logged("[Android] NotEnough"));
 			Assert.Equal((500, -99), (Pref("gold"), Pref("food_active")));
 		}

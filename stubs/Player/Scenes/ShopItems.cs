@@ -21,19 +21,21 @@ namespace Player
 			Transform ui = S.Frame();
 			GameObject shop = Player.Build.U("Panel_shop_items", ui);
 			Transform s = shop.transform;
+			PanelShopItemScript script = shop.Add<PanelShopItemScript>();
+			EventDelegate.Callback[] show = { script.active_wool, script.active_laser, script.active_eat, script.active_poop };
 			GameObject[] panels = new GameObject[4];
 			for (int c = 0; c < 4; c++)
 			{
-				Player.Build.Btn("button_" + Categories[c], s, -580f, 200f - 100f * c);
+				Player.Build.Btn("button_" + Categories[c], s, -580f, 200f - 100f * c, show[c]);
 				panels[c] = Player.Build.U("panel_" + Categories[c], s, 0f, -320f, c == 0);
 				foreach (int r in Items[c])
 				{
-					GameObject item = Player.Build.Btn(Categories[c] + "_" + r, panels[c].transform, 120f * panels[c].transform.childCount - 300f, 0f);
+					GameObject item = Player.Build.Btn(Categories[c] + "_" + r, panels[c].transform, 120f * panels[c].transform.childCount - 300f, 0f, () => script.select_item(r, Emerald.Contains(r)));
 					S.L("price", item.transform, Price[r].ToString());
 					item.Add<UISprite>(sp => sp.spriteName = Emerald.Contains(r) ? "gemmes" : "gold_piece");
 				}
 			}
-			Player.Build.Btn("button_home", s, -580f, 300f);
+			Player.Build.Btn("button_home", s, -580f, 300f, script.go_home);
 			Transform preview = Player.Build.U("items_preview", s, 0f, 100f).transform;
 			GameObject buy = Player.Build.U("parent_buy", s, 300f, -200f, false);
 			GameObject stats = Player.Build.U("parent_stats", s, -300f, -200f, false);
@@ -53,7 +55,7 @@ namespace Player
 				p.parentStatsButton = stats;
 				p.labelPrice = S.L("label_price", buy.transform);
 				p.sprite_gold = Player.Build.U("sprite_gold", buy.transform, -60f).Add<UISprite>();
-				p.all_button = new[] { Player.Build.Btn("button_buy", buy.transform, 0f, 0f, false), dayButton };
+				p.all_button = new[] { Player.Build.Btn("button_buy", buy.transform, 0f, 0f, script.buy_item, false), dayButton };
 				p.label_day = S.L("label_day", dayButton.transform);
 				p.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 				p.tweenPositionItemPurchasedPanel = S.Slide(purchased, 0f, -200f);

@@ -27,17 +27,17 @@ namespace Player
 			carousel.transform.rotation = Quaternion.Euler(6f, 0f, 0f);
 			GameObject shop = Player.Build.U("Panel_shop_kitten", ui);
 			Transform s = shop.transform;
-			Player.Build.Btn("button_home", s, -580f, 300f);
+			Player.Build.Btn("button_home", s, -580f, 300f, shop.Add<PanelShopKittenScript>().go_home);
 			GameObject noMoney = S.Pan("Panel_no_money", ui);
 			ui.GetComponent<PanelManagerScript>().allTween = new[] { noMoney.GetComponent<TweenScale>() };
 			shop.Add<PanelShopKittenScript>(p =>
 			{
 				p.fadingScript = S.Fading;
-				p.leftArrow = Player.Build.Btn("button_left", s, -400f, 0f, false);
-				p.rightArrow = Player.Build.Btn("button_right", s, 400f, 0f);
+				p.leftArrow = Player.Build.Btn("button_left", s, -400f, 0f, p.Go_left, false);
+				p.rightArrow = Player.Build.Btn("button_right", s, 400f, 0f, p.Go_right);
 				p.myCamera = S.Fading.gameObject;
 				p.tweenRotation = carousel.Add<TweenRotation>(t => { t.from = t.to = new Vector3(6f, 0f, 0f); t.duration = 0.5f; t.enabled = false; });
-				p.ui_buy = Player.Build.Btn("button_adopt", s, 0f, -250f);
+				p.ui_buy = Player.Build.Btn("button_adopt", s, 0f, -250f, p.buy);
 				p.sound_buy = new AudioClip { name = "adopt" };
 				p.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 			});

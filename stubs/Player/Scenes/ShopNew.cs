@@ -28,23 +28,26 @@ namespace Player
 			KittenCustomizeScript kitten = Kitten(null, 0f, -0.5f, 0f);
 			GameObject shop = B.U("Panel_shop_new", ui);
 			Transform s = shop.transform;
+			PanelShopNewScript script = shop.Add<PanelShopNewScript>();
 			string[] categories = { "button_helmet", "button_jewel", "button_neck", "button_glasses", "button_eyes" };
-			for (int i = 0; i < categories.Length; i++) B.Btn(categories[i], s, -580f, 200f - 100f * i);
-			B.Btn("button_previous", s, -300f, 0f);
-			B.Btn("button_next", s, 300f, 0f);
-			B.Btn("button_home", s, -580f, 300f);
-			GameObject buy = B.Btn("button_buy", s, 0f, -250f, false);
+			EventDelegate.Callback[] change = { script.Change_helmet, script.Change_jewel, script.Change_neck, script.Change_glasses, script.Change_eyes };
+			for (int i = 0; i < categories.Length; i++) B.Btn(categories[i], s, -580f, 200f - 100f * i, change[i]);
+			B.Btn("button_previous", s, -300f, 0f, script.Previous_item);
+			B.Btn("button_next", s, 300f, 0f, script.Next_item);
+			B.Btn("button_home", s, -580f, 300f, script.go_back_home);
+			GameObject buy = B.Btn("button_buy", s, 0f, -250f, () => script.Buy(false), false);
 			GameObject locked = B.U("locked", s, 0f, -170f, false);
 			GameObject multiple = B.U("multiple_kittens", s, 560f, 150f);
-			UISprite[] heads = new[] { "button_first_kitten", "button_second_kitten" }.Select((n, i) => B.Btn(n, multiple.transform, 0f, -100f * i).Add<UISprite>()).ToArray();
+			EventDelegate.Callback[] select = { script.Select_first_kitten, script.Select_second_kitten };
+			UISprite[] heads = new[] { "button_first_kitten", "button_second_kitten" }.Select((n, i) => B.Btn(n, multiple.transform, 0f, -100f * i, select[i]).Add<UISprite>()).ToArray();
 			GameObject video = B.U("Panel_video", ui, 0f, 0f, false);
 			video.Add<GiftPanel>();
 			GameObject golds = Pan("Panel_golds", ui);
+			PanelGoldsScript packs = golds.Add<PanelGoldsScript>(g => { g.VedioPanel = video; g.clip = new AudioClip { name = "coins" }; });
 			foreach (string pack in new[] { "buy_500", "buy_1400", "buy_2500", "buy_6500", "buy_14000" })
-				B.Btn("button_" + pack, golds.transform, 200f * golds.transform.childCount - 400f, 0f);
-			golds.Add<PanelGoldsScript>(g => { g.VedioPanel = video; g.clip = new AudioClip { name = "coins" }; });
+				B.Btn("button_" + pack, golds.transform, 200f * golds.transform.childCount - 400f, 0f).GetComponent<UIButton>().onClick.Add(new EventDelegate(packs, pack));
 			GameObject unlock = Pan("Panel_unlock", ui);
-			B.Btn("button_unlock", unlock.transform, 0f, -100f);
+			B.Btn("button_unlock", unlock.transform, 0f, -100f, script.Buy_unlock);
 			PanelManagerScript manager = ui.GetComponent<PanelManagerScript>();
 			manager.allTween = new[] { golds.GetComponent<TweenScale>(), unlock.GetComponent<TweenScale>() };
 			shop.Add<PanelShopNewScript>(p =>
