@@ -50,6 +50,7 @@ namespace Player
 
 			// the interface: the soap bar (shown while soaping) and the "clean" banner
 			GameObject root = Player.Build.Obj("UI Root", layer: Player.Build.UI);
+			Player.Build.UiCamera(root.transform);
 			GameObject bar = Player.Build.Obj("progress_bar", root.transform, 0f, 300f, layer: Player.Build.UI, active: false);
 			bar.Add<UISlider>();
 			ProgressBarScript progress = bar.Add<ProgressBarScript>();
@@ -58,7 +59,7 @@ namespace Player
 				.Add<TweenPosition>(t => { t.from = new Vector3(0f, 600f, 0f); t.to = new Vector3(0f, 200f, 0f); t.duration = 0.5f; t.enabled = false; });
 
 			GameObject go = Player.Build.Obj("Bathroom");
-			go.Add<BathroomScript>(b =>
+			BathroomScript bath = go.Add<BathroomScript>(b =>
 			{
 				b.prefab_soap = mark;
 				b.soap_3d = soap.transform;
@@ -71,6 +72,7 @@ namespace Player
 				b.clip_shower = shower_sound;
 				b.fadingScript = fading;
 			});
+			Player.Build.Btn("button_home", root.transform, -580f, 300f, bath.return_house);
 			// every field the bath's scripts use is set above; the kitten's accessory slots stay empty (no item art)
 		}
 	}

@@ -50,13 +50,14 @@ namespace Player
 			}
 
 			GameObject ui = Player.Build.Obj("UI Root", layer: UI);
+			Player.Build.UiCamera(ui.transform);
 			GameObject panel = Player.Build.Obj("Panel_game", ui.transform, layer: UI);
 			run_kitten.panel_game = panel.Add<RunPanelGameScript>(p => { p.score = Player.Build.Label("run_score", panel.transform, "0"); p.gold = Player.Build.Label("run_gold", panel.transform, "0"); });
 			GameObject[] arrows = new GameObject[3];
 			string[] names = { "arrow_left", "arrow_up", "arrow_down" };
 			for (int i = 0; i < 3; i++) { arrows[i] = Player.Build.Obj(names[i], ui.transform, layer: UI, active: false); arrows[i].Add<UISprite>(); }
 			run_kitten.all_arrow_tuto = arrows;
-			run_kitten.panel_score = ScorePanel(ui.transform);
+			run_kitten.panel_score = ScorePanel(ui.transform, run_kitten.reset, run_kitten.go_home);
 
 			// the tutorial, ahead of the start (kitten at z 61.2): left past a wall, jump a barrier, duck a portal
 			GameObject decor = Player.Build.Obj("tutorial_decor");
@@ -90,10 +91,13 @@ namespace Player
 			return o.Add<TutorialRunScript>(t => { t.activate = activate; t.arrow = arrow; t.tutorial_decor_tuto = decor; t.groundTutorial = tile; });
 		}
 
-		/// <summary>The score panel of the dream games: off screen until PanelScoreScript.aff plays its tween.</summary>
-		public static PanelScoreScript ScorePanel(Transform ui)
+		/// <summary>The score panel of the dream games, with its retry and home buttons: off screen until
+		/// PanelScoreScript.aff plays its tween.</summary>
+		public static PanelScoreScript ScorePanel(Transform ui, EventDelegate.Callback retry, EventDelegate.Callback home)
 		{
 			GameObject p = Player.Build.Obj("Panel_score", ui, 0f, -1000f, layer: UI);
+			Player.Build.Btn("button_retry", p.transform, -150f, -200f, retry);
+			Player.Build.Btn("button_home", p.transform, 150f, -200f, home);
 			p.Add<TweenPosition>(t => { t.from = p.transform.localPosition; t.to = Vector3.zero; t.duration = 0.5f; t.enabled = false; });
 			return p.Add<PanelScoreScript>(s =>
 			{

@@ -19,7 +19,7 @@ namespace Player
 			const int UI = Player.Build.UI;
 			Player.Build.Obj("Main Camera", null, 0f, 0f, -10f, tag: "MainCamera").Add<Camera>();
 			GameObject root = Player.Build.Obj("UI Root", layer: UI);
-			Player.Build.Obj("Camera", root.transform, layer: UI).Add<Camera>(c => c.orthographic = true).gameObject.Add<UICamera>();
+			Player.Build.UiCamera(root.transform);
 			foreach (string money in new[] { "label_gold", "label_emerald", "label_star" }) Player.Build.Label(money, root.transform);
 
 			// The slot machine: a reel is two strips of the ten symbols, 660 apart (allItems 0/1, 2/3, 4/5).
@@ -45,6 +45,9 @@ namespace Player
 			}
 			Player.Build.Obj("pay_line", game.transform, 0f, Line, layer: UI).Add<UISprite>(sp => sp.spriteName = "line");
 			casino.panel_buy = Player.Build.Obj("Panel_buy", root.transform, layer: UI).Panel();
+			Player.Build.Btn("button_spin", game.transform, 0f, -250f, casino.Start_game);
+			Player.Build.Btn("button_close", casino.panel_buy.transform, 0f, -100f, casino.Close_panel_buy);
+			Player.Build.Btn("button_home", root.transform, -580f, 300f, casino.go_back_home);
 
 			// The lever, in the world before the camera: its ball (layer 27) is touched, then it looks at the
 			// finger's point on the plane behind (layer 8); pulled down, its rotation's z drops under 0.15.
@@ -63,7 +66,10 @@ namespace Player
 				Player.Build.Label("slot" + k, wheel.wheel, Prizes[k]).transform.localPosition = Quaternion.Euler(0f, 0f, -Angles[k]) * new Vector3(0f, 100f, 0f);
 			}
 			Player.Build.Obj("arrow", fortun.transform, 0f, 120f, layer: UI).Add<UISprite>(sp => sp.spriteName = "arrow");
+			Player.Build.Btn("button_go", fortun.transform, 0f, -150f, wheel.Go);
 			wheel.noStarsTween = Player.Build.Obj("Panel_no_stars", root.transform, layer: UI).Panel();
+			Player.Build.Btn("button_buy", wheel.noStarsTween.transform, -100f, -100f, wheel.Buy);
+			Player.Build.Btn("button_close_stars", wheel.noStarsTween.transform, 100f, -100f, wheel.Toggle);
 
 			Player.Build.FillAll();
 		}

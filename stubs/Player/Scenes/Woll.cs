@@ -24,8 +24,9 @@ namespace Player
 			WollScript woll = ball.Add<WollScript>();
 
 			GameObject ui = Player.Build.Obj("UI Root", layer: UI);
+			Player.Build.UiCamera(ui.transform);
 			GameObject panel = Player.Build.Obj("Panel_game", ui.transform, layer: UI);
-			panel.Add<WollPanelGameScript>();
+			WollPanelGameScript home = panel.Add<WollPanelGameScript>();
 			woll.panel_game_go = panel;
 			woll.label_score = Player.Build.Label("woll_score", panel.transform, "Score : 0");
 			woll.label_life = Player.Build.Label("woll_life", panel.transform, "x3");
@@ -33,7 +34,10 @@ namespace Player
 			tuto.Add<TweenPosition>(t => { t.from = new Vector3(0f, -100f, 0f); t.to = new Vector3(0f, 100f, 0f); t.enabled = false; });
 			tuto.Add<WollTutoScript>();
 			woll.sprite_tuto = tuto.Add<UISprite>();
-			woll.panel_score = Run.ScorePanel(ui.transform);
+			// home: Panel_game's Escape handler (Panel_game is hidden at the end); no script offers a retry: that
+			// button loads the scene as the start menu's wool button does
+			woll.panel_score = Run.ScorePanel(ui.transform, null, home.get_back_home);
+			woll.panel_score.transform.Find("button_retry").gameObject.Add<LoadLevelOnClick>(l => l.levelName = "woll");
 
 			Player.Build.FillAll();
 			Run.Settings(gs);
