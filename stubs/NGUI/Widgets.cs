@@ -140,15 +140,17 @@ public class UICamera : MonoBehaviour
 	public static Vector3 lastWorldPosition;
 	public static Vector2 lastEventPosition { get { return Input.mousePosition; } }
 	static GameObject pressed;
+	static int handled = -1;
 
-	/// <summary>A touch that starts and ends on the same interface collider clicks it: OnClick to its object.</summary>
+	/// <summary>A touch (Fire1) pressed and released on the same interface collider sends it OnClick,
+	/// once a frame however many cameras carry a UICamera.</summary>
 	void Update()
 	{
+		if (handled == Time.frameCount) return;
+		handled = Time.frameCount;
 		if (Input.GetButtonDown("Fire1")) pressed = Raycast(Input.mousePosition) ? lastHit.collider.gameObject : null;
-		if (!Input.GetButtonUp("Fire1") || pressed == null) return;
-		GameObject target = pressed;
-		pressed = null;
-		if (Raycast(Input.mousePosition) && lastHit.collider.gameObject == target) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		if (Input.GetButtonUp("Fire1") && pressed != null && Raycast(Input.mousePosition) && lastHit.collider.gameObject == pressed)
+			pressed.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>True when a collider on the interface layer (5, "UI") is under the screen point, as seen

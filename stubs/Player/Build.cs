@@ -52,6 +52,19 @@ namespace Player
 			return button;
 		}
 
+		/// <summary>A button whose onClick calls what the scene's button calls.</summary>
+		public static GameObject Btn(string name, Transform parent, float x, float y, EventDelegate.Callback onClick, bool active = true)
+		{
+			return Btn(name, parent, x, y, active).On(onClick);
+		}
+
+		/// <summary>The interface camera of an unscaled root (a unit a pixel of the 720-high screen), through which
+		/// a tap reaches a button.</summary>
+		public static void UiCamera(Transform root)
+		{
+			Obj("Camera", root, 0f, 0f, -100f, UI).Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 360f; c.depth = 1f; }).gameObject.Add<UICamera>();
+		}
+
 		/// <summary>A box collider of that size on the object.</summary>
 		public static BoxCollider Box(this GameObject go, float sx = 1f, float sy = 1f, float sz = 1f, bool trigger = false)
 		{
