@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Dresses a kitten model as the saved kitten reference (0 first, 1 second): body and eyes of its
 /// kind (GameSettingsScript.my_kittens) and the accessories it wears, from the keys the shops save.
-/// Setting reference applies them at once.
+/// Switching the kitten on or setting reference applies them at once.
 /// </summary>
 public class KittenCustomizeScript : MonoBehaviour {
 
@@ -19,7 +19,7 @@ public class KittenCustomizeScript : MonoBehaviour {
 	private int _reference;
 	private GameSettingsScript settings;
 
-	void Awake () {
+	void OnEnable () {
 		refresh();
 	}
 

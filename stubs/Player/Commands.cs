@@ -179,7 +179,7 @@ namespace Player
 				case ParticleSystem ps: return ps.isPlaying ? "playing" : "stopped";
 				case TextMesh tm: return "\"" + tm.text + "\"";
 				case GUIText gt: return "\"" + gt.text + "\"";
-				case Renderer r: return (r.enabled ? "shown" : "hidden") + (r.sharedMaterial != null ? " " + r.sharedMaterial.color : "");
+				case Renderer r: return (r.enabled ? "shown" : "hidden") + (r.sharedMaterial != null ? " " + r.sharedMaterial.name + " " + r.sharedMaterial.color : "");
 				case Collider col: return (col.enabled ? "on" : "off") + " layer " + col.gameObject.layer;
 				case KittenControllerScript k: return "state " + k.curr_state;
 				case CameraFollowScript cf: return "target " + (cf.target ? Path(cf.target.gameObject) : "none") + (cf.follow ? ", following" : "");

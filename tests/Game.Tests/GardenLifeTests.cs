@@ -27,6 +27,8 @@ namespace Game.Tests
 			p.Do("click _Tutorial desactive_button_select", "tap kitten_tuto_003", "click _Tutorial valid_kitten", "wait 1");
 			Assert.Equal((1, 2, 1), (Pref("select_kitten"), Pref("my_kittens_0"), Pref("kitten_count")));
 			Assert.True(First.gameObject.activeSelf && GameObject.Find("kitten_tuto_003") == null);
+			KittenCustomizeScript look = First.GetComponent<KittenCustomizeScript>();
+			Assert.Equal(("body2", "eyes2"), (look.body.material.name, look.eyes.material.name));
 			Assert.Equal((First.head_kitten, true), (Cam.target, Cam.follow));
 			Assert.Equal("Tap your kitten twice to call it to you.", Bubble(p));
 			p.NoErrors();
