@@ -63,6 +63,7 @@ public class PromotionScript : MonoBehaviour {
 
     void        FixedUpdate() {
         if (launch) {
+            format_time();
         }
     }
 
@@ -87,6 +88,7 @@ public class PromotionScript : MonoBehaviour {
         float   temps = rest + (startTime - Time.realtimeSinceStartup);
         if (temps <= 0) {
             StopPromo();
+            temps = 0;
         }
 
         string  newtime = string.Empty;
@@ -103,9 +105,6 @@ public class PromotionScript : MonoBehaviour {
         }
         labelTime.text = newtime;
         labelTimePanel.text = newtime;
-        if (temps <= 0) {
-            temps = 0;
-        }
         PlayerPrefs.SetFloat("rest", temps);
     }
 }

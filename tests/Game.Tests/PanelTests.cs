@@ -185,5 +185,14 @@ namespace Game.Tests
 			p.Do("click Panel_promo Toggle", "wait 0.5", "click Panel_bot launch_shop_items", "wait 3", "key Escape", "wait 3");
 			Assert.False(Open("Panel_promo"));
 		}
+
+		[Fact]
+		public void G23_a_promotion_saved_today_counts_down_and_ends()
+		{
+			Play p = Garden(1, ("rest", 4f), ("lastPromoDay", DateTime.Today.Day));
+			Assert.Equal("0:03", p.Label("label_promo_time"));
+			p.Do("wait 4");
+			Assert.Equal(("0:00", 0f), (p.Label("label_promo_time"), PlayerPrefs.GetFloat("rest")));
+		}
 	}
 }
