@@ -12,10 +12,10 @@ public class KittenStatsScript : MonoBehaviour {
 	private int hunger, mood, fur, sleep, poop;
 	private int reference = -1;			// -1 until loaded
 
-	public int my_hunger { get { load(); return hunger; } set { hunger = save("my_hunger", value); } }
-	public int my_mood { get { load(); return mood; } set { mood = save("my_mood", value); } }
-	public int my_fur { get { load(); return fur; } set { fur = save("my_fur", value); } }
-	public int my_poop { get { load(); return poop; } set { poop = save("my_poop", value); } }
+	public int my_hunger { get { load(); return hunger; } set { hunger = save("my_hunger", value); if (hunger == 10000) TaskScript.valid_task(TaskScript.list_task.full_food); } }
+	public int my_mood { get { load(); return mood; } set { mood = save("my_mood", value); if (mood == 10000) TaskScript.valid_task(TaskScript.list_task.full_happy); } }
+	public int my_fur { get { load(); return fur; } set { fur = save("my_fur", value); if (fur == 10000) TaskScript.valid_task(TaskScript.list_task.full_clean); } }
+	public int my_poop { get { load(); return poop; } set { poop = save("my_poop", value); if (poop == 10000) TaskScript.valid_task(TaskScript.list_task.full_poop); } }
 	public int my_sleep {
 		get { load(); return sleep; }
 		set {

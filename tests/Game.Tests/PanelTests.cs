@@ -81,6 +81,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void G19_the_full_needs_potion_does_the_full_food_clean_and_mood_tasks()
+		{
+			Play p = Garden(1, ("emerald", 7), ("task_1", 16), ("task_2", 18), ("my_hunger0", 3000), ("my_fur0", 3000), ("my_mood0", 3000));
+			p.Do("click Panel_potion Use_full_stats");
+			Assert.Equal((1, 1, 1, "3"), (Pref("valided_task_1"), Pref("valided_task_2"), Pref("valided_task_3"), p.Label("notif_label")));
+		}
+
+		[Fact]
 		public void G20_touching_the_ground_by_the_called_kitten_reaches_look_finger_claimed_for_its_emeralds()
 		{
 			Play p = Garden();
