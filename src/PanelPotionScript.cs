@@ -21,6 +21,7 @@ public class PanelPotionScript : MonoBehaviour {
 		this.tweenScale = base.GetComponent<TweenScale> ();
 		this.panelBot = GameObject.Find ("Panel_bot").GetComponent<PanelBotScript> ();
 		this.save_time = PlayerPrefs.GetInt ("potion_1hour", -1);
+		KittenStatsScript.no_sleep = this.save_time != -1;
 	}
 
 	private void Start () {

@@ -125,5 +125,13 @@ namespace Game.Tests
 			Assert.True(p.Logged("[Android] NotEnough"));
 			p.NoErrors();
 		}
+
+		[Fact]
+		public void G17_the_stay_awake_hour_holds_when_the_game_is_reopened()
+		{
+			Play p = Garden(("nbr_day", 10), ("my_sleep0", 5000), ("potion_1hour", (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 600));
+			p.Do("click Panel_bot ask_pet_mirror", "wait 15");
+			Assert.Equal(5000, PlayerPrefs.GetInt("my_sleep0"));
+		}
 	}
 }
