@@ -149,6 +149,7 @@ public class RunKittenScript : MonoBehaviour {
 		loadGame = true;
 		float fadeTime = fadingScript.BeginFade(1);
 		yield return new WaitForSeconds(fadeTime);
+		Time.timeScale = 1;
 		UnityEngine.SceneManagement.SceneManager.LoadScene("level");
 	}
 	

@@ -15,7 +15,9 @@ namespace Game.Tests
 			p.Do("wait 6");
 			Assert.True(At("Main Camera").z < 60f);
 			Assert.False(PlayerPrefs.HasKey("tuto_run"));
-			p.Do("drag swipe_area -200 0", "wait 0.5", "drag swipe_area 0 200", "wait 1", "drag swipe_area 0 -200", "wait 1");
+			p.Do("key Escape", "wait 10");
+			Assert.Equal(("level", 1f), (Runtime.SceneName, Time.timeScale));
+			p.Do("scene run", "wait 6", "drag swipe_area -200 0", "wait 0.5", "drag swipe_area 0 200", "wait 1", "drag swipe_area 0 -200", "wait 1");
 			Assert.Equal(1, PlayerPrefs.GetInt("tuto_run"));
 			Assert.Equal("", p.Label("label_score_end"));
 			p.NoErrors();
