@@ -34,6 +34,7 @@ public class BellPanelGameScript : MonoBehaviour {
 	
 	public void set_score (int new_value) {
 		nbr_score = new_value;
+		score.text = nbr_score+"";
 	}
 	
 	public int get_score () {

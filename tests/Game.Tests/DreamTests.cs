@@ -59,7 +59,7 @@ namespace Game.Tests
 			p.Do("tap kitten", "tilt 0.7", "wait 4", "tilt -0.7");
 			Assert.True(Shown(p, "bell_score") >= 100);
 			p.Do("wait 6");
-			Assert.Equal(-2f, At("kitten").y);
+			Assert.Equal((-2f, "0"), (At("kitten").y, p.Label("bell_score")));
 			Assert.NotNull(GameObject.Find("Panel_game"));
 			Assert.Equal(100, PlayerPrefs.GetInt("gold"));
 			p.Do("tap kitten", "wait 0.5");
