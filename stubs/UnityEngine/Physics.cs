@@ -131,7 +131,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true;
+		public bool useGravity = true;
+		bool kinematic;
+		/// <summary>A kinematic body has no velocity of its own: made kinematic, it keeps none.</summary>
+		public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = angularVelocity = Vector3.zero; } }
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
@@ -255,8 +258,11 @@ namespace UnityEngine
 					body.transform.rotation = Quaternion.Euler(body.angularVelocity * Mathf.Rad2Deg * dt) * body.transform.rotation;
 					body.angularVelocity *= Mathf.Clamp01(1f - body.angularDrag * dt);
 				}
-				Vector3 start = body.transform.position, motion = body.velocity * dt;
 				Collider[] own = body.GetComponentsInChildren<Collider>().Where(c => c.enabled && !c.isTrigger).ToArray();
+				foreach (Collider c in own)
+					foreach (Collider s in Solids(c).Where(s => !Dynamic(s.attachedRigidbody)).ToList())
+						Depenetrate(body, c.bounds, s.bounds);
+				Vector3 start = body.transform.position, motion = body.velocity * dt;
 				HashSet<Collider> already = new HashSet<Collider>(own.SelectMany(Solids));
 				Func<Collider, Collider> solid = c => Solid(c, already);
 				body.transform.position = start + motion;
@@ -277,6 +283,21 @@ namespace UnityEngine
 				}
 			}
 			Contacts();
+		}
+
+		/// <summary>A body that starts inside a static collider leaves it the shortest way (up out of a floor), as the engine's depenetration does.</summary>
+		static void Depenetrate(Rigidbody body, Bounds a, Bounds b)
+		{
+			int axis = 0;
+			float move = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+				foreach (float d in new[] { b.max[i] - a.min[i], b.min[i] - a.max[i] })
+					if (Mathf.Abs(d) < Mathf.Abs(move)) { axis = i; move = d; }
+			Vector3 p = body.transform.position, v = body.velocity;
+			p[axis] += move;
+			if (v[axis] * move < 0f) v[axis] = 0f;
+			body.transform.position = p;
+			body.velocity = v;
 		}
 
 		static void Contacts()

@@ -43,10 +43,15 @@ namespace Game.Tests
 			Vector3 rest = new Vector3(9.38f, -0.79f, -4.73f), bowl = GameObject.Find("bowl_eat").transform.position;
 			for (int i = 0; i < 2; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
 			Assert.Equal((0.333f, "star_full", "star_empty"), ((float)Math.Round(Find<UISlider>("panel_food_bar0").value, 3), Spr("panel_food_star0"), Spr("panel_food_star1")));
-			for (int i = 0; i < 4; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
-			Assert.Equal(("0", "star_full", 3, 1), (p.Label("panel_food_count"), Spr("panel_food_star2"), Pref("star"), Pref("valided_task_1")));
+			p.Do(Drag(rest, bowl + new Vector3(-0.5f, 0f, 0f), 4f), "wait 1.2");
+			for (int i = 0; i < 3; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
+			Assert.Equal(("0", "star_full", "star_empty", 2), (p.Label("panel_food_count"), Spr("panel_food_star1"), Spr("panel_food_star2"), Pref("star")));
 			p.Do("wait 10");
 			Assert.Equal(new[] { 10000, 6000, 8500, 10000, 9000 }, Needs());
+			// The kibble thrown wide keeps nothing of that throw: in the next game every straight swipe lands.
+			p.Do("click Panel_bot ask_pet_eat", "wait 5");
+			for (int i = 0; i < 6; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
+			Assert.Equal((1f, "star_full", 5, 1), (Find<UISlider>("panel_food_bar0").value, Spr("panel_food_star2"), Pref("star"), Pref("valided_task_1")));
 		}
 
 		[Fact]
