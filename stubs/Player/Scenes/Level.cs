@@ -83,9 +83,9 @@ namespace Player
 
 		static void Cameras()
 		{
-			// Low, just behind the laser (LaserScript aims from (3, 0.4, -8.8)), as its touch pad needs.
+			// Low, just behind the laser (LaserScript aims from (3, 0.4, -8.8)), as its touch pad needs; turned so the bowl and kibbles are on screen.
 			GameObject cam = B.Obj("Main Camera", null, 3f, 0.5f, -9.5f, tag: "MainCamera");
-			cam.transform.LookAt(new Vector3(3.5f, Floor, 2f));
+			cam.transform.LookAt(new Vector3(5.5f, Floor, 2f));
 			cam.Add<Camera>();
 			cam.Add<CheckSoundScript>();
 			follow = cam.Add<CameraFollowScript>();
