@@ -143,13 +143,17 @@ namespace Game.Tests
 			Play p = Garden(("my_mood0", 1000));
 			p.Do("click Panel_bot launch_wool_game");
 			Assert.Equal((3, "4"), (Pref("nbr_wool"), p.Label("panel_wool_count")));
-			Vector3 ball = new Vector3(4f, -0.74f, -3f), side = new Vector3(0.15f, 0f, 0f);
-			Transform[] cans = GameObject.Find("wool_level_0").GetComponentsInChildren<TinCanScript>().Select(c => c.transform).ToArray();
-			for (int i = 0; i < 4 && p.Label("panel_wool_gold") == "0"; i++) p.Do(Drag(ball, cans[i % 2].position + side * (i % 2)), "wait 1");
-			Assert.Equal(("1", 0.1f, "2/60", "3/3"), (p.Label("panel_wool_gold"), (float)Math.Round(Find<UISlider>("panel_wool_bar2").value, 2), p.Label("panel_wool_level"), p.Label("panel_wool_count")));
-			Assert.NotNull(GameObject.Find("wool_level_1"));
-			for (int i = 0; i < 3; i++) p.Do(Drag(ball, new Vector3(4f, -0.78f, 4f)), "wait 1");
-			p.Do("wait 9");
+			Vector3 ball = new Vector3(4f, -0.74f, -3f);
+			for (int level = 0; level < 4; level++)
+			{
+				foreach (TinCanScript can in GameObject.Find("wool_level_" + level).GetComponentsInChildren<TinCanScript>())
+					p.Do(Drag(ball, new Vector3(can.transform.position.x, ball.y, can.transform.position.z)), "wait 1");
+				if (level == 0) Assert.Equal(("1", 0.1f, "2/60", "3/3"), (p.Label("panel_wool_gold"), (float)Math.Round(Find<UISlider>("panel_wool_bar2").value, 2), p.Label("panel_wool_level"), p.Label("panel_wool_count")));
+			}
+			// The first star comes with the fourth level cleared, and with it the first daily task (wool_1_star).
+			Assert.Equal(("4", 0.4f, "star_full", "star_empty", 1), (p.Label("panel_wool_gold"), (float)Math.Round(Find<UISlider>("panel_wool_bar2").value, 2), Spr("panel_wool_star0"), Spr("panel_wool_star1"), Pref("valided_task_1")));
+			for (int i = 0; i < 3; i++) p.Do(Drag(ball, new Vector3(4f, -0.78f, -6f)), "wait 1");
+			Until(p, () => Kitten.curr_state == KittenControllerScript.state.master_on);
 			Assert.Equal(new[] { 3500, 8800, 9800, 8800, 8500 }, Needs());
 			Assert.True(Kitten.GetComponent<Animator>().GetBool("high_five"));
 		}

@@ -439,12 +439,16 @@ namespace Player
 			{
 				w.prefab_wool = ball;
 				w.ground = B.Obj("wool_ground", m, 4f, Floor, 3f, active: false);
-				w.all_level = Enumerable.Range(0, 3).Select(i =>
+				// Ten levels (stars at the 4th, 7th and 10th) where a throw comes down, 6.8 from the ball and 10 degrees apart: two cans across the throw, far enough apart that a ball dropped before one leaves the way to the other free.
+				w.all_level = Enumerable.Range(0, 10).Select(i =>
 				{
-					GameObject level = B.Obj("wool_level_" + i, m, 2.5f + 1.5f * i, Floor, 4f, active: false);
-					for (int c = 0; c <= i + 1; c++)
+					Quaternion turn = Quaternion.Euler(0f, 10f * i - 45f, 0f);
+					GameObject level = B.Obj("wool_level_" + i, m, active: false);
+					level.transform.position = new Vector3(4f, Floor, -3f) + turn * new Vector3(0f, 0f, 6.8f);
+					for (int c = 0; c < 2; c++)
 					{
-						GameObject can = B.Obj("tin_can", level.transform, 0.3f * c - 0.15f * i, 0.16f, 0f);
+						GameObject can = B.Obj("tin_can", level.transform);
+						can.transform.localPosition = turn * new Vector3(0.5f * c - 0.25f, 0.16f, 0f);
 						can.Box(0.2f, 0.3f, 0.2f);
 						can.Add<Rigidbody>();
 						can.Add<TinCanScript>();
