@@ -11,12 +11,10 @@ public class HighFiveScript : MonoBehaviour {
 	GameObject bag_of_gold;
 	ParticleSystem hearth_full;
 	/// <summary>
-	/// The gold bag is created once and only shown on a high five. hearth_full stays null if no
-	/// object with that name exists.
+	/// hearth_full stays null if no object with that name exists.
 	/// </summary>
 	void Awake()
 	{
-		bag_of_gold =(GameObject) Instantiate(prefab_gold);
 		if(GameObject.Find("hearth_full_particles"))
 		{
 			hearth_full = GameObject.Find("hearth_full_particles").GetComponent<ParticleSystem>();
@@ -48,6 +46,8 @@ public class HighFiveScript : MonoBehaviour {
 						kitten_script.kitten_high_five();
 						kitten_animator.SetBool("high_five" , false);
 						kitten_animator.CrossFade("surprise",0.3f);
+						// A new bag each time: collected coins are hidden and parked, so a bag pays once.
+						bag_of_gold =(GameObject) Instantiate(prefab_gold);
 						bag_of_gold.SetActive(true);
 						this.gameObject.GetComponent<AudioSource>().Play();
 						particles.Stop();

@@ -191,6 +191,16 @@ namespace Game.Tests
 			EmeraldGiftScript[] drops = UnityEngine.Object.FindObjectsOfType<EmeraldGiftScript>();
 			foreach (EmeraldGiftScript e in drops) p.Do(FormattableString.Invariant($"tap {Screen(e.transform.position).x} {Screen(e.transform.position).y}"));
 			Assert.Equal((100 + drops.Length, 0), (Pref("emerald"), UnityEngine.Object.FindObjectsOfType<EmeraldGiftScript>().Length));
+			// The next high five of the visit (after the mirror) releases a full bag again, at the same pay.
+			p.Do("setpref nbr_day 10", "click Panel_bot ask_pet_mirror");
+			Until(p, () => Kitten.curr_state == KittenControllerScript.state.master_on);
+			p.Do("tap kitten(Clone)/paw", "wait 0.5");
+			Transform[] more = UnityEngine.Object.FindObjectsOfType<Gold3DScript>().Select(g => g.transform).Except(coins).ToArray();
+			Assert.Equal(5, more.Length);
+			p.Do(Drag(more[0].position, more[4].position, 1.2f));
+			int paid = coins.Concat(more).Count(c => !c.gameObject.activeSelf);
+			Assert.True(paid >= picked + 2);
+			Assert.Equal(100 + 11 * paid, Pref("gold"));
 		}
 	}
 }

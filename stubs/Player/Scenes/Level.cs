@@ -500,10 +500,10 @@ namespace Player
 			kitten = controller;
 		}
 
-		/// <summary>The bag of coins a high five releases (HighFiveScript's prefab).</summary>
+		/// <summary>The bag of coins a high five releases (HighFiveScript's prefab), before the kitten at its place (4, Floor, -3.5), clear of it.</summary>
 		static GameObject Gold()
 		{
-			GameObject bag = Runtime.Prefab(B.Obj("bag_of_gold", null, 4f, Floor + 0.1f, -3.2f, active: false));
+			GameObject bag = Runtime.Prefab(B.Obj("bag_of_gold", null, 4f, Floor + 0.1f, -4.5f, active: false));
 			for (int i = 0; i < 5; i++)
 			{
 				GameObject coin = B.Obj("coin", bag.transform, 0.3f * i - 0.6f, 0f, 0.2f * (i % 2), Coin, "gold");
