@@ -81,6 +81,8 @@ namespace Game.Tests
 		public void W1_keep_ups_score_the_bottom_costs_lives_the_end_pays_half()
 		{
 			Play p = new Play("woll");
+			// A swipe from below meets the ball at its front, off its plane: it stays in the box for the taps that follow.
+			p.Do("drag 640 100 0 150", "wait 2");
 			for (int i = 0; i < 100 && GameObject.Find("Panel_game") != null; i++) p.Do("tap ball", "wait 0.7");
 			Assert.Null(GameObject.Find("Panel_game"));
 			int score = Shown(p, "label_score_end");

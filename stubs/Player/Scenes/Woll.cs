@@ -1,6 +1,7 @@
 // Part of the player: the "woll" scene, the keep-up wool game (WollScript), which no code loads. The ball
 // (layer 8, Rigidbody) falls onto "bot"; a touch that meets it on the touch surface (layer 8, the ball's
-// plane) scores and pushes it up; side walls and a top keep it on screen.
+// plane) scores and pushes it up; side walls and a top keep it on screen, walls in front and behind (off
+// the touch layer) in its plane.
 using UnityEngine;
 
 namespace Player
@@ -18,6 +19,8 @@ namespace Player
 			Player.Build.Obj("wall_left", null, -6.5f, 1f, 0f).Box(1f, 20f, 4f);
 			Player.Build.Obj("wall_right", null, 6.5f, 1f, 0f).Box(1f, 20f, 4f);
 			Player.Build.Obj("top", null, 0f, 7.5f, 0f).Box(14f, 1f, 4f);
+			Player.Build.Obj("front", null, 0f, 1f, -1.1f).Box(14f, 20f, 1f);
+			Player.Build.Obj("back", null, 0f, 1f, 1.1f).Box(14f, 20f, 1f);
 			GameObject ball = Player.Build.Obj("ball", null, 0f, 0f, 0f, layer: 8);
 			ball.Add<Rigidbody>(r => r.mass = 0.5f);
 			ball.Add<SphereCollider>();
