@@ -43,10 +43,15 @@ namespace Game.Tests
 			Vector3 rest = new Vector3(9.38f, -0.79f, -4.73f), bowl = GameObject.Find("bowl_eat").transform.position;
 			for (int i = 0; i < 2; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
 			Assert.Equal((0.333f, "star_full", "star_empty"), ((float)Math.Round(Find<UISlider>("panel_food_bar0").value, 3), Spr("panel_food_star0"), Spr("panel_food_star1")));
-			for (int i = 0; i < 4; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
-			Assert.Equal(("0", "star_full", 3, 1), (p.Label("panel_food_count"), Spr("panel_food_star2"), Pref("star"), Pref("valided_task_1")));
+			p.Do(Drag(rest, bowl + new Vector3(-0.5f, 0f, 0f), 4f), "wait 1.2");
+			for (int i = 0; i < 3; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
+			Assert.Equal(("0", "star_full", "star_empty", 2), (p.Label("panel_food_count"), Spr("panel_food_star1"), Spr("panel_food_star2"), Pref("star")));
 			p.Do("wait 10");
 			Assert.Equal(new[] { 10000, 6000, 8500, 10000, 9000 }, Needs());
+			// The kibble thrown wide keeps nothing of that throw: in the next game every straight swipe lands.
+			p.Do("click Panel_bot ask_pet_eat", "wait 5");
+			for (int i = 0; i < 6; i++) p.Do(Drag(rest, bowl, 4f), "wait 1.2");
+			Assert.Equal((1f, "star_full", 5, 1), (Find<UISlider>("panel_food_bar0").value, Spr("panel_food_star2"), Pref("star"), Pref("valided_task_1")));
 		}
 
 		[Fact]
@@ -138,13 +143,17 @@ namespace Game.Tests
 			Play p = Garden(("my_mood0", 1000));
 			p.Do("click Panel_bot launch_wool_game");
 			Assert.Equal((3, "4"), (Pref("nbr_wool"), p.Label("panel_wool_count")));
-			Vector3 ball = new Vector3(4f, -0.74f, -3f), side = new Vector3(0.15f, 0f, 0f);
-			Transform[] cans = GameObject.Find("wool_level_0").GetComponentsInChildren<TinCanScript>().Select(c => c.transform).ToArray();
-			for (int i = 0; i < 4 && p.Label("panel_wool_gold") == "0"; i++) p.Do(Drag(ball, cans[i % 2].position + side * (i % 2)), "wait 1");
-			Assert.Equal(("1", 0.1f, "2/60", "3/3"), (p.Label("panel_wool_gold"), (float)Math.Round(Find<UISlider>("panel_wool_bar2").value, 2), p.Label("panel_wool_level"), p.Label("panel_wool_count")));
-			Assert.NotNull(GameObject.Find("wool_level_1"));
-			for (int i = 0; i < 3; i++) p.Do(Drag(ball, new Vector3(4f, -0.78f, 4f)), "wait 1");
-			p.Do("wait 9");
+			Vector3 ball = new Vector3(4f, -0.74f, -3f);
+			for (int level = 0; level < 4; level++)
+			{
+				foreach (TinCanScript can in GameObject.Find("wool_level_" + level).GetComponentsInChildren<TinCanScript>())
+					p.Do(Drag(ball, new Vector3(can.transform.position.x, ball.y, can.transform.position.z)), "wait 1");
+				if (level == 0) Assert.Equal(("1", 0.1f, "2/60", "3/3"), (p.Label("panel_wool_gold"), (float)Math.Round(Find<UISlider>("panel_wool_bar2").value, 2), p.Label("panel_wool_level"), p.Label("panel_wool_count")));
+			}
+			// The first star comes with the fourth level cleared, and with it the first daily task (wool_1_star).
+			Assert.Equal(("4", 0.4f, "star_full", "star_empty", 1), (p.Label("panel_wool_gold"), (float)Math.Round(Find<UISlider>("panel_wool_bar2").value, 2), Spr("panel_wool_star0"), Spr("panel_wool_star1"), Pref("valided_task_1")));
+			for (int i = 0; i < 3; i++) p.Do(Drag(ball, new Vector3(4f, -0.78f, -6f)), "wait 1");
+			Until(p, () => Kitten.curr_state == KittenControllerScript.state.master_on);
 			Assert.Equal(new[] { 3500, 8800, 9800, 8800, 8500 }, Needs());
 			Assert.True(Kitten.GetComponent<Animator>().GetBool("high_five"));
 		}
@@ -182,6 +191,16 @@ namespace Game.Tests
 			EmeraldGiftScript[] drops = UnityEngine.Object.FindObjectsOfType<EmeraldGiftScript>();
 			foreach (EmeraldGiftScript e in drops) p.Do(FormattableString.Invariant($"tap {Screen(e.transform.position).x} {Screen(e.transform.position).y}"));
 			Assert.Equal((100 + drops.Length, 0), (Pref("emerald"), UnityEngine.Object.FindObjectsOfType<EmeraldGiftScript>().Length));
+			// The next high five of the visit (after the mirror) releases a full bag again, at the same pay.
+			p.Do("setpref nbr_day 10", "click Panel_bot ask_pet_mirror");
+			Until(p, () => Kitten.curr_state == KittenControllerScript.state.master_on);
+			p.Do("tap kitten(Clone)/paw", "wait 0.5");
+			Transform[] more = UnityEngine.Object.FindObjectsOfType<Gold3DScript>().Select(g => g.transform).Except(coins).ToArray();
+			Assert.Equal(5, more.Length);
+			p.Do(Drag(more[0].position, more[4].position, 1.2f));
+			int paid = coins.Concat(more).Count(c => !c.gameObject.activeSelf);
+			Assert.True(paid >= picked + 2);
+			Assert.Equal(100 + 11 * paid, Pref("gold"));
 		}
 	}
 }

@@ -85,9 +85,9 @@ namespace Player
 
 		static void Cameras()
 		{
-			// Low, just behind the laser (LaserScript aims from (3, 0.4, -8.8)), as its touch pad needs.
+			// Low, just behind the laser (LaserScript aims from (3, 0.4, -8.8)), as its touch pad needs; turned so the bowl and kibbles are on screen.
 			GameObject cam = B.Obj("Main Camera", null, 3f, 0.5f, -9.5f, tag: "MainCamera");
-			cam.transform.LookAt(new Vector3(3.5f, Floor, 2f));
+			cam.transform.LookAt(new Vector3(5.5f, Floor, 2f));
 			cam.Add<Camera>();
 			cam.Add<CheckSoundScript>();
 			follow = cam.Add<CameraFollowScript>();
@@ -469,12 +469,16 @@ namespace Player
 				w.prefab_wool = ball;
 				wool.back.On(w.button_back);
 				w.ground = B.Obj("wool_ground", m, 4f, Floor, 3f, active: false);
-				w.all_level = Enumerable.Range(0, 3).Select(i =>
+				// Ten levels (stars at the 4th, 7th and 10th) where a throw comes down, 6.8 from the ball and 10 degrees apart: two cans across the throw, far enough apart that a ball dropped before one leaves the way to the other free.
+				w.all_level = Enumerable.Range(0, 10).Select(i =>
 				{
-					GameObject level = B.Obj("wool_level_" + i, m, 2.5f + 1.5f * i, Floor, 4f, active: false);
-					for (int c = 0; c <= i + 1; c++)
+					Quaternion turn = Quaternion.Euler(0f, 10f * i - 45f, 0f);
+					GameObject level = B.Obj("wool_level_" + i, m, active: false);
+					level.transform.position = new Vector3(4f, Floor, -3f) + turn * new Vector3(0f, 0f, 6.8f);
+					for (int c = 0; c < 2; c++)
 					{
-						GameObject can = B.Obj("tin_can", level.transform, 0.3f * c - 0.15f * i, 0.16f, 0f);
+						GameObject can = B.Obj("tin_can", level.transform);
+						can.transform.localPosition = turn * new Vector3(0.5f * c - 0.25f, 0.16f, 0f);
 						can.Box(0.2f, 0.3f, 0.2f);
 						can.Add<Rigidbody>();
 						can.Add<TinCanScript>();
@@ -526,10 +530,10 @@ namespace Player
 			kitten = controller;
 		}
 
-		/// <summary>The bag of coins a high five releases (HighFiveScript's prefab).</summary>
+		/// <summary>The bag of coins a high five releases (HighFiveScript's prefab), before the kitten at its place (4, Floor, -3.5), clear of it.</summary>
 		static GameObject Gold()
 		{
-			GameObject bag = Runtime.Prefab(B.Obj("bag_of_gold", null, 4f, Floor + 0.1f, -3.2f, active: false));
+			GameObject bag = Runtime.Prefab(B.Obj("bag_of_gold", null, 4f, Floor + 0.1f, -4.5f, active: false));
 			for (int i = 0; i < 5; i++)
 			{
 				GameObject coin = B.Obj("coin", bag.transform, 0.3f * i - 0.6f, 0f, 0.2f * (i % 2), Coin, "gold");
