@@ -60,7 +60,6 @@ namespace Player
 			panels.Add(g.Panel());
 			return g;
 		}
-		static GameObject On(GameObject button, params EventDelegate.Callback[] calls) => button.On(calls);
 		static GameObject On(Transform parent, string button, params EventDelegate.Callback[] calls) => parent.Find(button).gameObject.On(calls);
 		/// <summary>A tween at rest (disabled) on the object.</summary>
 		static T Tw<T>(GameObject go, Action<T> set = null) where T : UITweener
@@ -171,10 +170,10 @@ namespace Player
 				i.labelFieldSecond = L("label_field", field.transform);
 				i.fieldgo = field;
 			});
-			On(info, infoScript.refresh);
-			On(B.Btn("button_name_second", field.transform, 150f, 40f), infoScript.name_second);
+			info.On(infoScript.refresh);
+			B.Btn("button_name_second", field.transform, 150f, 40f).On(infoScript.name_second);
 			EventDelegate.Callback[] tab = { infoScript.first_kitten, infoScript.second_kitten };
-			for (int k = 0; k < 2; k++) { infoScript.kittens_icon[k].gameObject.Box(80f, 80f, 1f); On(infoScript.kittens_icon[k].gameObject, tab[k]); }
+			for (int k = 0; k < 2; k++) { infoScript.kittens_icon[k].gameObject.Box(80f, 80f, 1f); infoScript.kittens_icon[k].gameObject.On(tab[k]); }
 			GameObject empty = Pan("Panel_empty");
 			bot = panel.Add<PanelBotScript>(b =>
 			{
@@ -192,12 +191,12 @@ namespace Player
 			Lock("button_griffoir", 3); Lock("button_mirror", 10); Lock("button_laser", 2);
 			Transform a = actions.transform, g = games.transform;
 			On(a, "button_eat", bot.ask_pet_eat); On(a, "button_poop", bot.ask_pet_poop_game); On(a, "button_bath", bot.launch_bathroom);
-			On(a, "button_games", bot.Show_games); On(a, "button_sleep", bot.ask_pet_sleep); On(bot.button_action[1], bot.kitten_panel_sleep);
+			On(a, "button_games", bot.Show_games); On(a, "button_sleep", bot.ask_pet_sleep); bot.button_action[1].On(bot.kitten_panel_sleep);
 			On(g, "button_wool", bot.launch_wool_game); On(g, "button_laser", bot.launch_laser_game); On(g, "button_griffoir", bot.ask_pet_griffoir);
 			On(g, "button_mirror", bot.ask_pet_mirror); On(g, "button_casino", bot.launch_slot_machine); On(g, "button_hide_games", bot.Hide_games);
 			Tw<TweenPosition>(panel, t => t.to = new Vector3(0f, -250f, 0f));
 			panel.Add<FadingScript>();
-			On(B.Btn("button_toggle_bot", p, 600f, -300f), bot.toggle);
+			B.Btn("button_toggle_bot", p, 600f, -300f).On(bot.toggle);
 		}
 
 		static void Panels()
@@ -210,9 +209,9 @@ namespace Player
 			GameObject potion = Pan("Panel_potion");
 			PanelPotionScript potionScript = potion.Add<PanelPotionScript>(t => t.panelManager = manager);
 			On(top, "button_potion", potionScript.Toggle_panel);
-			On(B.Btn("button_wake_up", potion.transform, -100f, 0f), potionScript.Use_wake_up);
-			On(B.Btn("button_full_stats", potion.transform, 0f, 0f), potionScript.Use_full_stats);
-			On(B.Btn("button_stay_awake", potion.transform, 100f, 0f), potionScript.Use_stay_awake);
+			B.Btn("button_wake_up", potion.transform, -100f, 0f).On(potionScript.Use_wake_up);
+			B.Btn("button_full_stats", potion.transform, 0f, 0f).On(potionScript.Use_full_stats);
+			B.Btn("button_stay_awake", potion.transform, 100f, 0f).On(potionScript.Use_stay_awake);
 			GameObject lockPanel = Pan("Panel_lock");
 			lockPanel.Add<PanelLockScript>(l => { l.tweenScale = lockPanel.GetComponent<TweenScale>(); l.label_day = L("label_lock_day", lockPanel.transform); });
 			GameObject settings = Pan("Panel_settings");
@@ -225,10 +224,10 @@ namespace Player
 			kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
 			GameObject shops = Pan("Panel_shop");
 			On(top, "button_shop", shops.Add<PanelButtonScript>(b => b.panelManager = manager).Toggle_panel);
-			On(B.Btn("button_shop_new", shops.transform, -150f, 0f), bot.launch_shop_new);
-			On(B.Btn("button_shop_old", shops.transform, -50f, 0f), bot.launch_shop);
-			On(B.Btn("button_shop_items", shops.transform, 50f, 0f), bot.launch_shop_items);
-			On(B.Btn("button_shop_kitten", shops.transform, 150f, 0f), bot.launch_shop_kitten);
+			B.Btn("button_shop_new", shops.transform, -150f, 0f).On(bot.launch_shop_new);
+			B.Btn("button_shop_old", shops.transform, -50f, 0f).On(bot.launch_shop);
+			B.Btn("button_shop_items", shops.transform, 50f, 0f).On(bot.launch_shop_items);
+			B.Btn("button_shop_kitten", shops.transform, 150f, 0f).On(bot.launch_shop_kitten);
 			B.U("Panel_screen", ui, 0f, 0f, false).Add<PanelScreenScript>(s => s.go_plane = B.Obj("screen_plane", active: false));
 			GameObject tiger = Pan("Panel_tiger");
 			tiger.Add<PanelTigerScript>(t => t.tweenScale = tiger.GetComponent<TweenScale>());
@@ -284,7 +283,7 @@ namespace Player
 			});
 			On(sleep.transform, "button_run", sleepScript.launch_running_game);
 			On(sleep.transform, "button_jump", sleepScript.launch_jump_snow);
-			On(B.Btn("button_wake", sleep.transform, 0f, -200f), sleepScript.wake_up_kitten);
+			B.Btn("button_wake", sleep.transform, 0f, -200f).On(sleepScript.wake_up_kitten);
 			bot.panel_sleep = sleepScript;
 			sleepScript.panelShowPrice = price.Add<PanelShowPriceScript>(s =>
 			{
@@ -292,7 +291,7 @@ namespace Player
 				s.buttonBuy = B.Btn("button_buy", price.transform, -80f, -40f);
 				s.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 			});
-			On(sleepScript.panelShowPrice.buttonBuy, sleepScript.panelShowPrice.pay);
+			sleepScript.panelShowPrice.buttonBuy.On(sleepScript.panelShowPrice.pay);
 			GameObject notif = B.U("notif_dream", top, -20f, 30f);
 			notif.Add<NotifDreamScript>(n => n.notif = B.U("notif_dream_badge", notif.transform, 0f, 0f, false));
 		}
@@ -636,13 +635,13 @@ namespace Player
 			});
 			// Each step is passed by the button its bubble names, wired with its step; the arrow goes with the buttons it points at.
 			On(progress.transform, "button_info", () => tutorial.valid_step(1));
-			On(tutorial.buttonSelect[0], tutorial.valid_kitten); On(tutorial.buttonSelect[1], tutorial.desactive_button_select);
-			On(tutorial.button_yellow, tutorial.button_ok); On(tutorial.button_learn, tutorial.toggle_current);
-			On(B.Btn("button_name_ok", medal.transform, 0f, -80f), tutorial.name_kitten);
+			tutorial.buttonSelect[0].On(tutorial.valid_kitten); tutorial.buttonSelect[1].On(tutorial.desactive_button_select);
+			tutorial.button_yellow.On(tutorial.button_ok); tutorial.button_learn.On(tutorial.toggle_current);
+			B.Btn("button_name_ok", medal.transform, 0f, -80f).On(tutorial.name_kitten);
 			Transform a = bot.transform.Find("actions"), sleep = ui.Find("Panel_sleep");
 			foreach (string b in new[] { "button_eat", "button_poop" }) On(a, b, tutorial.Hide_arrow);
 			On(a, "button_bath", tutorial.watch_kitten, tutorial.Hide_arrow); On(a, "button_games", tutorial.Change_arrow_wool);
-			On(bot.all_games.transform, "button_wool", tutorial.Hide_arrow); On(bot.button_action[1], tutorial.Change_arrow_sleep);
+			On(bot.all_games.transform, "button_wool", tutorial.Hide_arrow); bot.button_action[1].On(tutorial.Change_arrow_sleep);
 			foreach (string b in new[] { "button_run", "button_jump" }) On(sleep, b, tutorial.play_dream, tutorial.Hide_arrow);
 			On(top, "button_potion", tutorial.change_arrow_potion); On(top, "button_shop", tutorial.change_arrow_shop);
 			On(ui.Find("Panel_shop"), "button_shop_new", tutorial.shop, tutorial.Hide_arrow);
