@@ -36,7 +36,7 @@ namespace Player
 			GameObject ui = Player.Build.Obj("UI Root", layer: UI);
 			Player.Build.UiCamera(ui.transform);
 			GameObject panel = Player.Build.Obj("Panel_game", ui.transform, layer: UI);
-			game.panel_game = panel.Add<BellPanelGameScript>(p => { p.score = Player.Build.Label("bell_score", panel.transform, "0"); p.tutorial_snow = Player.Build.Obj("tutorial_snow", panel.transform, layer: UI); });
+			game.panel_game = panel.Add<BellPanelGameScript>(p => { p.score = Player.Build.Label("bell_score", panel.transform, "0"); p.tutorial_snow = Player.Build.Obj("tutorial_snow", panel.transform, layer: UI); Player.Build.Btn("button_close_tutorial", p.tutorial_snow.transform, 0f, -250f, p.close_tutorial); });
 			generate.panel_game = game.panel_game;
 			game.panel_score = Run.ScorePanel(ui.transform, game.reset_game, game.go_home);
 
