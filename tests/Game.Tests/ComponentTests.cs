@@ -13,7 +13,7 @@ namespace Game.Tests
 		public void U1_example_link_opens_its_address_and_the_wool_button_loads_its_level()
 		{
 			Play p = new Play("examples");
-			p.Do("click credits OnClick");
+			p.Do("tap credits");
 			Assert.True(p.Logged("OpenURL: market://details?id="));
 			p.Do("click Woll OnClick");
 			Assert.Equal("woll", Runtime.SceneName);

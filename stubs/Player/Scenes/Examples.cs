@@ -12,7 +12,7 @@ namespace Player
 			B.Obj("Main Camera", null, 0f, 0f, -10f, tag: "MainCamera").Add<Camera>();
 			Transform root = B.Obj("UI Root", layer: B.UI).transform;
 			B.Obj("Camera", root, 0f, 0f, -10f, B.UI).Add<Camera>(c => c.orthographic = true).gameObject.Add<UICamera>();
-			B.Label("credits", root, "[url=market://details?id=com.example.kitten]credits[/url]").gameObject.Add<OpenURLOnClick>();
+			B.Label("credits", root, "[url=market://details?id=com.example.kitten]credits[/url]").gameObject.Add<OpenURLOnClick>().gameObject.Box(2f, 0.5f);
 			B.U("Woll", root, 0f, -4f).Add<LoadLevelOnClick>(l => l.levelName = "woll").gameObject.Box();
 			// The picture is fetched from a local address (the stand-in's WWW reaches no web).
 			B.U("icon", root, 0f, -3f).Add<UITexture>().gameObject.Add<DownloadTexture>(d => d.url = new System.Uri(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "example.png")).AbsoluteUri);
