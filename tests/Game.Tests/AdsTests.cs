@@ -71,7 +71,7 @@ namespace Game.Tests
 		public void Gold_packs_show_an_interstitial_and_too_little_money_asks_the_android_side()
 		{
 			Play p = new Play("level", SavedGarden());
-			p.Do("click Panel_bot in_app_panel_gold_toggle", "click Panel_bot in_app_panel_toggle");
+			p.Do("tap button_gold", "tap button_emerald");
 			Assert.True(p.Logged("[Android] ChaPing"));
 			Assert.True(p.Logged("[Android] NotEnough"));
 		}

@@ -116,19 +116,35 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The dot steered just before the standing pin, on the kitten's side, for the kitten to run through it, until done.</summary>
+		static void Chase(Play p, Func<bool> done)
+		{
+			Vector2 finger = new Vector2(640f, 300f);
+			for (int i = 0; i < 12 && !done(); i++)
+			{
+				Vector3 pin = GameObject.Find("quille(Clone)").transform.position, from = Kitten.transform.position - pin;
+				Aim(p, pin - new Vector3(from.x, 0f, from.z).normalized * 0.5f, ref finger);
+				p.Do("wait 1.5");
+			}
+		}
+
+		[Fact]
+		public void G11_pins_down_after_the_clock_show_the_grace_ring_whose_button_gives_ten_seconds()
+		{
+			Play p = Garden(("nbr_laser", 2), ("nbr_day", 3));
+			p.Do("tap button_games", "tap button_laser", "wait 31");
+			Chase(p, () => Shown("panel_timer"));
+			p.Do("tap button_more_time", "wait 0.5");
+			Assert.Equal((false, "9.5"), (Shown("panel_timer"), p.Label("clock")));
+		}
+
 		[Fact]
 		public void G11_a_laser_the_kitten_chases_the_dot_into_the_pins_gold_bar_and_clock_move_leaving_pays_its_mood()
 		{
 			Play p = Garden(("nbr_laser", 2), ("nbr_day", 3), ("my_mood0", 1000), ("task_1", 30));
 			p.Do("click Panel_bot launch_laser_game");
 			Assert.Equal((1, "1/60"), (Pref("nbr_laser"), p.Label("panel_laser_level")));
-			Vector2 finger = new Vector2(640f, 300f);
-			for (int i = 0; i < 12 && p.Label("panel_laser_gold") != "3"; i++)
-			{
-				Vector3 pin = GameObject.Find("quille(Clone)").transform.position, from = Kitten.transform.position - pin;
-				Aim(p, pin - new Vector3(from.x, 0f, from.z).normalized * 0.5f, ref finger);
-				p.Do("wait 1.5");
-			}
+			Chase(p, () => p.Label("panel_laser_gold") == "3");
 			p.Do("wait 1");
 			Assert.Equal(("3", 0.12f, "2/60"), (p.Label("panel_laser_gold"), (float)Math.Round(Find<UISlider>("panel_laser_bar2").value, 2), p.Label("panel_laser_level")));
 			Assert.InRange(float.Parse(p.Label("clock"), System.Globalization.CultureInfo.InvariantCulture), 1f, 31f);

@@ -119,14 +119,14 @@ namespace Game.Tests
 		public void G21_sound_rate_promo_code_once_and_a_new_language_in_the_next_task()
 		{
 			Play p = Garden(1, ("nbr_day", 10), ("task_1", 29));
-			p.Do("click button_settings OnClick", "wait 0.5", "click Panel_settings ChangeSound");
+			p.Do("tap button_settings", "wait 0.5", "tap button_sound");
 			Assert.Equal((true, 0, 0f), (Shown("sprite_muted"), Pref("sound_state"), AudioListener.volume));
-			p.Do("click Panel_settings ChangeSound", "click Panel_settings Rate");
+			p.Do("tap button_sound", "tap button_rate");
 			Assert.Equal((false, 1, 1f), (Shown("sprite_muted"), Pref("sound_state"), AudioListener.volume));
 			Assert.True(p.Logged("OpenURL: market://details?id="));
-			p.Do("type field_promo Purrfect", "click Panel_settings Check_promo_code");
+			p.Do("type field_promo Purrfect", "tap button_promo_ok");
 			Assert.Equal((2000, 200), (Pref("gold"), Pref("emerald")));
-			p.Do("click Panel_settings Check_promo_code", "type field_promo PURRFECTT", "click Panel_settings Check_promo_code");
+			p.Do("tap button_promo_ok", "type field_promo PURRFECTT", "tap button_promo_ok");
 			Assert.Equal((2000, 200, 1), (Pref("gold"), Pref("emerald"), Pref("promo_code_1")));
 			p.Do("click language_list set_value French", "click Panel_bot ask_pet_mirror", "wait 1", "click button_collect OnClick", "wait 1.5");
 			Assert.Equal(("French", "Joue avec le laser"), (PlayerPrefs.GetString("Language"), Tasks()[0]));
@@ -165,7 +165,9 @@ namespace Game.Tests
 			Assert.Equal((true, false, "3"), (Shown("all_games"), Shown("all_button_progress"), p.Label("nbr_wool")));
 			p.Do("click Panel_bot Hide_games", "key Escape", "wait 0.5");
 			Assert.Equal((false, true, true), (Shown("all_games"), Shown("all_button_progress"), Open("Panel_close")));
-			p.Do("click Panel_close close_GAME");
+			p.Do("tap button_no", "wait 0.5");
+			Assert.False(Open("Panel_close"));
+			p.Do("key Escape", "wait 0.5", "tap button_yes");
 			Assert.True(Runtime.QuitRequested);
 		}
 
@@ -173,13 +175,13 @@ namespace Game.Tests
 		public void G23_gold_packs_for_emeralds_and_one_refused_for_want_of_them()
 		{
 			Play p = Garden(1, ("emerald", 40));
-			p.Do("click Panel_bot in_app_panel_gold_toggle", "wait 0.5", "click Panel_golds buy_500");
+			p.Do("tap button_gold", "wait 0.5", "tap button_buy_500");
 			Assert.True(Open("Panel_golds"));
 			Assert.Equal((1500, 25, "25"), (Pref("gold"), Pref("emerald"), p.Label("label_emerald")));
-			p.Do("click Panel_golds buy_1400");
+			p.Do("tap button_buy_1400");
 			Assert.Equal((1500, 25, true), (Pref("gold"), Pref("emerald"), Shown("Panel_gift")));
 			Assert.True(p.Logged("NotEnough"));
-			p.Do("click Panel_fightkub OpenFightKub", "click Panel_fightkub OpenFightKub");
+			p.Do("tap button_fightkub", "wait 0.5", "tap button_OpenFightKub", "tap button_OpenFightKub");
 			Assert.Equal((55, 1), (Pref("emerald"), Pref("FKPromo")));
 			p.Do("click Panel_tiger Toggle", "wait 0.5", "click Panel_shop Toggle_panel", "wait 0.5");
 			Assert.Equal((false, true), (Open("Panel_tiger"), Open("Panel_shop")));

@@ -114,7 +114,9 @@ namespace Player
 		{
 			top = B.U("Panel_top", ui, 0f, 320f).transform;
 			L("label_gold", top, "0", -450f);
+			B.Btn("button_gold", top, -390f, 0f);
 			L("label_emerald", top, "0", -300f);
+			B.Btn("button_emerald", top, -240f, 0f);
 			L("label_star", top, "0", -150f);
 			L("kitten_name", top, "", -540f, -50f).gameObject.Add<TakeNameScript>();
 			GameObject stars = B.U("stars_count", top, -150f, -50f);
@@ -130,6 +132,7 @@ namespace Player
 			B.Btn("button_gift", top, 180f, 0f).Add<Gift>(g => g.panel = B.U("Panel_gift", ui, 0f, 0f, false).Add<GiftPanel>().gameObject);
 			B.Btn("button_learn", top, 80f, 0f);
 			B.Btn("button_shop", top, -20f, 0f);
+			B.Btn("button_fightkub", top, -100f, 0f);
 		}
 
 		static void BottomBar()
@@ -189,6 +192,7 @@ namespace Player
 				b.camera_follow = follow;
 			});
 			Lock("button_griffoir", 3); Lock("button_mirror", 10); Lock("button_laser", 2);
+			B.Btn("button_close_empty", empty.transform, 0f, -80f, bot.close_empty_panel);
 			Transform a = actions.transform, g = games.transform;
 			On(a, "button_eat", bot.ask_pet_eat); On(a, "button_poop", bot.ask_pet_poop_game); On(a, "button_bath", bot.launch_bathroom);
 			On(a, "button_games", bot.Show_games); On(a, "button_sleep", bot.ask_pet_sleep); bot.button_action[1].On(bot.kitten_panel_sleep);
@@ -204,8 +208,18 @@ namespace Player
 			PanelManagerScript manager = ui.GetComponent<PanelManagerScript>();
 			GameObject inApp = Pan("Panel_InApp");
 			noMoney = Pan("Panel_no_money").Add<PanelNoMoneyScript>(n => n.tweenScaleInApp = inApp.GetComponent<TweenScale>());
-			bot.tweenScalePanelInAppGold = Pan("Panel_golds").Add<PanelGoldsScript>(g => g.VedioPanel = ui.Find("Panel_gift").gameObject).GetComponent<TweenScale>();
-			bot.tweenPanelClose = Pan("Panel_close").Add<PanelCloseScript>().GetComponent<TweenScale>();
+			B.Btn("button_inapp", noMoney.transform, -100f, -80f, noMoney.toggle_inapp);
+			B.Btn("button_inapp_only", noMoney.transform, 100f, -80f, noMoney.toggle_inapponly);
+			On(top, "button_emerald", bot.in_app_panel_toggle);
+			PanelGoldsScript golds = Pan("Panel_golds").Add<PanelGoldsScript>(g => g.VedioPanel = ui.Find("Panel_gift").gameObject);
+			bot.tweenScalePanelInAppGold = golds.GetComponent<TweenScale>();
+			On(top, "button_gold", bot.in_app_panel_gold_toggle);
+			EventDelegate.Callback[] packs = { golds.buy_500, golds.buy_1400, golds.buy_2500, golds.buy_6500, golds.buy_14000 };
+			for (int i = 0; i < packs.Length; i++) B.Btn("button_" + packs[i].Method.Name, golds.transform, 120f * i - 240f, 0f, packs[i]);
+			PanelCloseScript close = Pan("Panel_close").Add<PanelCloseScript>();
+			bot.tweenPanelClose = close.GetComponent<TweenScale>();
+			B.Btn("button_yes", close.transform, -100f, -80f, close.close_GAME);
+			B.Btn("button_no", close.transform, 100f, -80f, close.close_panel);
 			GameObject potion = Pan("Panel_potion");
 			PanelPotionScript potionScript = potion.Add<PanelPotionScript>(t => t.panelManager = manager);
 			On(top, "button_potion", potionScript.Toggle_panel);
@@ -217,11 +231,17 @@ namespace Player
 			GameObject settings = Pan("Panel_settings");
 			PanelSettingsScript settingsScript = settings.Add<PanelSettingsScript>(s => { s.tweenScale = settings.GetComponent<TweenScale>(); s.spriteMuted = B.U("sprite_muted", settings.transform, 0f, 0f, false); s.label_promo = L("label_promo", B.U("field_promo", settings.transform, 0f, -100f).transform); });
 			top.Find("button_settings").GetComponent<UIButton>().onClick.Add(new EventDelegate(settingsScript, "Toggle"));
+			B.Btn("button_sound", settings.transform, -150f, 0f, settingsScript.ChangeSound);
+			B.Btn("button_rate", settings.transform, 150f, 0f, settingsScript.Rate);
+			B.Btn("button_promo_ok", settings.transform, 150f, -100f, settingsScript.Check_promo_code);
 			U<UIPopupList>("language_list", settings.transform, 0f, 100f).gameObject.Add<LanguageSelection>();
 			GameObject promo = Pan("Panel_promo");
 			promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = L("label_promo_time", top, "", 0f, -60f); });
 			GameObject kub = Pan("Panel_fightkub");
-			kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
+			PanelFightKubScript kubScript = kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
+			On(top, "button_fightkub", kubScript.Toggle);
+			EventDelegate.Callback[] links = { kubScript.OpenFightKub, kubScript.OpenDailyPanda, kubScript.Open_first_icon, kubScript.Open_second_icon };
+			for (int i = 0; i < links.Length; i++) B.Btn("button_" + links[i].Method.Name, kub.transform, 120f * i - 180f, 100f, links[i]);
 			GameObject shops = Pan("Panel_shop");
 			On(top, "button_shop", shops.Add<PanelButtonScript>(b => b.panelManager = manager).Toggle_panel);
 			B.Btn("button_shop_new", shops.transform, -150f, 0f).On(bot.launch_shop_new);
@@ -242,6 +262,9 @@ namespace Player
 				n.label_gold = L("new_day_gold", newDay.transform);
 				n.tiger_alpha = tiger.GetComponent<TweenScale>();
 			});
+			B.Btn("button_close_new_day", newDay.transform, 0f, -150f, newDayScript.close_panel);
+			B.Btn("button_rate_yes", ui.Find("Panel_rate"), -100f, -80f, newDayScript.rate_vote_yes);
+			B.Btn("button_rate_no", ui.Find("Panel_rate"), 100f, -80f, newDayScript.rate_vote_no);
 			GameObject map = B.U("Panel_map", ui);
 			map.transform.localScale = Vector3.zero;
 			Tw<TweenAlpha>(map, a => { a.from = 0f; a.to = 1f; }).ResetToBeginning();
@@ -279,6 +302,7 @@ namespace Player
 			PanelSleepScript sleepScript = sleep.Add<PanelSleepScript>(s =>
 			{
 				s.TweenScalePanelWakeUpFacebook = facebook.GetComponent<TweenScale>();
+				s.labelFacebook = L("label_facebook", facebook.transform, "", 0f, 50f);
 				s.notifDream = new[] { B.U("dream_run", B.Btn("button_run", sleep.transform, -100f, -100f).transform, 30f, 30f), B.U("dream_jump", B.Btn("button_jump", sleep.transform, 100f, -100f).transform, 30f, 30f) };
 			});
 			On(sleep.transform, "button_run", sleepScript.launch_running_game);
@@ -292,6 +316,9 @@ namespace Player
 				s.tweenScaleNoMoney = noMoney.GetComponent<TweenScale>();
 			});
 			sleepScript.panelShowPrice.buttonBuy.On(sleepScript.panelShowPrice.pay);
+			B.Btn("button_invite", price.transform, 80f, -40f, sleepScript.ShowPanelFacebookWakeUp);
+			B.Btn("button_invite_friends", facebook.transform, -80f, -40f, sleepScript.FacebookInvitWakeUp);
+			B.Btn("button_close_facebook", facebook.transform, 80f, -40f, sleepScript.Close_panel_facebook);
 			GameObject notif = B.U("notif_dream", top, -20f, 30f);
 			notif.Add<NotifDreamScript>(n => n.notif = B.U("notif_dream_badge", notif.transform, 0f, 0f, false));
 		}
@@ -427,6 +454,7 @@ namespace Player
 				l.particle_touch = Fx("particle_touch", m);
 				l.clock = L("clock", laser.panel.transform).gameObject.Add<ClockScript>(c => c.label_color = new[] { new Color(1f, 0.5f, 0f), Color.red, Color.white });
 				laser.back.On(l.button_back);
+				B.Btn("button_more_time", laser.timer.transform, 0f, -100f, l.Buy_croquette);
 			});
 			bot.laser = laserGo.Add<LaserScript>(l =>
 			{
@@ -467,6 +495,7 @@ namespace Player
 			{
 				w.prefab_wool = ball;
 				wool.back.On(w.button_back);
+				B.Btn("button_more_wool", wool.timer.transform, 0f, -100f, w.buy_wool);
 				w.ground = B.Obj("wool_ground", m, 4f, Floor, 3f, active: false);
 				// Ten levels (stars at the 4th, 7th and 10th) where a throw comes down, 6.8 from the ball and 10 degrees apart: two cans across the throw, far enough apart that a ball dropped before one leaves the way to the other free.
 				w.all_level = Enumerable.Range(0, 10).Select(i =>
