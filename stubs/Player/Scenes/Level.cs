@@ -475,7 +475,9 @@ namespace Player
 			dot.Add<DotScript>(d => { d.sprite = dot.Add<UISprite>(); d.all_color = new[] { new Color(0f, 0f, 1f), Color.yellow, Color.red }; });
 			Wire<GriffoirGameScript>(B.Obj("Griffoir_game", m), griffoir, gr =>
 			{
-				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => B.Btn(b, griffoir.panel.transform, 100f * i - 100f, -200f)).ToArray();
+				// The lanes rest at local y 0 (tap_button drops a pressed one to -9, reset_tap puts it back): their parent is placed.
+				Transform lanes = B.U("lanes", griffoir.panel.transform, 0f, -200f).transform;
+				GameObject[] buttons = new[] { "tab_blue", "tap_yellow", "tap_red" }.Select((b, i) => B.Btn(b, lanes, 100f * i - 100f, 0f)).ToArray();
 				gr.all_button = buttons.Select(b => b.transform).ToArray();
 				buttons[0].On(gr.tab_blue); buttons[1].On(gr.tap_yellow); buttons[2].On(gr.tap_red); griffoir.back.On(gr.button_back);
 				gr.all_tween_color = buttons.Select(b => Tw<TweenColor>(b)).ToArray();
