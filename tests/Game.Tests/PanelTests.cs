@@ -183,8 +183,6 @@ namespace Game.Tests
 			Assert.True(p.Logged("NotEnough"));
 			p.Do("tap button_fightkub", "wait 0.5", "tap button_OpenFightKub", "tap button_OpenFightKub");
 			Assert.Equal((55, 1), (Pref("emerald"), Pref("FKPromo")));
-			p.Do("click Panel_tiger Toggle", "wait 0.5", "click Panel_shop Toggle_panel", "wait 0.5");
-			Assert.Equal((false, true), (Open("Panel_tiger"), Open("Panel_shop")));
 		}
 
 		[Fact]
@@ -194,7 +192,7 @@ namespace Game.Tests
 			p.Do("wait 10", "click Panel_bot launch_shop_items", "wait 3", "key Escape", "wait 3");
 			Assert.True(Open("Panel_promo"));
 			Assert.Equal(DateTime.Today.Day, Pref("lastPromoDay"));
-			p.Do("click Panel_promo Toggle", "wait 0.5", "click Panel_bot launch_shop_items", "wait 3", "key Escape", "wait 3");
+			p.Do("tap button_close_promo", "wait 0.5", "click Panel_bot launch_shop_items", "wait 3", "key Escape", "wait 3");
 			Assert.False(Open("Panel_promo"));
 		}
 

@@ -59,6 +59,10 @@ namespace Game.Tests
 			Assert.Equal(5, PlayerPrefs.GetInt("nbr_day"));
 			Assert.Equal("Day 5", p.Label("label_day"));
 			Assert.Equal(250, PlayerPrefs.GetInt("gold"));
+			p.Do("tap button_close_new_day", "wait 0.5");
+			Assert.True(Open("Panel_tiger"));
+			p.Do("tap button_close_tiger", "wait 0.5");
+			Assert.False(Open("Panel_tiger"));
 			p.NoErrors();
 		}
 

@@ -236,7 +236,8 @@ namespace Player
 			B.Btn("button_promo_ok", settings.transform, 150f, -100f, settingsScript.Check_promo_code);
 			U<UIPopupList>("language_list", settings.transform, 0f, 100f).gameObject.Add<LanguageSelection>();
 			GameObject promo = Pan("Panel_promo");
-			promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = L("label_promo_time", top, "", 0f, -60f); });
+			PromotionScript promoScript = promo.Add<PromotionScript>(s => { s.tweenScale = promo.GetComponent<TweenScale>(); s.labelTime = L("label_promo_time", top, "", 0f, -60f); });
+			B.Btn("button_close_promo", promo.transform, 250f, 150f, promoScript.Toggle);
 			GameObject kub = Pan("Panel_fightkub");
 			PanelFightKubScript kubScript = kub.Add<PanelFightKubScript>(k => k.tweenScale = kub.GetComponent<TweenScale>());
 			On(top, "button_fightkub", kubScript.Toggle);
@@ -250,7 +251,7 @@ namespace Player
 			B.Btn("button_shop_kitten", shops.transform, 150f, 0f).On(bot.launch_shop_kitten);
 			B.U("Panel_screen", ui, 0f, 0f, false).Add<PanelScreenScript>(s => s.go_plane = B.Obj("screen_plane", active: false));
 			GameObject tiger = Pan("Panel_tiger");
-			tiger.Add<PanelTigerScript>(t => t.tweenScale = tiger.GetComponent<TweenScale>());
+			B.Btn("button_close_tiger", tiger.transform, 250f, -150f, tiger.Add<PanelTigerScript>(t => t.tweenScale = tiger.GetComponent<TweenScale>()).Toggle);
 			GameObject newDay = Pan("Panel_new_day");
 			PanelNewDayScript newDayScript = newDay.Add<PanelNewDayScript>(n =>
 			{
@@ -317,6 +318,7 @@ namespace Player
 			});
 			sleepScript.panelShowPrice.buttonBuy.On(sleepScript.panelShowPrice.pay);
 			B.Btn("button_invite", price.transform, 80f, -40f, sleepScript.ShowPanelFacebookWakeUp);
+			B.Btn("button_close_price", price.transform, 0f, -120f, sleepScript.panelShowPrice.close);
 			B.Btn("button_invite_friends", facebook.transform, -80f, -40f, sleepScript.FacebookInvitWakeUp);
 			B.Btn("button_close_facebook", facebook.transform, 80f, -40f, sleepScript.Close_panel_facebook);
 			GameObject notif = B.U("notif_dream", top, -20f, 30f);
