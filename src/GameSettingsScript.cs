@@ -71,9 +71,8 @@ public class GameSettingsScript : MonoBehaviour
 
 		my_kittens = new int[7];
 
-		my_kittens[0] = PlayerPrefs.GetInt("my_kittens_0",0);
-		my_kittens[1] = PlayerPrefs.GetInt("my_kittens_1",0);
-		my_kittens[2] = PlayerPrefs.GetInt("my_kittens_2",0);
+		for(int i=0;i<my_kittens.Length;i++)
+			my_kittens[i] = PlayerPrefs.GetInt("my_kittens_"+i,0);
 
 		nbr_cat = PlayerPrefs.GetInt("nbr_cat",0);//nbr kittens total
 

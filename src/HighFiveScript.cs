@@ -42,7 +42,8 @@ public class HighFiveScript : MonoBehaviour {
 				{
 					if(!CameraInterfaceScript.raycast_touch_interface() )
 					{
-						hearth_full.Play();
+						if(hearth_full)
+							hearth_full.Play();
 						kitten_script.kitten_high_five();
 						kitten_animator.SetBool("high_five" , false);
 						kitten_animator.CrossFade("surprise",0.3f);

@@ -1669,7 +1669,7 @@ public class KittenControllerScript : MonoBehaviour
             move_head.idle_pos();
             if (other_kitten)
             {
-                if (other_kitten.curr_state == state.sleep)
+                if (other_kitten.curr_state == state.sleep || other_kitten.curr_state == state.go_sleep)
                 {
                     to_pos = new Vector3(2.81f, transform.position.y, 8f);
                 }

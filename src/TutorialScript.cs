@@ -102,7 +102,7 @@ public class TutorialScript : MonoBehaviour
             is_active = true;
         }
         panelManager.CloseAll();
-        if(is_active==false)
+        if(is_active)
         {
             tweenPositionBubble.Toggle();
             tweenScaleBubble.Toggle();

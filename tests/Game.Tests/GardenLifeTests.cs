@@ -51,6 +51,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void G2_the_bubbles_ok_button_puts_it_away_and_the_learn_button_brings_it_back()
+		{
+			Play p = new Play("level");
+			p.Do("wait 1", "tap kitten_tuto_002", "tap button_valid_kitten", "wait 2", "tap button_ok", "wait 1");
+			Assert.False(Shown("bubble"));
+			p.Do("tap button_learn", "wait 1");
+			Assert.True(Open("bubble"));
+		}
+
+		[Fact]
 		public void G2_saved_tutorial_the_bath_sleep_dream_waking_shop_and_name_buttons_take_it_to_the_end()
 		{
 			Play p = Garden(("tutorial", 6), ("emerald", 10));

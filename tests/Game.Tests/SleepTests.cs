@@ -28,6 +28,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void G15_two_tired_kittens_take_the_two_beds()
+		{
+			Garden(("kitten_count", 2), ("nbr_cat", 2), ("my_kittens_1", 1), ("my_sleep0", 50), ("my_sleep1", 50)).Do("wait 20");
+			Assert.Equal(2, PlayerPrefs.GetInt("sleep0") + PlayerPrefs.GetInt("sleep1"));
+			Assert.True(Vector3.Distance(GameSettingsScript.first_kitten.transform.position, GameSettingsScript.second_kitten.transform.position) > 1f);
+		}
+
+		[Fact]
 		public void G15_the_sleep_ends_on_the_clock_during_play_a_new_day_and_its_reward()
 		{
 			Play p = Garden(("sleep0", 1), ("startSleep0", Ago(5392)));
