@@ -141,6 +141,8 @@ public class CroquetteScript : MonoBehaviour {
 		if (startTouch) {
 			if (Physics.Raycast (touchRay, out hit,200, 8192)) {
 				startPos = hit.point;
+				// A release on the next frame, before any drag is read, throws nothing.
+				currPos = startPos;
 
 			}
 		}

@@ -25,7 +25,7 @@ public class DownloadTexture : MonoBehaviour
 		
 		// A failed download leaves the widget unchanged; pixelPerfect resizes it to match the
 		// texture.
-		if (mTex != null)
+		if (mTex != null && string.IsNullOrEmpty(www.error))
 		{
 			UITexture tex = GetComponent<UITexture>();
 			tex.mainTexture = mTex;

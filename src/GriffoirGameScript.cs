@@ -331,6 +331,8 @@ public class GriffoirGameScript : MonoBehaviour {
 	//check if the selection is correct
 	void seek_dot(DotScript.color_sprite color)
 	{
+		// Taps after the round has ended, during late_end's delay, count for nothing.
+		if (end) return;
 		int count = 0;
 		int pos = -1;
 		// near_y starts above any dot. pos tracks the lowest matching dot that counts as a miss.

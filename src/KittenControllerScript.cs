@@ -577,6 +577,7 @@ public class KittenControllerScript : MonoBehaviour
                 kitten_emote.define_enable = true;
                 kitten_animator.SetBool("master_on", true);
                 master_on = true;
+                master_on_wait = false;
                 training_stop = false;
                 HandleTouchScript.OnTouch -= training;
                 HandleTouchScript.OnTouch += training;

@@ -102,6 +102,11 @@ public class LaserGameScript : MonoBehaviour {
 		finish = false;
 		isPlaying = true;
 		nbr_quille_down = 0;
+		// Pins left standing by an earlier game go, and the first round may start.
+		for (int i = 0; i < all_quille.Length; i++) {
+			all_quille[i].SetActive(false);
+		}
+		can_add_quille = true;
 		// Starts at 29 seconds; every new round adds 2.5 more.
 		clock.myTime = 29f;
 		gold_win = 0;
@@ -157,7 +162,8 @@ public class LaserGameScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (isPlaying) {
-			if (can_add_quille) {
+			// No round starts while the grace ring runs.
+			if (can_add_quille && !panel_timer.activeInHierarchy) {
 				add_quille();
 			}
 			if (panel_timer.activeInHierarchy) {

@@ -51,7 +51,9 @@ public class LaserScript : MonoBehaviour {
 		if (ready) {
 			laser_point.gameObject.SetActive(true);
 			// The active laser item id picks the material, or the ball variant for 16; other ids
-			// change neither.
+			// show neither.
+			laser_standard.SetActive(false);
+			laser_ball.SetActive(false);
 			if (settings.get_item_active(GameSettingsScript.items.laser) == 3) {
 				myRenderer.material = all_materials[0];
 				laser_standard.SetActive(true);

@@ -13,6 +13,8 @@ public class NotifDreamScript : MonoBehaviour {
 		if (this.count > 0) {
 			this.notif.SetActive (true);
 			this.label.text = "" + this.count;
+		} else {
+			this.notif.SetActive (false);
 		}
 	}
 	

@@ -35,7 +35,7 @@ public class PanelFightKubScript : MonoBehaviour {
 			PlayerPrefs.SetInt("FKPromo", 1);
 		}
 		
-		Application.OpenURL ("market://details?id=com.example.promogame&referrer=utm_source%3Ddailykitten%26utm_campaign%3DDdailykitten");
+		Application.OpenURL ("market://details?id=com.example.promogame&referrer=utm_source%3Ddailykitten%26utm_campaign%3Ddailykitten");
 	}
 
     public void Open_first_icon() {

@@ -216,19 +216,19 @@ public class PanelGameCasinoScript : MonoBehaviour
 		else if(curr_pos > 126 && curr_pos < 142)
 			return 132;
 
-		else if(curr_pos > 200 && curr_pos < 208)
+		else if(curr_pos > 192 && curr_pos < 208)
 			return 198;
 
-		else if(curr_pos > 262 && curr_pos < 274)
+		else if(curr_pos > 258 && curr_pos < 274)
 			return 264;
 
-		else if(curr_pos > 328 && curr_pos < 340)
+		else if(curr_pos > 324 && curr_pos < 340)
 			return 330;
 
-		else if(curr_pos > 394 && curr_pos < 406)
+		else if(curr_pos > 390 && curr_pos < 406)
 			return 396;
 
-		else if(curr_pos > 460 && curr_pos < 472)
+		else if(curr_pos > 456 && curr_pos < 472)
 			return 462;
 
 

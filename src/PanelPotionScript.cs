@@ -29,6 +29,7 @@ public class PanelPotionScript : MonoBehaviour {
 	}
 	
 	private void Update () {
+		this.Check_time_no_sleep ();
 	}
 
 	public void Toggle_panel () {

@@ -56,13 +56,14 @@ public class PanelShopScript : MonoBehaviour {
 
 		// Use this for initialization
 		void Start () {
-			 // With one kitten the side selector is hidden, and a sleeping kitten is simply not
-			 // shown.
+			 // With one kitten the side selector is hidden, and a sleeping kitten is not shown, nor
+			 // are the buy controls.
 			 if(_settings.kitten_count == 1)
 			 {
 					 if(PlayerPrefs.GetInt("sleep"+GameSettingsScript.first_kitten.get_reference(), 0) == 1)
 					 {
 							 kitten.SetActive(false);  
+							 parent_buy.SetActive(false);
 					 }
 					 multiple_cat.SetActive(false);
 			 }

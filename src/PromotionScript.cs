@@ -93,7 +93,7 @@ public class PromotionScript : MonoBehaviour {
 
         string  newtime = string.Empty;
         int m = ((int)temps % 3600) / 60;
-        float s = temps % 60;
+        float s = (int)temps % 60;
         if (s == 60) {
             s = 0;
         }

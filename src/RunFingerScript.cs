@@ -60,8 +60,8 @@ public class RunFingerScript : MonoBehaviour {
 		}
 		
 		// start_position stays zero when the first ray missed layer 8, and then no tracking
-		// happens.
-		if (start_position != Vector2.zero)
+		// happens; nor does it once the finger is lifted.
+		if (start_position != Vector2.zero && Input.GetButton("Fire1"))
 		{
 			current_touch();
 		}

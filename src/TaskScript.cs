@@ -158,7 +158,7 @@ public class TaskScript : MonoBehaviour {
 			can_repeat[i] = false;
 		}
 		can_repeat[(int)list_task.wool_2_star] = true;
-		can_repeat[(int)list_task.wool_2_star] = true;
+		can_repeat[(int)list_task.wool_3_star] = true;
 		can_repeat[(int)list_task.laser_2_star] = true;
 		can_repeat[(int)list_task.laser_3_star] = true;
 		can_repeat[(int)list_task.cat_tree_2_star] = true;

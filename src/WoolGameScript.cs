@@ -163,7 +163,7 @@ public class WoolGameScript : MonoBehaviour {
 		}
 		
 		label_nbr_gold.text = 0 + "";
-		label_nbr_wool.text = wool_left + "";
+		label_nbr_wool.text = wool_left + max_wool;
 		
 		level_wool.text = "1/60";
 		
@@ -422,8 +422,10 @@ public class WoolGameScript : MonoBehaviour {
 	}
 
     private IEnumerator refresh_wool(){
-		all_wool[pos_wool].SetActive(false);
+		// The ball is kept, as pos_wool may move on during the wait.
+		int pos = pos_wool;
+		all_wool[pos].SetActive(false);
 		yield return new WaitForSeconds(0.1f);
-		all_wool[pos_wool].SetActive(true);
+		all_wool[pos].SetActive(true);
 	}
 }

@@ -134,8 +134,9 @@ namespace Game.Tests
 			Play p = Garden(("nbr_laser", 2), ("nbr_day", 3));
 			p.Do("tap button_games", "tap button_laser", "wait 31");
 			Chase(p, () => Shown("panel_timer"));
+			// Ten seconds, and the round that then starts adds its 2.5.
 			p.Do("tap button_more_time", "wait 0.5");
-			Assert.Equal((false, "9.5"), (Shown("panel_timer"), p.Label("clock")));
+			Assert.Equal((false, "12.0"), (Shown("panel_timer"), p.Label("clock")));
 		}
 
 		[Fact]
@@ -158,7 +159,7 @@ namespace Game.Tests
 		{
 			Play p = Garden(("my_mood0", 1000));
 			p.Do("click Panel_bot launch_wool_game");
-			Assert.Equal((3, "4"), (Pref("nbr_wool"), p.Label("panel_wool_count")));
+			Assert.Equal((3, "4/4"), (Pref("nbr_wool"), p.Label("panel_wool_count")));
 			Vector3 ball = new Vector3(4f, -0.74f, -3f);
 			for (int level = 0; level < 4; level++)
 			{

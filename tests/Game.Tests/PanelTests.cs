@@ -200,7 +200,7 @@ namespace Game.Tests
 		public void G23_a_promotion_saved_today_counts_down_and_ends()
 		{
 			Play p = Garden(1, ("rest", 4f), ("lastPromoDay", DateTime.Today.Day));
-			Assert.Equal("0:03", p.Label("label_promo_time"));
+			Assert.Equal("0:02", p.Label("label_promo_time"));
 			p.Do("wait 4");
 			Assert.Equal(("0:00", 0f), (p.Label("label_promo_time"), PlayerPrefs.GetFloat("rest")));
 		}
