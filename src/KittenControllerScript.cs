@@ -224,17 +224,17 @@ public class KittenControllerScript : MonoBehaviour
 
         }
 
-        // Fixed epoch. The value called days is really whole seconds since this instant, cast to
+        // Fixed epoch. The value called now is whole seconds since this instant, cast to
         // int, and it is compared with startSleep, which is stored the same way.
-        var e1 = new System.DateTime(2000, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
+        var epoch = new System.DateTime(2000, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
 
-        int days = (int)(System.DateTime.UtcNow - e1).TotalSeconds;
+        int now = (int)(System.DateTime.UtcNow - epoch).TotalSeconds;
 
         startSleep = PlayerPrefs.GetInt("startSleep" + reference, 0);
         // If the saved sleep began more than timeSleep seconds ago, the kitten wakes while the app
         // is closed. For example, startSleep 1000 and now 7000 gives 6000 > 5400. wake_up clears
         // the "sleep" key, so the branch below is then skipped.
-        if (PlayerPrefs.GetInt("sleep" + reference, 0) == 1 && days - startSleep > timeSleep)
+        if (PlayerPrefs.GetInt("sleep" + reference, 0) == 1 && now - startSleep > timeSleep)
         {
             wake_up();
             PlayerPrefs.SetInt("startSleep" + reference, 0);
@@ -376,13 +376,13 @@ public class KittenControllerScript : MonoBehaviour
             kitten_walk();
             if (check_magnitude(transform.position, to_pos, 0.2f))
             {
-                var e1 = new System.DateTime(2000, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
+                var epoch = new System.DateTime(2000, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
 
-                int days = (int)(System.DateTime.UtcNow - e1).TotalSeconds;
+                int now = (int)(System.DateTime.UtcNow - epoch).TotalSeconds;
                 PlayerPrefs.SetInt("dream_run", 1);
                 PlayerPrefs.SetInt("dream_jump", 1);
 
-                startSleep = days;
+                startSleep = now;
                 PlayerPrefs.SetInt("startSleep" + reference, startSleep);
                 PlayerPrefs.SetInt("sleep" + reference, 1);
                 if (_cameraFollow.target == head_kitten)
@@ -1285,12 +1285,12 @@ public class KittenControllerScript : MonoBehaviour
 
     public int time_to_sleep()
     {
-        var e1 = new System.DateTime(2000, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
+        var epoch = new System.DateTime(2000, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
 
-        int days = (int)(System.DateTime.UtcNow - e1).TotalSeconds;
+        int now = (int)(System.DateTime.UtcNow - epoch).TotalSeconds;
         // Seconds of sleep left. For example, startSleep 1000 and now 3400 gives 5400 - 2400 =
         // 3000. The result is negative once the time is over.
-        return timeSleep - (days - startSleep);
+        return timeSleep - (now - startSleep);
 
     }
 
