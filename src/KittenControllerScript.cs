@@ -824,7 +824,7 @@ public class KittenControllerScript : MonoBehaviour
     {
         // Gestures step the kitten down through master_on, sit, couch and on_back, and back up
         // again. Each gesture acts only from the state one step away.
-        if (HandleTouchScript.curr_touch == 0)
+        if (HandleTouchScript.curr_touch == HandleTouchScript.all_touch.go_down)
         {
             if (kitten_animator.GetBool("master_on"))
             {
