@@ -1020,9 +1020,9 @@ public class KittenControllerScript : MonoBehaviour
     /// <summary>
     /// Called as the dot moves, so the chase target follows it.
     /// </summary>
-    public void update_pos_laser(Vector3 tmpV)
+    public void update_pos_laser(Vector3 dot_pos)
     {
-        to_pos = tmpV;
+        to_pos = dot_pos;
     }
 
 
