@@ -19,22 +19,22 @@ public class PanelScoreScript : MonoBehaviour {
 
 	private bool only_once;
 
-	private int g;
+	private int gold;
 
 	private void Awake () {
 		this.tween_position = base.GetComponent<TweenPosition> ();
 		this.settings = GameObject.Find ("_GameSettings").GetComponent<GameSettingsScript> ();
 	}
 
-	public void aff (int s, int gold) {
+	public void aff (int score, int gold) {
 		this.tween_position.enabled = true;
-		this.score = s;
-		this.label_score.text = LanguageScript.get_string (26) + ": " + s;
+		this.score = score;
+		this.label_score.text = LanguageScript.get_string (26) + ": " + score;
 		this.label_gold.text = "x" + gold;
 		this.label_gold_fb_1.text = "x" + gold;
 		this.label_gold_fb_2.text = "x" + gold;
 		this.settings.gold += gold;
-		this.g = gold;
+		this.gold = gold;
 	}
 
 	public void connect_or_share () {
