@@ -37,19 +37,19 @@ public class PanelNewDayScript : MonoBehaviour {
 	}
 
 	public void define_day (int day) {
-		bool enabled = false;
+		bool open = false;
 		if (base.transform.localScale.x > 0f) {
-			enabled = true;
+			open = true;
 		}
 		this.panelManager.CloseAll ();
-		if (!enabled) {
+		if (!open) {
 			this.tweenScale.Toggle ();
 		}
 		this.reload_items ();
 		this.label_day.text = LanguageScript.get_string (0) + " " + day;
 		this.curr_day = day;
 		this.settings.gold += 100 + this.curr_day * 10;
-		this.label_gold.text = "+" + (int)(100 + this.curr_day * 10);
+		this.label_gold.text = "+" + (100 + this.curr_day * 10);
 		if (day == 2) {
 			this.all_items_sprite [1].spriteName = "laser_001";
 			this.all_items_sprite [2].spriteName = "icon_slots";
@@ -132,30 +132,22 @@ public class PanelNewDayScript : MonoBehaviour {
 	}
 
 	private void above_11 () {
-		GameObject[] array = this.all_items_go;
-		for (int i = 0; i < array.Length; i++) {
-			GameObject gameObject = array [i];
-			gameObject.SetActive (false);
+		foreach (GameObject item in this.all_items_go) {
+			item.SetActive (false);
 		}
-		GameObject[] array2 = this.all_ears;
-		for (int j = 0; j < array2.Length; j++) {
-			GameObject gameObject2 = array2 [j];
-			gameObject2.SetActive (false);
+		foreach (GameObject ear in this.all_ears) {
+			ear.SetActive (false);
 		}
 		this.mid_go [0].SetActive (false);
 		this.mid_go [1].SetActive (true);
 	}
 
 	private void reload_items () {
-		GameObject[] array = this.all_items_go;
-		for (int i = 0; i < array.Length; i++) {
-			GameObject gameObject = array [i];
-			gameObject.SetActive (true);
+		foreach (GameObject item in this.all_items_go) {
+			item.SetActive (true);
 		}
-		GameObject[] array2 = this.all_ears;
-		for (int j = 0; j < array2.Length; j++) {
-			GameObject gameObject2 = array2 [j];
-			gameObject2.SetActive (false);
+		foreach (GameObject ear in this.all_ears) {
+			ear.SetActive (false);
 		}
 		this.all_ears [4].SetActive (true);
 		this.all_ears [5].SetActive (true);
