@@ -91,30 +91,30 @@ public class PanelShopItemScript : MonoBehaviour {
 	}
 
 	private void check_item (int reference) {
-		int @int = PlayerPrefs.GetInt ("nbr_day", 1);
-		bool flag = true;
-		if (reference == 1 && @int < 3) {
+		int day = PlayerPrefs.GetInt ("nbr_day", 1);
+		bool locked = true;
+		if (reference == 1 && day < 3) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 3;
-		} else if (reference == 2 && @int < 6) {
+		} else if (reference == 2 && day < 6) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 6;
-		} else if (reference == 3 && @int < 2) {
+		} else if (reference == 3 && day < 2) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 2;
-		} else if (reference == 4 && @int < 4) {
+		} else if (reference == 4 && day < 4) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 4;
-		} else if (reference == 14 && @int < 8) {
+		} else if (reference == 14 && day < 8) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 8;
-		} else if (reference == 7 && @int < 3) {
+		} else if (reference == 7 && day < 3) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 3;
-		} else if (reference == 8 && @int < 7) {
+		} else if (reference == 8 && day < 7) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 7;
-		} else if (reference == 21 && @int < 5) {
+		} else if (reference == 21 && day < 5) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 5;
-		} else if (reference == 22 && @int < 9) {
+		} else if (reference == 22 && day < 9) {
 			this.label_day.text = LanguageScript.get_string (0) + " " + 9;
 		} else {
-			flag = false;
+			locked = false;
 		}
-		if (flag) {
+		if (locked) {
 			this.all_button [0].SetActive (false);
 			this.all_button [1].SetActive (true);
 		} else {
@@ -218,21 +218,17 @@ public class PanelShopItemScript : MonoBehaviour {
 	}
 
 	private void desactive_all_items () {
-		GameObject[] array = this.reference_go;
-		for (int i = 0; i < array.Length; i++) {
-			GameObject gameObject = array [i];
-			if (gameObject.activeInHierarchy) {
-				gameObject.SetActive (false);
+		foreach (GameObject item in this.reference_go) {
+			if (item.activeInHierarchy) {
+				item.SetActive (false);
 			}
 		}
 	}
 
 	private void desactive_all_panel_items () {
-		GameObject[] array = this.panel_items;
-		for (int i = 0; i < array.Length; i++) {
-			GameObject gameObject = array [i];
-			if (gameObject.activeInHierarchy) {
-				gameObject.SetActive (false);
+		foreach (GameObject item in this.panel_items) {
+			if (item.activeInHierarchy) {
+				item.SetActive (false);
 			}
 		}
 	}
