@@ -16,41 +16,41 @@ public class PanelNoMoneyScript : MonoBehaviour {
 	}
 
 	public void toggle () {
-		bool enabled = false;
+		bool open = false;
 		if (base.transform.localScale.x > 0f) {
-			enabled = true;
+			open = true;
 		}
 		if (this.panelManager) {
 			this.panelManager.CloseAll ();
 		}
-		if (!enabled) {
+		if (!open) {
 			this.tweenScale.Toggle ();
 		}
 	}
 
 	public void toggle_inapp () {
-		bool enabled = false;
+		bool open = false;
 		if (base.transform.localScale.x > 0f) {
-			enabled = true;
+			open = true;
 		}
 		if (this.panelManager) {
 			this.panelManager.CloseAll ();
 		}
-		if (!enabled) {
+		if (!open) {
 			this.tweenScale.Toggle ();
 			this.tweenScaleInApp.Toggle ();
 		}
 	}
 
 	public void toggle_inapponly () {
-		bool enabled = false;
+		bool open = false;
 		if (base.transform.localScale.x > 0f) {
-			enabled = true;
+			open = true;
 		}
 		if (this.panelManager) {
 			this.panelManager.CloseAll ();
 		}
-		if (!enabled) {
+		if (!open) {
 			this.tweenScaleInApp.Toggle ();
 		}
 	}
