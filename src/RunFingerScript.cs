@@ -85,13 +85,13 @@ public class RunFingerScript : MonoBehaviour {
 		if (Physics.Raycast(ray, out hit, 200, 256))
 		{
 			current_position = hit.point;
-			Vector3 magnitude = current_position - start_position;
-			if (magnitude.magnitude >= 0.4f)
+			Vector3 drag = current_position - start_position;
+			if (drag.magnitude >= 0.4f)
 			{
 				ready = true;
 			}
 			
-			if (magnitude.magnitude >= 0.03f)
+			if (drag.magnitude >= 0.03f)
 			{
 				minimum_size = true;
 			}	
