@@ -24,37 +24,37 @@ public class AndroidTool : MonoBehaviour
     /// <summary>
     /// 插屏广告
     /// </summary>
-    static string gameVideo2 = "ChaPing";
+    static string interstitialCall = "ChaPing";
 
     /// <summary>
     /// 插入按钮广告
     /// </summary>
-    static string gameVideo3 = "BtnChaPing";
+    static string buttonInterstitialCall = "BtnChaPing";
 
     /// <summary>
     /// 联系客服
     /// </summary>
-    static string gameVideo4 = "KeFu";
+    static string contactSupportCall = "KeFu";
 
     /// <summary>
     /// 更多精彩
     /// </summary>
-    static string gameVideo5 = "MoreGame";
+    static string moreGameCall = "MoreGame";
 
     /// <summary>
     /// 退出广告
     /// </summary>
-    static string gameVideo6 = "U3DToAndroidExit";
+    static string exitCall = "U3DToAndroidExit";
 
     /// <summary>
     /// 计时
     /// </summary>
-    static string gameVideo7 = "NotEnough";
+    static string timerAdCall = "NotEnough";
 
     /// <summary>
     /// 隐私协议
     /// </summary>
-    static string gameVideo8 = "YinSiXieYi";
+    static string privacyCall = "YinSiXieYi";
     /// <summary>
     /// 构建版本判断
     /// </summary>
@@ -137,7 +137,7 @@ public class AndroidTool : MonoBehaviour
     public void Ad2Func()
     {
         Debug.Log(string.Format("插屏广告"));
-        jo.Call(gameVideo2);
+        jo.Call(interstitialCall);
 
     }
     /// <summary>
@@ -146,7 +146,7 @@ public class AndroidTool : MonoBehaviour
     public void Ad3Func()
     {
         Debug.Log(string.Format("按钮插屏广告"));
-        jo.Call(gameVideo3);
+        jo.Call(buttonInterstitialCall);
 
     }
     /// <summary>
@@ -155,7 +155,7 @@ public class AndroidTool : MonoBehaviour
     public void ContactSupport()
     {
         Debug.Log("联系客服");
-        jo.Call(gameVideo4);
+        jo.Call(contactSupportCall);
     }
 
     /// <summary>
@@ -164,7 +164,7 @@ public class AndroidTool : MonoBehaviour
     public void MoreGame()
     {
         Debug.Log("更多精彩");
-        jo.Call(gameVideo5);
+        jo.Call(moreGameCall);
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public class AndroidTool : MonoBehaviour
     public void ExitCallBack()
     {
         Debug.Log(string.Format("退出广告"));
-        jo.Call(gameVideo6);
+        jo.Call(exitCall);
 
     }
     /// <summary>
@@ -182,7 +182,7 @@ public class AndroidTool : MonoBehaviour
     public void TimerAD()
     {
         Debug.Log(string.Format("计时广告"));
-        jo.Call(gameVideo7);
+        jo.Call(timerAdCall);
     }
 
     /// <summary>
@@ -191,7 +191,7 @@ public class AndroidTool : MonoBehaviour
     public void DeleteAllAD()
     {
         Debug.Log(string.Format("隐私协议"));
-        jo.Call(gameVideo8);
+        jo.Call(privacyCall);
     }
 
     /// <summary>
@@ -225,8 +225,8 @@ public class AndroidTool : MonoBehaviour
     /// <summary>
     /// 设置版本
     /// </summary>
-    public void SetVersion(string _A) {
-        PlayerPrefs.SetString("VersionNum", _A);
+    public void SetVersion(string version) {
+        PlayerPrefs.SetString("VersionNum", version);
     }
 
     /// <summary>
