@@ -100,26 +100,26 @@ public class PanelShopKittenScript : MonoBehaviour {
 	}
 
 	public void buy () {
-		int num = 0;
+		int kind = 0;
 		if (this.settings.emerald >= 100) {
 			this.settings.emerald -= 100;
 			HFScript.valid_hf (HFScript.list_hf.new_cat);
 			if (this.pos == 0) {
-				num = 6;
+				kind = 6;
 			} else if (this.pos == 1) {
-				num = 5;
+				kind = 5;
 			} else if (this.pos == 2) {
-				num = 4;
+				kind = 4;
 			} else if (this.pos == 3) {
-				num = 0;
+				kind = 0;
 			} else if (this.pos == 4) {
-				num = 1;
+				kind = 1;
 			} else if (this.pos == 5) {
-				num = 2;
+				kind = 2;
 			} else if (this.pos == 6) {
-				num = 3;
+				kind = 3;
 			}
-			this.settings.add_cat (num);
+			this.settings.add_cat (kind);
 			AudioSource.PlayClipAtPoint (this.sound_buy, Vector3.zero);
 			this.ui_buy.SetActive (false);
 		} else {
@@ -139,6 +139,5 @@ public class PanelShopKittenScript : MonoBehaviour {
 		float time = this.fadingScript.BeginFade (1);
 		yield return new WaitForSeconds (time);
 		SceneManager.LoadScene ("level");
-		yield break;
 	}
 }
