@@ -50,13 +50,13 @@ public class PromotionScript : MonoBehaviour {
     }
 
     public void Toggle() {
-        bool    autoClose = false;
+        bool    isOpen = false;
         //if panel is opened
         if (tweenScale.transform.localScale.x > 0) {
-            autoClose = true;
+            isOpen = true;
         }
         panelManager.CloseAll();
-        if (!autoClose) {
+        if (!isOpen) {
             tweenScale.Toggle ();
         }
     }
