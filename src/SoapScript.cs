@@ -16,8 +16,8 @@ public class SoapScript : MonoBehaviour {
 
 	void OnEnable() {
 		// Uniform scale from 0.5 to 1, picked again on every enable.
-		float tmp = Random.Range(.5f, 1f);
-		target_size = new Vector3(tmp, tmp, tmp);
+		float scale = Random.Range(.5f, 1f);
+		target_size = new Vector3(scale, scale, scale);
 		transform.localScale = target_size;
 		count++;
 	}
