@@ -93,29 +93,29 @@ public class WollScript : MonoBehaviour
 
     private void woll_is_touch()
     {
-        Vector3 vector = base.transform.InverseTransformDirection(base.GetComponent<Rigidbody>().velocity);
+        Vector3 localVelocity = base.transform.InverseTransformDirection(base.GetComponent<Rigidbody>().velocity);
         if (base.GetComponent<Rigidbody>().velocity.magnitude < max_velocity)
         {
-            Vector3 vector2 = current_position - start_position;
-            Debug.Log(vector2);
-            if (vector2.y < 0.1f)
+            Vector3 swipe = current_position - start_position;
+            Debug.Log(swipe);
+            if (swipe.y < 0.1f)
             {
-                vector2 = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), 0.2f, vector2.z);
+                swipe = new Vector3(UnityEngine.Random.Range(-0.1f, 0.1f), 0.2f, swipe.z);
             }
-            else if (vector2.x < 0.1f && vector2.x > -0.1f)
+            else if (swipe.x < 0.1f && swipe.x > -0.1f)
             {
-                vector2 = new Vector3(0f, vector2.y, vector2.z);
+                swipe = new Vector3(0f, swipe.y, swipe.z);
             }
-            else if (vector2.x > 0.5f)
+            else if (swipe.x > 0.5f)
             {
-                vector2 = new Vector3(0.5f, vector2.y, vector2.z);
+                swipe = new Vector3(0.5f, swipe.y, swipe.z);
             }
-            else if (vector2.x < -0.5f)
+            else if (swipe.x < -0.5f)
             {
-                vector2 = new Vector3(-0.5f, vector2.y, vector2.z);
+                swipe = new Vector3(-0.5f, swipe.y, swipe.z);
             }
-            base.GetComponent<Rigidbody>().AddForceAtPosition(vector2.normalized * power * (1f + vector2.magnitude / 5f), base.transform.position);
-            base.GetComponent<Rigidbody>().AddTorque(Vector3.Cross(vector, base.transform.position) * power);
+            base.GetComponent<Rigidbody>().AddForceAtPosition(swipe.normalized * power * (1f + swipe.magnitude / 5f), base.transform.position);
+            base.GetComponent<Rigidbody>().AddTorque(Vector3.Cross(localVelocity, base.transform.position) * power);
         }
     }
 
