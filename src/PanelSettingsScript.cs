@@ -28,12 +28,12 @@ public class PanelSettingsScript : MonoBehaviour {
 	}
 
 	public void Toggle () {
-		bool enabled = false;
+		bool open = false;
 		if (base.transform.localScale.x > 0f) {
-			enabled = true;
+			open = true;
 		}
 		this.panelManager.CloseAll ();
-		if (!enabled) {
+		if (!open) {
 			Debug.Log ("打开设置");
 			AndroidTool.single.Ad2Func ();
 			this.tweenScale.Toggle ();
