@@ -90,9 +90,9 @@ public class PanelGameCasinoScript : MonoBehaviour
 				// After a reel stops, each strip is snapped to the nearest 66-unit slot so symbols
 				// sit exactly on the line.
 				if(pos_reference(allItems[0].localPosition.y) != -1)
-					allItems[0].localPosition = new Vector3(0f, (float)pos_reference(allItems[0].localPosition.y), 0f);
+					allItems[0].localPosition = new Vector3(0f, pos_reference(allItems[0].localPosition.y), 0f);
 				if(pos_reference(allItems[1].localPosition.y) != -1)
-					allItems[1].localPosition = new Vector3(0f, (float)pos_reference(allItems[1].localPosition.y), 0f);
+					allItems[1].localPosition = new Vector3(0f, pos_reference(allItems[1].localPosition.y), 0f);
 			}
 
 			//If we started the second bandit, lowring till the last point to stop and made the value of speed to 0. Check items 3 and 4.
@@ -113,9 +113,9 @@ public class PanelGameCasinoScript : MonoBehaviour
 			if(speed_2 == 0f){
 
 				if(pos_reference(allItems[2].localPosition.y) != -1)
-					allItems[2].localPosition = new Vector3(0f, (float)pos_reference(allItems[2].localPosition.y), 0f);
+					allItems[2].localPosition = new Vector3(0f, pos_reference(allItems[2].localPosition.y), 0f);
 				if(pos_reference(allItems[3].localPosition.y) != -1)
-					allItems[3].localPosition = new Vector3(0f, (float)pos_reference(allItems[3].localPosition.y), 0f);
+					allItems[3].localPosition = new Vector3(0f, pos_reference(allItems[3].localPosition.y), 0f);
 
 				launch_2 = false;
 			}
@@ -134,9 +134,9 @@ public class PanelGameCasinoScript : MonoBehaviour
 			if(speed_3 == 0f){
 
 				if(pos_reference(allItems[4].localPosition.y) != -1)
-					allItems[4].localPosition = new Vector3(0f, (float)pos_reference(allItems[4].localPosition.y), 0f);
+					allItems[4].localPosition = new Vector3(0f, pos_reference(allItems[4].localPosition.y), 0f);
 				if(pos_reference(allItems[5].localPosition.y) != -1)
-					allItems[5].localPosition = new Vector3(0f, (float)pos_reference(allItems[5].localPosition.y), 0f);
+					allItems[5].localPosition = new Vector3(0f, pos_reference(allItems[5].localPosition.y), 0f);
 
 				launch_3 = false;
 				
@@ -417,11 +417,11 @@ public class PanelGameCasinoScript : MonoBehaviour
 		return value;
 	}
 
-	void triple_item(items tmp)
+	void triple_item(items item)
 	{
-		line_items[0] = tmp;
-		line_items[1] = tmp;
-		line_items[2] = tmp;
+		line_items[0] = item;
+		line_items[1] = item;
+		line_items[2] = item;
 		win = true;
 	}
 
