@@ -78,7 +78,7 @@ public class HFScript : MonoBehaviour {
 			// Text index is row index plus 33, and reference_gift needs one entry per row. Rows
 			// sit 80 units apart from y=70, so row 2 is at -90.
 			all_oneHF[i].define_description(LanguageScript.get_string(i+33));
-			all_oneHF[i].define_reward((string.Empty)+reference_gift[i]);
+			all_oneHF[i].define_reward(string.Empty+reference_gift[i]);
 			all_oneHF[i].gameObject.transform.localPosition = new Vector3(0,(70-i*80),0);
 
 
@@ -114,7 +114,7 @@ public class HFScript : MonoBehaviour {
 		if(notif_go)
 		{
 			notif_go.SetActive(true);
-			notif_label.text = (string.Empty)+notif_count;
+			notif_label.text = string.Empty+notif_count;
 		}
 		if(all_oneHF[i]) all_oneHF[i].change_state(OneHFScript.state.button_money);
 	}
@@ -138,7 +138,7 @@ public class HFScript : MonoBehaviour {
 		{
 			Debug.Log("WARNING");
 		}
-		notif_label.text = (string.Empty)+notif_count;
+		notif_label.text = string.Empty+notif_count;
 		if(notif_count == 0 )
 		{
 			notif_go.SetActive(false);
@@ -172,7 +172,7 @@ public class HFScript : MonoBehaviour {
 		{
 			notif_go.SetActive(false);
 		}
-		notif_label.text = (string.Empty)+notif_count;
+		notif_label.text = string.Empty+notif_count;
 	}
 
 	public void open_panel()
