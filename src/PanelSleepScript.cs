@@ -117,12 +117,11 @@ using System.Collections;
 			void format_time()
 			{
 					string time = string.Empty;
-					int second = TimeSec;
 					// For example, 3725 s gives 1 h 2 min 5 s. Hours and minutes are left out when
 					// they are zero, but seconds are always shown.
-					int hours = second/3600;
-					int minutes = (second%3600)/60;
-					int seconds = (second%60);
+					int hours = TimeSec/3600;
+					int minutes = (TimeSec%3600)/60;
+					int seconds = (TimeSec%60);
 	 
 					if(hours > 0)
 							time = time + hours + LanguageScript.get_string(143) +" ";
