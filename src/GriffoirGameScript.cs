@@ -333,16 +333,16 @@ public class GriffoirGameScript : MonoBehaviour {
 	{
 		// Taps after the round has ended, during late_end's delay, count for nothing.
 		if (end) return;
-		int count = 0;
+		int i = 0;
 		int pos = -1;
 		// near_y starts above any dot. pos tracks the lowest matching dot that counts as a miss.
 		float near_y = 333;
-		foreach (GameObject obj in all_dot) {
+		foreach (GameObject dot in all_dot) {
 
-			if (obj.activeInHierarchy) {
+			if (dot.activeInHierarchy) {
 
 				//if the color is correct, the move enabled and if he is in the aera
-				if (all_dotScript [count].curr_color == color && all_dotScript [count].move && obj.transform.localPosition.y < 33 && obj.transform.localPosition.y > -89) {
+				if (all_dotScript [i].curr_color == color && all_dotScript [i].move && dot.transform.localPosition.y < 33 && dot.transform.localPosition.y > -89) {
 					panel_bot.ask_pet_scrape ();
 					Add_slider ();
 
@@ -360,7 +360,7 @@ public class GriffoirGameScript : MonoBehaviour {
 
 					}
 
-					if (obj.transform.localPosition.y < -21 && obj.transform.localPosition.y > -39) {
+					if (dot.transform.localPosition.y < -21 && dot.transform.localPosition.y > -39) {
 
 						if (color == DotScript.color_sprite.blue) {
 
@@ -385,7 +385,7 @@ public class GriffoirGameScript : MonoBehaviour {
 					gold_win++;
 					gold_label.text = gold_win + "";
 
-					obj.gameObject.SetActive (false);
+					dot.gameObject.SetActive (false);
 					// A tap consumes one dot. Breaking here skips the miss search, so a hit never
 					// also records a miss.
 					break;//pour eviter une boucle inutile, les points réussi n'interviene pas dans la verification du prochain point raté
@@ -394,19 +394,19 @@ public class GriffoirGameScript : MonoBehaviour {
 			
 				// A dot of the tapped colour is only a candidate for a miss when no dot of that
 				// colour is in the hit zone. The lowest candidate gets miss().
-				if (all_dotScript [count].curr_color == color && !check_color_near (all_dotScript [count].curr_color)) {
+				if (all_dotScript [i].curr_color == color && !check_color_near (all_dotScript [i].curr_color)) {
 
 					if (pos == -1) {
 
-						pos = count;
-						near_y = obj.transform.localPosition.y;
+						pos = i;
+						near_y = dot.transform.localPosition.y;
 
 					} else {
 
-						if (near_y > obj.transform.localPosition.y) {
+						if (near_y > dot.transform.localPosition.y) {
 
-							pos = count;
-							near_y = obj.transform.localPosition.y;
+							pos = i;
+							near_y = dot.transform.localPosition.y;
 						} 
 					}
 
@@ -414,7 +414,7 @@ public class GriffoirGameScript : MonoBehaviour {
 			
 
 			}//if
-			count++;
+			i++;
 
 		}//foreach
 
@@ -428,13 +428,13 @@ public class GriffoirGameScript : MonoBehaviour {
 	//check if their is a hit in the near to not miss a star
 	bool check_color_near(DotScript.color_sprite color)
 	{
-		int count = 0;
-		foreach (GameObject obj in all_dot) {
+		int i = 0;
+		foreach (GameObject dot in all_dot) {
 
-			if (obj.activeInHierarchy) {
+			if (dot.activeInHierarchy) {
 
 				// This uses the same hit-zone test as seek_dot.
-				if (all_dotScript [count].curr_color == color && all_dotScript [count].move && obj.transform.localPosition.y < 33 && obj.transform.localPosition.y > -89) {
+				if (all_dotScript [i].curr_color == color && all_dotScript [i].move && dot.transform.localPosition.y < 33 && dot.transform.localPosition.y > -89) {
 
 					return true;
 				
@@ -442,7 +442,7 @@ public class GriffoirGameScript : MonoBehaviour {
 			
 			}
 			
-			count++;
+			i++;
 		}
 
 		return false;
