@@ -156,24 +156,24 @@ public class HandleTouchScript : MonoBehaviour
 
 
 
-			Transform obj = hit.transform;
+			Transform coin = hit.transform;
 			// The coin is hidden and parked instead of destroyed, so it can be reused.
-			obj.gameObject.SetActive(false);
-			obj.position = new Vector3(1.3f, 3, -6);
+			coin.gameObject.SetActive(false);
+			coin.position = new Vector3(1.3f, 3, -6);
 			goldText.gameObject.SetActive(true);
 
-			int val = bonus_gold_game;
+			int reward = bonus_gold_game;
 			if( power_item == 0 )
 			{
-				val = bonus_gold_game;
+				reward = bonus_gold_game;
 			}
 			gold_particles.Play();
 			goldText.play_animation();
-			goldText.text_mesh((string.Empty).ToString()+ val);
+			goldText.text_mesh(string.Empty+ reward);
 			AudioSource.PlayClipAtPoint(clip_gold, Vector3.zero);
 
 			// The reward is the static bonus_gold_game, whatever power_item holds.
-			settings.gold += val;
+			settings.gold += reward;
 		}
 	}
 }
