@@ -83,11 +83,11 @@ public class PanelInfoScript : MonoBehaviour {
 	{
 		// Stats range from 0 to 10000, so dividing gives a slider value of 0 to 1. Values under 1%
 		// are drawn as empty.
-		all_slider[0].value = (float)stats.my_mood / 10000f;
-		all_slider[1].value = (float)stats.my_hunger / 10000f;
-		all_slider[2].value = (float)stats.my_poop / 10000f;
-		all_slider[3].value = (float)stats.my_fur / 10000f;
-		all_slider[4].value = (float)stats.my_sleep / 10000f;
+		all_slider[0].value = stats.my_mood / 10000f;
+		all_slider[1].value = stats.my_hunger / 10000f;
+		all_slider[2].value = stats.my_poop / 10000f;
+		all_slider[3].value = stats.my_fur / 10000f;
+		all_slider[4].value = stats.my_sleep / 10000f;
 
 		if(all_slider[0].value < 0.01f)
 			all_slider[0].value = 0;
