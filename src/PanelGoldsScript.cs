@@ -20,12 +20,12 @@ public class PanelGoldsScript : MonoBehaviour {
 	/// too. The button then works as a toggle.
 	/// </summary>
 	public void Toggle_panel(){
-		bool value = false;
+		bool open = false;
 		if(tweenScale.transform.localScale.x > 0f)
-			value = true;
+			open = true;
 		if(panelManager)
 			panelManager.CloseAll();
-		if(value){
+		if(open){
 			tweenScale.PlayReverse();
 			return;
 		}
