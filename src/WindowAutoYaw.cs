@@ -29,8 +29,8 @@ public class WindowAutoYaw : MonoBehaviour
 	{
 		if (uiCamera != null)
 		{
-			Vector3 vector = uiCamera.WorldToViewportPoint(mTrans.position);
-			mTrans.localRotation = Quaternion.Euler(0f, (vector.x * 2f - 1f) * yawAmount, 0f);
+			Vector3 viewPos = uiCamera.WorldToViewportPoint(mTrans.position);
+			mTrans.localRotation = Quaternion.Euler(0f, (viewPos.x * 2f - 1f) * yawAmount, 0f);
 		}
 	}
 }
