@@ -22,7 +22,7 @@ public class ProgressBarScript : MonoBehaviour {
 		}
 	}
 
-	public void define_sprite(string name) {
-		sprite.spriteName = name;
+	public void define_sprite(string sprite_name) {
+		sprite.spriteName = sprite_name;
 	}
 }
