@@ -33,12 +33,12 @@ public class PanelPotionScript : MonoBehaviour {
 	}
 
 	public void Toggle_panel () {
-		bool enabled = false;
+		bool open = false;
 		if (this.tweenScale.transform.localScale.x > 0f) {
-			enabled = true;
+			open = true;
 		}
 		this.panelManager.CloseAll ();
-		if (!enabled) {
+		if (!open) {
 			Debug.Log ("药剂？");
 			AndroidTool.single.Ad2Func ();
 			this.tweenScale.Toggle ();
@@ -57,15 +57,14 @@ public class PanelPotionScript : MonoBehaviour {
 	}
 
 	public void Use_full_stats () {
-		bool flag = this.Check_emerald ();
-		if (flag) {
+		if (this.Check_emerald ()) {
 			this.Define_last_kitten ();
-			KittenStatsScript component = this.kitten_selected.GetComponent<KittenStatsScript> ();
-			component.my_hunger += 10000;
-			component.my_mood += 10000;
-			component.my_fur += 10000;
-			component.my_sleep += 10000;
-			component.my_poop += 10000;
+			KittenStatsScript stats = this.kitten_selected.GetComponent<KittenStatsScript> ();
+			stats.my_hunger += 10000;
+			stats.my_mood += 10000;
+			stats.my_fur += 10000;
+			stats.my_sleep += 10000;
+			stats.my_poop += 10000;
 		}
 	}
 
