@@ -89,7 +89,7 @@ public class LaserScript : MonoBehaviour {
 	void Update () {
 		// The beam is a fixed 25 units forward; the raycast reaches 200 but only along this
 		// direction.
-		Vector3 position2 = transform.position + transform.forward*25;
+		Vector3 beam_end = transform.position + transform.forward*25;
 		if (Input.GetButtonDown("Fire1")) {
 			if (kitten_script) {
 				cameraFollow.target = kitten_script.head_kitten;
@@ -105,11 +105,11 @@ public class LaserScript : MonoBehaviour {
 			transform.rotation = Quaternion.Euler(deltaMousePosition.y*-1f*60f +18f, deltaMousePosition.x*80f, 0f);
 		}
 		laser_line.SetPosition(0, transform.position);
-		laser_line.SetPosition(1, position2);
+		laser_line.SetPosition(1, beam_end);
 
 		Ray ray = new Ray();
 		ray.origin = transform.position;
-		Vector3 vision = position2 - transform.position;
+		Vector3 vision = beam_end - transform.position;
 		float distance = vision.magnitude;
 		ray.direction = vision / distance;
 
