@@ -25,7 +25,7 @@ public class GameSettingsScript : MonoBehaviour
 	private UILabel label_emerald;
 	private UILabel label_star;
 
-	private int a=0;
+	private int refresh_count=0;
 
 	private ObscuredInt _gold=0,_emerald=0,_star=0;
 
@@ -123,9 +123,9 @@ public class GameSettingsScript : MonoBehaviour
 	/// </summary>
 	public void RefreshMoney(){
 		
-		if(a>=2 && a<4)
-			Debug.Log("zzza=="+a);
-		a++;
+		if(refresh_count>=2 && refresh_count<4)
+			Debug.Log("zzza=="+refresh_count);
+		refresh_count++;
 		
 		
 		if(GameObject.Find("label_gold")){
