@@ -57,7 +57,8 @@ public class PanelPotionScript : MonoBehaviour {
 	}
 
 	public void Use_full_stats () {
-		if (this.Check_emerald ()) {
+		bool flag = this.Check_emerald ();
+		if (flag) {
 			this.Define_last_kitten ();
 			KittenStatsScript stats = this.kitten_selected.GetComponent<KittenStatsScript> ();
 			stats.my_hunger += 10000;
