@@ -117,13 +117,13 @@ public class AndroidTool : MonoBehaviour
      
         // Replaces, not combines, any callback already stored for this type.
         actions[(int)type] = callBack;
-        Ad1Func(type);
+        VideoAd(type);
     }
 
     /// <summary>
     /// 视频按钮广告
     /// </summary>
-    void Ad1Func(AndroidToolEnum i = AndroidToolEnum.None)
+    void VideoAd(AndroidToolEnum i = AndroidToolEnum.None)
     {
         int type = (int)i;
         Debug.Log(string.Format("视频广告{0}", i));
@@ -134,7 +134,7 @@ public class AndroidTool : MonoBehaviour
     /// <summary>
     /// 插屏广告
     /// </summary>
-    public void Ad2Func()
+    public void InterstitialAd()
     {
         Debug.Log(string.Format("插屏广告"));
         jo.Call(interstitialCall);
@@ -143,7 +143,7 @@ public class AndroidTool : MonoBehaviour
     /// <summary>
     /// 按钮插屏
     /// </summary>
-    public void Ad3Func()
+    public void ButtonInterstitialAd()
     {
         Debug.Log(string.Format("按钮插屏广告"));
         jo.Call(buttonInterstitialCall);

@@ -329,7 +329,7 @@ public class PanelBotScript : MonoBehaviour {
             print("ccc");
             // Here the ad is shown before the fade starts; other scene launches show it after the
             // fade.
-            AndroidTool.single.Ad2Func();
+            AndroidTool.single.InterstitialAd();
             loading = true;
             StartCoroutine(launch_slot_machine_cour());
         }
@@ -355,7 +355,7 @@ public class PanelBotScript : MonoBehaviour {
     IEnumerator launch_shop_cour_new() {
         float time = fadingScript.BeginFade(1);
         yield return new WaitForSeconds(time);
-        AndroidTool.single.Ad2Func();
+        AndroidTool.single.InterstitialAd();
         SceneManager.LoadScene("shop_new");
     }
 
@@ -383,7 +383,7 @@ public class PanelBotScript : MonoBehaviour {
     IEnumerator launch_shop_items_cour() {
         float time = fadingScript.BeginFade(1);
         yield return new WaitForSeconds(time);
-        AndroidTool.single.Ad2Func();
+        AndroidTool.single.InterstitialAd();
         SceneManager.LoadScene("shop_items");
     }
 
@@ -418,7 +418,7 @@ public class PanelBotScript : MonoBehaviour {
         yield return new WaitForSeconds(time);
         TaskScript.valid_task(TaskScript.list_task.visit_pet_store);
         Debug.Log("商店");
-        AndroidTool.single.Ad2Func();
+        AndroidTool.single.InterstitialAd();
         SceneManager.LoadScene("shop_kitten");
     }
 
@@ -442,7 +442,7 @@ public class PanelBotScript : MonoBehaviour {
 		panelManager.CloseAll();
 
 		if (!isOpen) {
-            AndroidTool.single.Ad2Func();
+            AndroidTool.single.InterstitialAd();
 			tweenScalePanelInAppGold.Toggle();
 		}
 	}

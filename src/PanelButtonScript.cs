@@ -33,7 +33,7 @@ public class PanelButtonScript : MonoBehaviour {
 
 		if (!isOpen) {
             Debug.Log("打开商店");
-            AndroidTool.single.Ad2Func();
+            AndroidTool.single.InterstitialAd();
             tweenScale.Toggle();
 		}
 	}

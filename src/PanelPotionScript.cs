@@ -40,7 +40,7 @@ public class PanelPotionScript : MonoBehaviour {
 		this.panelManager.CloseAll ();
 		if (!open) {
 			Debug.Log ("药剂？");
-			AndroidTool.single.Ad2Func ();
+			AndroidTool.single.InterstitialAd ();
 			this.tweenScale.Toggle ();
 		}
 	}

@@ -35,7 +35,7 @@ public class PanelSettingsScript : MonoBehaviour {
 		this.panelManager.CloseAll ();
 		if (!open) {
 			Debug.Log ("打开设置");
-			AndroidTool.single.Ad2Func ();
+			AndroidTool.single.InterstitialAd ();
 			this.tweenScale.Toggle ();
 		}
 	}
