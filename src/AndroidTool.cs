@@ -188,7 +188,7 @@ public class AndroidTool : MonoBehaviour
     /// <summary>
     /// 隐私协议
     /// </summary>
-    public void DeleteAllAD()
+    public void PrivacyAgreement()
     {
         Debug.Log(string.Format("隐私协议"));
         jo.Call(privacyCall);

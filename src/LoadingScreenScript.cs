@@ -34,7 +34,7 @@ public class LoadingScreenScript : MonoBehaviour {
 
 	public void Privacy()
 	{
-		// The Privacy button calls DeleteAllAD.
-		AndroidTool.single.DeleteAllAD();
+		// The Privacy button calls PrivacyAgreement.
+		AndroidTool.single.PrivacyAgreement();
 	}
 }
