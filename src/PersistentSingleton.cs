@@ -1,13 +1,13 @@
 using UnityEngine;
 public class PersistentSingleton : MonoBehaviour
 {
-    public static PersistentSingleton Instante;
+    public static PersistentSingleton Instance;
     void Awake()
     {
 
 
         // The first instance survives scene loads; later copies destroy themselves.
-        if (Instante)
+        if (Instance)
         {
             DestroyImmediate(gameObject);
             return;
@@ -15,7 +15,7 @@ public class PersistentSingleton : MonoBehaviour
 
         DontDestroyOnLoad(gameObject);
 
-        Instante = this;
+        Instance = this;
 
     }
 
