@@ -10,10 +10,10 @@ public class LoadingScreenScript : MonoBehaviour {
 	void Awake () {
 		AndroidTool.single.IniVersion();
 		// Waits 0.4 seconds after IniVersion before UpdateVersion uses the three objects.
-		this.Invoke("setv", 0.4f);
+		this.Invoke("UpdateVersion", 0.4f);
 	}
 
-	public void setv()
+	public void UpdateVersion()
 	{
 		AndroidTool.single.UpdateVersion(this.kefuobj, this.moregameobj, this.priobj);
 	}
