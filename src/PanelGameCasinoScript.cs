@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class PanelGameCasinoScript : MonoBehaviour
 {
-	new void Awake()
+	void Awake()
 	{
 		if (GameObject.Find("_GameSettings"))
 			settings = GameObject.Find("_GameSettings").GetComponent<GameSettingsScript>();
@@ -19,7 +19,7 @@ public class PanelGameCasinoScript : MonoBehaviour
 		played_star = PlayerPrefs.GetInt("played_star", 0);
 	}
 
-	new void Start ()
+	void Start ()
 	{
 
 	}
