@@ -73,7 +73,7 @@ public class PanelShopItemScript : MonoBehaviour {
 		this.reference_go [reference].SetActive (true);
 		this.labelStat.text = this.int_to_plus (this.settings.get_power_item_ref (this.last_reference));
 		this.labelBonusGold.text = this.int_to_gold (this.settings.get_power_item_ref (this.last_reference));
-		this.labelPrice.text = string.Concat (this.priceItems [reference]);
+		this.labelPrice.text = this.priceItems [reference].ToString ();
 		if (this.curr_item == GameSettingsScript.items.wool) {
 			this.spriteStat.spriteName = "icon_mood";
 		} else if (this.curr_item == GameSettingsScript.items.laser) {
