@@ -12,7 +12,6 @@ public class PanelNoMoneyScript : MonoBehaviour {
 		if (GameObject.Find ("UI Root")) {
 			this.panelManager = GameObject.Find ("UI Root").GetComponent<PanelManagerScript> ();
 		}
-		bool flag = GameObject.Find ("Panel_InApp");
 	}
 
 	public void toggle () {
