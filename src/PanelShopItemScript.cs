@@ -164,7 +164,6 @@ public class PanelShopItemScript : MonoBehaviour {
 	private IEnumerator toggle_back_item_purchased () {
 		yield return new WaitForSeconds (1.5f);
 		this.tweenPositionItemPurchasedPanel.PlayReverse ();
-		yield break;
 	}
 
 	private string int_to_gold (int power) {
@@ -244,6 +243,5 @@ public class PanelShopItemScript : MonoBehaviour {
 		float time = this.fadingScript.BeginFade (1);
 		yield return new WaitForSeconds (time);
 		SceneManager.LoadScene ("level");
-		yield break;
 	}
 }
