@@ -34,7 +34,6 @@ public class LoadingScreenScript : MonoBehaviour {
 
 	public void Privacy()
 	{
-		// The Privacy button calls PrivacyAgreement.
 		AndroidTool.single.PrivacyAgreement();
 	}
 }
